@@ -1,0 +1,5 @@
+/// <summary>
+/// Controller层消息处理
+/// </summary>
+/// <param name="notify"></param>
+public delegate void ControllerHandler(Notification notify);

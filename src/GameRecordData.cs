@@ -1,0 +1,10 @@
+public class GameRecordData : IReadJsonData
+{
+    public GameRecordData()
+    {
+    }
+
+    public void ReadData(JSONObject data)
+    {
+    }
+}

@@ -1,0 +1,104 @@
+using System;
+using System.Collections;
+using UnityEngine;
+using UnityEngine.SceneManagement;
+using System.Collections.Generic;
+
+public class LoginUI : BaseUI
+{
+    public UIButton button_Enter;
+    public UISlider Slider_Progress;
+
+    private int changeSceneId;
+    private AsyncOperation oper;
+    private event EventHandler<EventArgs> m_LoadCompleted;
+
+    public event EventHandler<EventArgs> LoadCompleted
+    {
+        add
+        {
+            EventHandler<EventArgs> handler2;
+            EventHandler<EventArgs> m_LoadCompleted = this.m_LoadCompleted;
+            do
+            {
+                handler2 = m_LoadCompleted;
+                EventHandler<EventArgs> handler3 = (EventHandler<EventArgs>)Delegate.Combine(handler2, value);
+                m_LoadCompleted = System.Threading.Interlocked.CompareExchange<EventHandler<EventArgs>>(ref this.m_LoadCompleted, handler3, handler2);
+            }
+            while (m_LoadCompleted != handler2);
+        }
+        remove
+        {
+            EventHandler<EventArgs> handler2;
+            EventHandler<EventArgs> m_LoadCompleted = this.m_LoadCompleted;
+            do
+            {
+                handler2 = m_LoadCompleted;
+                EventHandler<EventArgs> handler3 = (EventHandler<EventArgs>)Delegate.Remove(handler2, value);
+                m_LoadCompleted = System.Threading.Interlocked.CompareExchange<EventHandler<EventArgs>>(ref this.m_LoadCompleted, handler3, handler2);
+            }
+            while (m_LoadCompleted != handler2);
+        }
+    }
+
+    void Update()
+    {
+        if (!isStart) return;
+
+
+        loadStep += 5;
+
+        if (loadStep == 50)
+        {
+            Game.Instance.ResourcesCollection();
+        }
+        else if (loadStep >= 100)
+        {
+            isStart = false;
+            Game.Instance.StartCoroutine(AsyncLoadedNextScene());
+        }
+
+        SetLoadingStep(loadStep);
+    }
+
+    private bool isStart;
+    IEnumerator AsyncLoadedNextScene()
+    {
+        string fileName = string.Empty;
+        oper = SceneManager.LoadSceneAsync(fileName);
+        yield return oper;
+
+        if (oper.isDone && this.m_LoadCompleted != null)
+        {
+            this.m_LoadCompleted.Invoke(changeSceneId, null);
+        }
+    }
+
+    private int loadStep;
+    public void SetLoadingStep(int step)
+    {
+        this.Slider_Progress.value = step * 0.01f;
+    }
+
+
+
+    public override EnumUIType GetUIType()
+    {
+        return EnumUIType.theLoginUI;
+    }
+
+    protected override void OnLoad()
+    {
+        Slider_Progress.gameObject.SetActive(false);
+        UIExtraManager.SetButtonEventHandler(button_Enter.gameObject, EnumButtonEvent.OnClick, this.ButtonOnClick_EnterGame);
+        base.OnLoad();
+    }
+
+    void ButtonOnClick_EnterGame(ButtonScript obj, object args, object param1, object param2)
+    {
+        isStart = true;
+
+        button_Enter.gameObject.SetActive(false);
+        Slider_Progress.gameObject.SetActive(true);
+    }
+}

@@ -1,0 +1,8 @@
+public enum PlayerSexType
+{
+    /// <summary>
+    /// Female is 0, so a default or zero value reads as Female.
+    /// </summary>
+    Female = 0,
+    Male = 1
+}
