@@ -2,12 +2,6 @@ using System;
 using System.Collections.Generic;
 using UnityEngine;
 
-public delegate void SpritePropertyChangedHandler(BaseSprite sender, int id, object oldValue, object newValue);
-
-public delegate void SpriteNotifyHandler(BaseSprite sender, EnumSpriteNotifyType type, object content);
-
-public delegate void SpriteStateChangeHandler(BaseSprite sender, EnumObjectState newState,EnumObjectState oldState);
-
 /// <summary>
 /// Base for every sprite. It owns one GameObject, an ordered action queue, timed effects, a keyed
 /// property table and duties, and OnUpdate drives it each frame.
@@ -520,7 +514,7 @@ public class BaseSprite : IUpdate, IInteract, ILoad, IDynamicProperty
     }
 
     /// <summary>
-    /// This advances one step per frame. A NotExecute head is started and receives its first
+    /// This advances one step per frame. A head still in None is started and receives its first
     /// OnUpdate on a later frame. Heads in other states wait for the completion handler to remove
     /// them.
     /// </summary>
@@ -533,12 +527,12 @@ public class BaseSprite : IUpdate, IInteract, ILoad, IDynamicProperty
             return;
         }
 
-        if (action.State == EnumActionState.NotExecute)
+        if (action.State == EnumActionState.None)
         {
             this.currentAction = action;
             this.DoActionBegin(action);
         }
-        else if (action.State == EnumActionState.Start && action != null)
+        else if (action.State == EnumActionState.Start)
         {
             ((IUpdate)action).OnUpdate(ElapsedSeconds);
         }

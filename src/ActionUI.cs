@@ -1,7 +1,6 @@
 using UnityEngine;
 using System.Collections;
 using System.Collections.Generic;
-using Tutor;
 
 /// <summary>
 /// Binds one action kind to its panel and grids in the inspector; SetActionParamObjActive matches

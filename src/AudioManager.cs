@@ -1,9 +1,6 @@
 using UnityEngine;
 using System.Collections.Generic;
-using LotSDK;
 using PathologicalGames;
-using SimpleStateMachineFramework;
-using SimpleStateMachineFramework.Utility;
 using System;
 
 /// <summary>
@@ -511,7 +508,7 @@ public class AudioManager
 	/// 播放剧情对白多声道模式.
 	/// </summary>
 	/// <param name="ids">播放的声音数组.</param>
-	public void PlaySystemAudios (int[] ids)
+	public void PlaySystemAudios (params int[] ids)
 	{
 		// The sequence host is created once and reused. A new call replaces any chain still
 		// running.

@@ -1,8 +1,6 @@
 using System;
 using System.Xml;
 using UnityEngine;
-using GameFramework;
-using UI;
 
 /// <summary>
 /// A handler configured from an XML node; subclasses add their own fields in OnParse and their

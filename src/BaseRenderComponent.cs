@@ -20,7 +20,7 @@ public class BaseRenderComponent : MonoBehaviour
     #endregion
 
     /// <summary>
-    /// Middle is the object itself. Chest and Head may be null if they are not assigned in the
+    /// Foot is the object itself. Chest and Head may be null if they are not assigned in the
     /// Inspector.
     /// </summary>
     public GameObject GetMountPoint(SpriteMountPoint spriteMountPoint)
@@ -29,7 +29,7 @@ public class BaseRenderComponent : MonoBehaviour
         {
             case SpriteMountPoint.Chest:
                 return chestPoint;
-            case SpriteMountPoint.Middle:
+            case SpriteMountPoint.Foot:
                 return this.gameObject;
             case SpriteMountPoint.Head:
                 return headPoint;

@@ -45,7 +45,7 @@ public class DayAndNightSceneData
     /// 保存材质状态
     /// </summary>
     public void Save() {
-        if (changeType == DayAndNightMaterialChangeType.Texture) {
+        if (changeType == DayAndNightMaterialChangeType.ChangeMainTexture) {
             return;
         }
         if (sharedMaterialList.Count > 0 && sharedMaterialList[0] != null) {
@@ -56,7 +56,7 @@ public class DayAndNightSceneData
     /// 重置材质状态
     /// </summary>
     public void Reset() {
-        if (changeType == DayAndNightMaterialChangeType.Texture) {
+        if (changeType == DayAndNightMaterialChangeType.ChangeMainTexture) {
             return;
         }
         for (int i = 0; i < sharedMaterialList.Count; i++) {
@@ -89,7 +89,7 @@ public class DayAndNightSceneData
     /// 改变状态
     /// </summary>
     public void Change(int changeState) {
-        if (changeType == DayAndNightMaterialChangeType.Texture) {
+        if (changeType == DayAndNightMaterialChangeType.ChangeMainTexture) {
             for (int i = 0; i < sharedMaterialList.Count; i++) {
                 for (int j = 0; j < allTextures.Length; j++) {
                     // States form a cycle 0→1→2→0. The material is matched by the name of its
@@ -120,7 +120,7 @@ public class DayAndNightSceneData
     }
 
     public void Update(float percent) {
-        if (changeType == DayAndNightMaterialChangeType.Texture) {
+        if (changeType == DayAndNightMaterialChangeType.ChangeMainTexture) {
             for (int i = 0; i < sharedMaterialList.Count; i++) {
                 sharedMaterialList[i].SetFloat("_LerpValue", Mathf.Clamp(percent, 0, 1));
             }

@@ -73,7 +73,7 @@ public class DeviceUtility : IDevice
         device.Pay(json);
     }
 
-    public string GetServerAddress(string json)
+    public string GetServerAddress(string json = null)
     {
         return device.GetServerAddress(json);
     }

@@ -1,5 +1,4 @@
 using UnityEngine;
-using dataconfig;
 
 /// <summary>
 /// One mailbox row; it shows a title and content, and a claim button only while the reward can be

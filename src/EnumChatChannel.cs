@@ -4,8 +4,13 @@
 public enum EnumChatChannel
 {
     /// <summary>
-    /// Values start at 1, so 0, the default, matches no channel.
+    /// 系统消息（ChatModule.SendMessageToRoom的type 0），也是默认值
     /// </summary>
+    System = 0,
+    /// <summary>
+    /// 发言提示（SendMessageToRoom的type 1），与Identity同值
+    /// </summary>
+    Talk = 1,
     Identity = 1,
     Dead = 2,
     RoomGame = 3,

@@ -4,7 +4,7 @@
 public enum EnumRoomActionType
 {
     /// <summary>
-    /// Values run 1 to 14 with no gaps, so 0, the default, names no action.
+    /// Values run 1 to 15 with no gaps, so 0, the default, names no action.
     /// </summary>
     AddRoom = 1,
     Prepare = 2,
@@ -19,5 +19,6 @@ public enum EnumRoomActionType
     RefreshAllData = 11,
     ViewInfo = 12,
     SendMsg = 13,
-    AddFriend = 14
+    AddFriend = 14,
+    RoomState = 15
 }

@@ -40,5 +40,9 @@ public enum EnumSpriteProperties
     /// <summary>
     /// 位置索引(-1表示此ID没有索引)
     /// </summary>
-    Index
+    Index,
+    /// <summary>
+    /// 精灵标签
+    /// </summary>
+    Tag
 }

@@ -1,7 +1,4 @@
 using UnityEngine;
-using CProtocol;
-using CSharpLua.Templates;
-using Module.Log;
 
 /// <summary>
 /// List cell that shows a friend's icon; base for the richer friend cells.

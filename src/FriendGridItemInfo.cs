@@ -1,6 +1,4 @@
 using UnityEngine;
-using CProtocol;
-using CSharpLua.Templates;
 
 public class FriendGridItemInfo : FriendGridItem
 {

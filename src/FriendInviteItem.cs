@@ -1,6 +1,4 @@
 using UnityEngine;
-using CProtocol;
-using CSharpLua.Templates;
 
 /// <summary>
 /// Friend cell in the invite list, showing status flags and an invite button.

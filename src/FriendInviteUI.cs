@@ -1,8 +1,6 @@
 using UnityEngine;
 using System;
 using System.Collections.Generic;
-using CProtocol;
-using CSharpLua.Templates;
 
 /// <summary>
 /// Popup listing friends to invite into the current room, refreshed whenever friend status changes.

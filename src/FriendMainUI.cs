@@ -1,8 +1,6 @@
 using UnityEngine;
 using System;
 using System.Collections.Generic;
-using CProtocol;
-using CSharpLua.Templates;
 
 /// <summary>
 /// Friend panel in the main UI: a short friend list and a pending-notice marker.

@@ -1,9 +1,6 @@
 using System;
 using System.Collections.Generic;
-using LibNet.Event;
-using LitJson;
 using UnityEngine;
-using UnityEngine.UI;
 public class FriendModule : BaseObject
 {
     public enum ActionId
@@ -468,7 +465,7 @@ public class FriendModule : BaseObject
         else
         {
             oldData = new OldMsgData();
-            oldData.ToUid = data.To;
+            oldData.ToUid = key;
             _mapHistory.Add(key, oldData);
         }
         FriendData frienddata = GetFriend(key);
@@ -684,7 +681,7 @@ public class FriendUnreadData : IReadJsonData
                 break;
             case FriendModule.ActionId.SendConent:
                 Content =Utilities.TryReadJsonString("msg",data);
-                Target = FriendModule.Instance.GetFriend(To);
+                Target = FriendModule.Instance.GetFriend(From);
                 break;
                
         }

@@ -1,6 +1,4 @@
 using UnityEngine;
-using CProtocol;
-using CSharpLua.Templates;
 
 /// <summary>
 /// Friend-list cell that shows either a friend with chat and invite buttons, or a friend request

@@ -1,5 +1,4 @@
 using System.Collections.Generic;
-using proto.puerts;
 using UnityEngine;
 
 public class FriendMyUI : MonoBehaviour

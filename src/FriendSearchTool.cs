@@ -1,5 +1,4 @@
 using System;
-using proto.assist.puerts;
 using UnityEngine;
 
 public class FriendSearchTool : MonoBehaviour

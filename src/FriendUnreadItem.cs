@@ -1,4 +1,3 @@
-using AppDto;
 using UnityEngine;
 
 public class FriendUnreadItem : FriendGridItemInfo

@@ -1,4 +1,3 @@
-using AppDto;
 using System;
 using System.Collections;
 using UnityEngine;
@@ -8,7 +7,7 @@ public class FriendsChatItem : ChatItem{
     public UITexture texBg;
     public bool isMine;
     public Vector3 ItemSize;
-    public Action CallBack;
+    public System.Action CallBack;
     protected override void calculateContent()
     {
         base.calculateContent();

@@ -215,7 +215,7 @@ public class Game : MonoBehaviour, IGame
 
         InitBlackScreenTexture();
 
-        StartCoroutine(SceneLogicManager.Instance.AsyncLoadScene((int)EnumSceneType.LoginScene, null));
+        StartCoroutine(SceneLogicManager.Instance.AsyncLoadScene((int)EnumSceneID.LoginScene, null));
 
         UIManager.Instance.OpenMutexUI(true, EnumUIType.theResourceUpdataUI);
 

@@ -162,7 +162,7 @@ public class GameLanguageHelp
 	public static string GetLangRoomStatus(EnumRoomStatus status)
 	{
 		string lang = string.Empty;
-		if (status == EnumRoomStatus.Wait)
+		if (status == EnumRoomStatus.Waiting)
 		{
 			lang = "等待中";
 		}
@@ -191,7 +191,7 @@ public class GameLanguageHelp
 	public static string GetLangRoomModel(EnumRoomModel type)
 	{
 		string lang = string.Empty;
-		if (type == EnumRoomModel.TuBian)
+		if (type == EnumRoomModel.KillAll)
 		{
 			lang = "屠边局";
 		}
@@ -201,7 +201,7 @@ public class GameLanguageHelp
 	public static string GetLangRoomType(EnumRoomType type)
 	{
 		string lang = string.Empty;
-		if (type == EnumRoomType.NewbieRoom)
+		if (type == EnumRoomType.GreenHands)
 		{
 			lang = "新手";
 		}
@@ -225,7 +225,7 @@ public class GameLanguageHelp
 			case MatchGameType.TwelveRoom:
 				lang = "十二人局";
 				break;
-			case MatchGameType.None:
+			case MatchGameType.All:
 				lang = "全部";
 				break;
 		}

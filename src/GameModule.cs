@@ -326,7 +326,7 @@ public class GameModule : BaseObject
 
 	public void EnterGame()
 	{
-		SceneLogicManager.Instance.ChangeScene(SceneType.Killer, true, true, OnEnterGame);
+		SceneLogicManager.Instance.ChangeScene((int)EnumSceneID.MainScene, true, true, OnEnterGame);
     }
 
 	private void OnEnterGame(object data = null)
@@ -1035,7 +1035,7 @@ public class GameIconNameTools
 	{
 		// Only the Werewolf camp gets the failed corner mark; every other value gets the success
 		// mark.
-		if (res == (int)Camp.Werewolf)
+		if (res == (int)EnumCampType.Werewolf)
 		{
 			return "lrs_ui_failedjiaobiao";
 		}

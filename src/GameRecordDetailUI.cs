@@ -1,4 +1,3 @@
-using proto.puerts;
 using System.Collections.Generic;
 using UnityEngine;
 

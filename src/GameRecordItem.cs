@@ -11,7 +11,7 @@ public class GameRecordItem : MonoBehaviour {
     public GameObject ObjBg;
 
     public void SetGameData(RoleHistoryData data, int idx) {
-        LabTime.text = Utilities.GetTime(data.GameHisData.EndTime).ToString("yyyy.MM.dd hh:mm:ss");
+        LabTime.text = Utilities.GetTime(data.GameHisData.EndTime).ToString("yyyy.MM.dd HH:mm:ss");
 
         GameIdentityData identityData = data.GameHisData.GetIdentityData(PlayerModule.Instance.Role.RoleID);
         SprResult.spriteName = GameIconNameTools.GetResultCamp(data.GameResult);

@@ -63,7 +63,7 @@ public class GridView : UIGrid
 	/// <param name="itemDataList">Item data list.</param>
 	/// <param name="movement">Movement.</param>
     /// <param name="manager">Manager.</param>
-	public IEnumerator InitViewList(List<object> itemDataList, UIScrollView.Movement movement, Component manager,Action<object> action=null,object o=null)
+	public IEnumerator InitViewList(List<object> itemDataList, UIScrollView.Movement movement, Component manager = null,Action<object> action=null,object o=null)
 	{       
         //每次initview应该为空
         superManager = manager;     

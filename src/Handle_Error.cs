@@ -35,7 +35,7 @@ public class Handle_Error : MessageHandleBase
                 // 没有权限为1008错误
                 GameLog.LogCtrl.Debug("errorCode == 1008 || errorCode == 1108");
                 Game.Instance.StopHeartbeat();
-                SceneLogicManager.Instance.ChangeScene(SceneID.SceneId_Lunch, true, true, EnterLoginScene);
+                SceneLogicManager.Instance.ChangeScene((int)EnumSceneID.LoginScene, true, true, EnterLoginScene);
                 return;
             }
             else

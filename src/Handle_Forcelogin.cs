@@ -1,4 +1,3 @@
-using Utils;
 using UnityEngine;
 using GameLog;
 /// <summary>
@@ -43,7 +42,7 @@ public class Handle_ForceLogin : MessageHandleBase
     /// </summary>
     void ConfireHandler(ButtonScript obj, object args, object param1 , object param2)
     {
-        SceneLogicManager.Instance.ChangeScene(SceneID.SceneId_Lunch, true, true, EnterLoginScene);
+        SceneLogicManager.Instance.ChangeScene((int)EnumSceneID.LoginScene, true, true, EnterLoginScene);
     }
 
     /// <summary>

@@ -22,7 +22,7 @@ public class Handle_QuitLogin : MessageHandleBase
             // The heartbeat is stopped before the socket is closed.
             Game.Instance.StopHeartbeat();
             Singleton<GameNet>.Instance.Close();
-            SceneLogicManager.Instance.ChangeScene(SceneID.SceneId_Lunch, true, true, EnterLoginScene);
+            SceneLogicManager.Instance.ChangeScene((int)EnumSceneID.LoginScene, true, true, EnterLoginScene);
         }
     }
 

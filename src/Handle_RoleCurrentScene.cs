@@ -19,13 +19,13 @@ public class Handle_RoleCurrentScene : MessageHandleBase
             // it; if already there it runs at once.
             if (SceneLogicManager.Instance.CurrentScene == null)
             {
-                SceneLogicManager.Instance.ChangeScene(SceneID.SceneId_Killer, false, true, gameModule.RePlayGame, currentScene);
+                SceneLogicManager.Instance.ChangeScene((int)EnumSceneID.MainScene, false, true, gameModule.RePlayGame, currentScene);
             }
             else
             {
-                if (SceneLogicManager.Instance.CurrentScene.CurrentSceneId != SceneID.SceneId_Killer)
+                if (SceneLogicManager.Instance.CurrentScene.CurrentSceneId != (int)EnumSceneID.MainScene)
                 {
-                    SceneLogicManager.Instance.ChangeScene(SceneID.SceneId_Killer, false, true, gameModule.RePlayGame, currentScene);
+                    SceneLogicManager.Instance.ChangeScene((int)EnumSceneID.MainScene, false, true, gameModule.RePlayGame, currentScene);
                 }
                 else
                 {

@@ -37,8 +37,8 @@ public class InCopUI : BaseUI
         // The label's authored text is kept as the prefix so each tick rewrites the label from it
         // instead of appending to an already suffixed string.
         text = label_Text.text;
-        // Here time holds whatever SetUI stored, or 0 if no parameter was passed; it is shown as
-        // e.g. "(15秒)".
+        // OnLoad runs before SetUI, so time is still 0 here; SetUI shows the real value, e.g.
+        // "(15秒)".
         label_Text.text = text +"(" +  time.ToString() + "秒)"; 
 
         base.OnLoad();
@@ -51,6 +51,7 @@ public class InCopUI : BaseUI
             // The first parameter must be a boxed int; any other type throws on this unbox.
             time = (int)uiParams[0];
         }
+        label_Text.text = text + "(" + time.ToString() + "秒)";
 
         base.SetUI(uiParams);
     }

@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using GameData;
 
 /// <summary>
 /// 交互行为
@@ -67,7 +66,7 @@ public class InteractActionModule : BaseObject
                         return;
                 }
             }
-            if (RoomModule.Instance.GetCurrentRoomData != null && RoomModule.Instance.GetCurrentRoomData.Status != EnumRoomStatus.Wait)
+            if (RoomModule.Instance.GetCurrentRoomData != null && RoomModule.Instance.GetCurrentRoomData.Status != EnumRoomStatus.Waiting)
             {
                 UIPanelManager.Instance.OpenMessageTips("游戏过程中不可以使用单人动作", 3.0f);
                 return;

@@ -1,5 +1,4 @@
 using System;
-using TNetSdk;
 using UnityEngine;
 
 public class MessageBox : MonoBehaviour
@@ -13,7 +12,7 @@ public class MessageBox : MonoBehaviour
 
     public UILabel label_Text;
 
-    private Action closeAction;
+    private System.Action closeAction;
 
     public void SetUI(EnumMessageBoxType type)
     {
@@ -72,7 +71,7 @@ public class MessageBox : MonoBehaviour
         UIExtraManager.SetButtonEventHandler(button_Cancle.gameObject, EnumButtonEvent.OnClick, handler, param, 0);
     }
 
-    public void SetCloseAction(Action action)
+    public void SetCloseAction(System.Action action)
     {
         closeAction = action;
     }

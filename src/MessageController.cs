@@ -1,6 +1,4 @@
 using System;
-using GameFramework;
-using XmlConfig;
 using System.Collections.Generic;
 
 /// <summary>
@@ -155,6 +153,16 @@ public class MessageController : Singleton<MessageController>
     public void RemoveAllNotification()
     {
         dicData.Clear();
+    }
+
+    /// <summary>
+    ///通过发送消息通知处理的Monobehavior（无内容）
+    /// </summary>
+    /// <param name="NotificationNames">消息通知类</param>
+    /// <param name="sender">发送者</param>
+    public void SendNotification(string NotificationNames, object sender)
+    {
+        this.SendNotification(new Notification(NotificationNames, sender, null));
     }
 
     /// <summary>

@@ -49,6 +49,40 @@ public class MobileDevice : IDevice
     }
 
     /// <summary>
+    /// 登出
+    /// </summary>
+    public void Logout(string json)
+    {
+        activity.Call("logout", json);
+    }
+
+    /// <summary>
+    /// 支付
+    /// </summary>
+    public void Pay(string json)
+    {
+        activity.Call("pay", json);
+    }
+
+    public string GetVersionName(string json)
+    {
+        return activity.Call<string>("getVersionName", json);
+    }
+
+    public string GetVersionCode(string json)
+    {
+        return activity.Call<string>("getVersionCode", json);
+    }
+
+    /// <summary>
+    /// 退出
+    /// </summary>
+    public void Exit(string json)
+    {
+        activity.Call("exit", json);
+    }
+
+    /// <summary>
     /// 分享
     /// </summary>
     public void ShareGame(ShareObject shareObject)

@@ -168,9 +168,9 @@ public class PlayerHeadInfoItem : MonoBehaviour
     {
         if (roomModule.GetCurrentRoomData != null)
         {
-            // The ready marker shows only while the room is in READY status, so it clears once the
+            // The ready marker shows only while the room is in Ready status, so it clears once the
             // game starts.
-            if (roomModule.GetCurrentRoomData.Status == RoomData.EnumRoomStatus.READY)
+            if (roomModule.GetCurrentRoomData.Status == EnumRoomStatus.Ready)
             {
                 sprite_Ready.gameObject.SetActive(owner.BattlePlayerData.IsReady);
             }

@@ -269,9 +269,9 @@ public class RoomModule : BaseObject
             data.RefreshBaseInfo(roomList[i]);
 
             // On the first page only, a short page (fewer than PAGE_COUNT rooms) drops rooms whose
-            // RoomNum differs from the requested type, unless the type is MGT_None; full pages and
+            // RoomNum differs from the requested type, unless the type is All; full pages and
             // later pages keep every room.
-            if (roomListData.Index == 1 && roomList.Count != PAGE_COUNT && data.RoomNum != roomListData.RoomType && roomListData.RoomType != MatchGameType.MGT_None)
+            if (roomListData.Index == 1 && roomList.Count != PAGE_COUNT && data.RoomNum != roomListData.RoomType && roomListData.RoomType != MatchGameType.All)
             {
                 continue;
             }
@@ -504,7 +504,7 @@ public class RoomModule : BaseObject
             ClearRoomList();
 
         }
-        if (type != MatchGameType.MGT_None)
+        if (type != MatchGameType.All)
         {
             json.AddField("type", (int)type);
         }

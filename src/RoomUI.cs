@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using UnityEngine;
-using SUIFW;
 using System;
 
 public class RoomUI : BaseUI

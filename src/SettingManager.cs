@@ -1,5 +1,4 @@
 using System.Text;
-using GameFramework.Network;
 using UnityEngine;
 /// <summary>
 /// Settings live in PlayerPrefs, keyed by the enum member's name, so renaming an EnumSettingType

@@ -1,4 +1,3 @@
-using EProtocol;
 using System;
 using System.Collections.Generic;
 using UnityEngine;

@@ -1,4 +1,3 @@
-using Framework.Common.XmlSerialize;
 using System.Collections.Generic;
 
 public class ShopData
@@ -63,7 +62,7 @@ public class ShopModule : BaseObject
     {
         Dictionary<int, List<ShopData>> mapData = new Dictionary<int, List<ShopData>>();
 
-        Dictionary<int, ShopPrototype> dic = PrototypeManager.Instance.GetPrototypeTable<ShopPrototype>((int)XmlEntityType.ET_SHOP);
+        Dictionary<int, ShopPrototype> dic = PrototypeManager.Instance.GetPrototypeTable<ShopPrototype>(TableIdDefine.TAB_SHOP);
 
         List<ShopPrototype> allData = new List<ShopPrototype>();
         foreach (var item in dic)

@@ -9,7 +9,7 @@ public class UIExtraManager
     public static void SetButtonEventHandler(
         GameObject button,
         EnumButtonEvent buttonEvent,
-        OnTouchButtonHandler handler, object param1, object param2)
+        OnTouchButtonHandler handler, object param1 = null, object param2 = null)
     {
         var buttonScript = button.GetComponent<ButtonScript>();
         if (buttonScript == null)

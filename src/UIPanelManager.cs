@@ -167,7 +167,7 @@ public class UIPanelManager
     /// <summary>
     /// 打开一个双选框的
     /// </summary>
-    public MessageBox OpenDoubleMessageBox(string str, OnTouchButtonHandler confireHandler, OnTouchButtonHandler cancleHandler,bool isReplace= true)
+    public MessageBox OpenDoubleMessageBox(string str, OnTouchButtonHandler confireHandler, OnTouchButtonHandler cancleHandler = null,bool isReplace= true)
     {
         return OpenMessageBox(EnumMessageBoxType.doubleButton, str, confireHandler, cancleHandler, null, isReplace);
     }
@@ -445,8 +445,13 @@ public class UIPanelManager
     {
         BaseUI baseUI = null;
 
-        foreach (KeyValuePair<EnumUIType, GameObject> item in dicAllOpenUI)
+        // Copied because CloseHandler removes entries during Release; destroyed entries are skipped.
+        foreach (KeyValuePair<EnumUIType, GameObject> item in new List<KeyValuePair<EnumUIType, GameObject>>(dicAllOpenUI))
         { 
+            if (item.Value == null)
+            {
+                continue;
+            }
             baseUI = item.Value.GetComponent<BaseUI>();
 
             if (baseUI != null)

@@ -1,0 +1,21 @@
+// Replacement of the NGUI kit's members that the game calls: UIEventListener (click delegate on an object).
+using UnityEngine;
+
+public class UIEventListener : MonoBehaviour
+{
+	public delegate void VoidDelegate(GameObject go);
+
+	public VoidDelegate onClick;
+
+	void OnClick()
+	{
+		if (onClick != null) onClick(gameObject);
+	}
+
+	public static UIEventListener Get(GameObject go)
+	{
+		UIEventListener listener = go.GetComponent<UIEventListener>();
+		if (listener == null) listener = go.AddComponent<UIEventListener>();
+		return listener;
+	}
+}

@@ -1,0 +1,132 @@
+using System;
+using System.Collections.Generic;
+using SocketIO;
+using UnityEngine;
+using Xunit;
+
+public class FrameworkTests
+{
+    class OrderUI : BaseUI
+    {
+        public List<string> log = new List<string>();
+        public override EnumUIType GetUIType() { return EnumUIType.theInCopUI; }
+        protected override void OnLoad() { log.Add("OnLoad " + State); }
+        protected override void SetUI(params object[] uiParams) { log.Add("SetUI " + uiParams[0]); }
+        protected override void OnLoadData() { log.Add("OnLoadData"); }
+        protected override void OnUpdate(float deltaTime) { log.Add("OnUpdate " + State); }
+        protected override void OnRelease() { log.Add("OnRelease " + State); }
+    }
+
+    class ModuleGame : Game
+    {
+        public void Load(Type type) { LoadModulesData(type); }
+    }
+
+    [Fact]
+    public void BaseUI_runs_OnLoad_SetUI_OnLoadData_then_updates_while_Ready_and_closes_before_release()
+    {
+        PlayerLoop.Reset();
+        OrderUI ui = new GameObject("ui").AddComponent<OrderUI>();
+        ui.SetUIWhenOpening(7);
+        Assert.Equal(new[] { "OnLoad Loading", "SetUI 7" }, ui.log);
+
+        PlayerLoop.Frame(0.1f);
+        PlayerLoop.Frame(0.1f);
+        Assert.Equal(new[] { "OnLoad Loading", "SetUI 7", "OnLoadData", "OnUpdate Ready" }, ui.log.GetRange(0, 4));
+
+        List<EnumObjectState> states = new List<EnumObjectState>();
+        ui.StateChanged += (sender, newState, oldState) => states.Add(newState);
+        ui.Release();
+        PlayerLoop.Frame(0.1f);
+        Assert.Equal("OnRelease Closing", ui.log[ui.log.Count - 1]);
+        Assert.Equal(new[] { EnumObjectState.Closing }, states);
+        Assert.True(ui == null);
+    }
+
+    [Fact]
+    public void A_module_loaded_as_Game_loads_it_is_reachable_until_unregistered()
+    {
+        PlayerLoop.Reset();
+        ModuleManager.Instance.UnRegisterAllModule();
+        GameObject go = new GameObject("Game");
+        go.SetActive(false);
+        go.AddComponent<ModuleGame>().Load(typeof(GameModule));
+
+        Assert.NotNull(ModuleManager.Instance.GetModule<GameModule>());
+        // Release must not call back into UnRegisterModule.
+        ModuleManager.Instance.UnRegisterAllModule();
+        Assert.Null(ModuleManager.Instance.GetModule<GameModule>());
+    }
+
+    [Fact]
+    public void A_notification_reaches_its_listeners_until_removed()
+    {
+        PlayerLoop.Reset();
+        List<Notification> got = new List<Notification>();
+        ControllerHandler handler = n => got.Add(n);
+        MessageController controller = Singleton<MessageController>.Instance;
+        controller.AddNotification("framework_test", handler);
+        controller.SendNotification("framework_test", this);
+        controller.SendNotification("framework_test", this, "c", 3, 4);
+        controller.RemoveNotification("framework_test", handler);
+        controller.SendNotification("framework_test", this);
+
+        Assert.Equal(2, got.Count);
+        Assert.Same(this, got[0].Sender);
+        Assert.Null(got[0].Content);
+        Assert.Equal(4, got[1].GetParam<int>(1));
+    }
+
+    [Theory]
+    [InlineData("OnClick", null, EnumButtonEvent.OnClick)]
+    [InlineData("OnDoubleClick", null, EnumButtonEvent.OnDoubleClick)]
+    [InlineData("OnPress", true, EnumButtonEvent.TouchDown)]
+    [InlineData("OnPress", false, EnumButtonEvent.TouchUp)]
+    public void An_NGUI_message_reaches_the_button_handler_with_its_parameters(string message, object arg, EnumButtonEvent buttonEvent)
+    {
+        PlayerLoop.Reset();
+        GameObject button = new GameObject("Btn");
+        object[] got = null;
+        UIExtraManager.SetButtonEventHandler(button, buttonEvent, (obj, args, p1, p2) => got = new object[] { obj, p1, p2 }, "p1", 2);
+        UICamera.Notify(button, message, arg);
+
+        Assert.Equal(new object[] { button.GetComponent<ButtonScript>(), "p1", 2 }, got);
+    }
+
+    [Fact]
+    public void GameBegin_builds_a_role_sprite_per_battle_player()
+    {
+        PlayerLoop.Reset();
+        GameObject gameObject = new GameObject("Game");
+        gameObject.SetActive(false);
+        Game game = gameObject.AddComponent<Game>();
+        game.mainUICamera = new GameObject("UI Root").AddComponent<UICamera>();
+        game.uiCameraUpBlur = new GameObject("UI Root Blur").AddComponent<UICamera>();
+        gameObject.SetActive(true);
+        PlayerLoop.Frame(0.1f);
+
+        // The main scene's content: its SceneRender, kept through the scene load.
+        SceneRender render = new GameObject("SceneRender").AddComponent<SceneRender>();
+        render.playerPositionGroupPoint = new GameObject("players");
+        render.mainSceneGroup = new SceneGroup { focusCamera = new GameObject("main").AddComponent<Camera>() };
+        render.loginSceneGroup = new SceneGroup { focusCamera = new GameObject("login").AddComponent<Camera>() };
+        UnityEngine.Object.DontDestroyOnLoad(render.gameObject);
+        SceneLogicManager.Instance.ChangeScene((int)EnumSceneID.MainScene, false);
+        PlayerLoop.Frame(0.1f);
+        PlayerLoop.Frame(0.1f);
+
+        PlayerModule.Instance.UpdateRoleInfo(new JSONObject("{\"roleBase\":{\"roleID\":11,\"figure\":1100000,\"name\":\"a\"}}"));
+        string role = "{{\"index\":{0},\"roleBase\":{{\"roleID\":{1},\"figure\":1100000,\"name\":\"p{0}\"}}}}";
+        JSONObject data = new JSONObject("{\"identity\":1,\"roomID\":5,\"roomRoles\":["
+            + string.Format(role, 1, 11) + "," + string.Format(role, 2, 12) + "]}");
+        Factory_CreateMessage.Instance.CreateNetMessage(MessageID.GameBegin).HandleMessage(new SocketIOEvent("msg", data));
+        PlayerLoop.Frame(0.1f);
+
+        KillerScene scene = SceneLogicManager.Instance.CurrentScene as KillerScene;
+        Assert.Equal(11, (scene.GetSpriteByIndex(1) as RoleSprite).BattlePlayerData.RoleID);
+        Assert.Equal(12, (scene.GetSpriteByIndex(2) as RoleSprite).BattlePlayerData.RoleID);
+        Assert.Null(scene.GetSpriteByIndex(3));
+        scene.GameOver();
+        Assert.Null(scene.GetSpriteByIndex(1));
+    }
+}
