@@ -44,6 +44,8 @@ public static class Program
 			if (rest > 0)
 				Thread.Sleep(rest);
 		}
+		// The socket and HTTP threads are foreground threads: end them with the player.
+		Environment.Exit(0);
 		return 0;
 	}
 

@@ -15,6 +15,9 @@ public class KillerScene : BaseScene
     public void GameBegin(bool reconnect = false)
     {
         ReleaseSprites();
+        // 场景没有SceneRender（3D场景未加载）时没有可摆放角色的地方
+        if (sceneRender == null)
+            return;
         GameModule gameModule = ModuleManager.Instance.GetModule<GameModule>();
         for (int i = 0; i < gameModule.BattlePlayers.Count; i++)
         {
@@ -31,7 +34,8 @@ public class KillerScene : BaseScene
     public void GameEnd()
     {
         ReleaseSprites();
-        sceneRender.ShowLoginScene();
+        if (sceneRender != null)
+            sceneRender.ShowLoginScene();
     }
 
     /// <summary>
