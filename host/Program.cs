@@ -13,7 +13,7 @@ using UnityEngine;
 
 public static class Program
 {
-	public const string Version = "1.0.0";
+	public const string Version = "1.0.1";
 	const float FrameTime = 1f / 30f;
 
 	static readonly BlockingCollection<string> commands = new BlockingCollection<string>();

@@ -84,6 +84,8 @@ public class ResourceUpdataUI : BaseUI
             m_module.loginInfo = LoginInfo;
         }
 
+        // Closes a box left from an earlier attempt before the version result is shown.
+        UIPanelManager.Instance.CloseMessageBox(false);
         if (CheckVersion())
         {
             UIManager.Instance.OpenMutexUI(true, EnumUIType.theRegisterUI);
@@ -92,8 +94,6 @@ public class ResourceUpdataUI : BaseUI
         {
             UIPanelManager.Instance.OpenMessageBox("您的版本过低,无法进行游戏", ConfireHandler,true);
         }
-        // Closes any open message box after the version result has been shown.
-        UIPanelManager.Instance.CloseMessageBox(false);
     }
 
     

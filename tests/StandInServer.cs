@@ -1,0 +1,69 @@
+using System;
+using System.Collections.Generic;
+using System.Diagnostics;
+using System.IO;
+using System.Net;
+using System.Net.Sockets;
+using System.Threading;
+using UnityEngine;
+
+/// <summary>The stand-in game server (stubs/GameServer) on a free loopback port, for a test's life.</summary>
+sealed class StandInServer : IDisposable
+{
+	public readonly int Port;
+	readonly List<string> output = new List<string>();
+	readonly System.Diagnostics.Process node;
+	readonly string replies;
+
+	public static string Dir()
+	{
+		for (string dir = AppContext.BaseDirectory; dir != null; dir = Path.GetDirectoryName(dir))
+			if (File.Exists(Path.Combine(dir, "stubs", "GameServer", "server.js")))
+				return Path.Combine(dir, "stubs", "GameServer");
+		throw new DirectoryNotFoundException("stubs/GameServer");
+	}
+
+	public StandInServer(string repliesJson)
+	{
+		replies = Path.GetTempFileName();
+		File.WriteAllText(replies, repliesJson);
+		TcpListener probe = new TcpListener(IPAddress.Loopback, 0);
+		probe.Start();
+		Port = ((IPEndPoint)probe.LocalEndpoint).Port;
+		probe.Stop();
+		node = new System.Diagnostics.Process { StartInfo = new ProcessStartInfo("node") { RedirectStandardOutput = true, UseShellExecute = false } };
+		node.StartInfo.ArgumentList.Add(Path.Combine(Dir(), "server.js"));
+		node.StartInfo.ArgumentList.Add(replies);
+		node.StartInfo.ArgumentList.Add(Port.ToString());
+		node.OutputDataReceived += (sender, e) => { if (e.Data != null) lock (output) output.Add(e.Data); };
+		node.Start();
+		node.BeginOutputReadLine();
+		if (!RunFrames(() => Output.Count > 0))
+			throw new TimeoutException("the stand-in server did not start");
+	}
+
+	/// <summary>What the server printed, a line each.</summary>
+	public List<string> Output
+	{
+		get { lock (output) return new List<string>(output); }
+	}
+
+	/// <summary>Runs frames in real time until the condition holds, five seconds at most.</summary>
+	public static bool RunFrames(Func<bool> until)
+	{
+		Stopwatch clock = Stopwatch.StartNew();
+		while (!until() && clock.Elapsed.TotalSeconds < 5)
+		{
+			PlayerLoop.Frame(0.02f);
+			Thread.Sleep(20);
+		}
+		return until();
+	}
+
+	public void Dispose()
+	{
+		node.Kill();
+		node.WaitForExit();
+		File.Delete(replies);
+	}
+}
