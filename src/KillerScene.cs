@@ -9,33 +9,36 @@ public class KillerScene : BaseScene
     }
 
     /// <summary>
-    /// 游戏开始：为每个对战玩家创建角色精灵，显示主场景
+    /// 游戏开始：为每个对战玩家创建角色精灵，显示主场景，打开房间界面
     /// </summary>
     /// <param name="reconnect">是否断线重连</param>
     public void GameBegin(bool reconnect = false)
     {
         ReleaseSprites();
         // 场景没有SceneRender（3D场景未加载）时没有可摆放角色的地方
-        if (sceneRender == null)
-            return;
-        GameModule gameModule = ModuleManager.Instance.GetModule<GameModule>();
-        for (int i = 0; i < gameModule.BattlePlayers.Count; i++)
+        if (sceneRender != null)
         {
-            RoleSprite sprite = new RoleSprite(gameModule.BattlePlayers[i]) { CurrentScene = this };
-            sprite.Load();
-            AddSprite(sprite);
+            GameModule gameModule = ModuleManager.Instance.GetModule<GameModule>();
+            for (int i = 0; i < gameModule.BattlePlayers.Count; i++)
+            {
+                RoleSprite sprite = new RoleSprite(gameModule.BattlePlayers[i]) { CurrentScene = this };
+                sprite.Load();
+                AddSprite(sprite);
+            }
+            sceneRender.ShowMainScene();
         }
-        sceneRender.ShowMainScene();
+        UIManager.Instance.OpenMutexUI(true, EnumUIType.theRoomUI, reconnect);
     }
 
     /// <summary>
-    /// 离开游戏：释放角色精灵，回到大厅场景
+    /// 离开游戏：释放角色精灵，回到大厅场景和大厅界面
     /// </summary>
     public void GameEnd()
     {
         ReleaseSprites();
         if (sceneRender != null)
             sceneRender.ShowLoginScene();
+        UIManager.Instance.OpenMutexUI(true, EnumUIType.theMainUI);
     }
 
     /// <summary>

@@ -94,7 +94,7 @@ public class FrameworkTests
     }
 
     [Fact]
-    public void GameBegin_builds_a_role_sprite_per_battle_player()
+    public void GameBegin_builds_a_role_sprite_per_battle_player_and_opens_the_room()
     {
         PlayerLoop.Reset();
         GameObject gameObject = new GameObject("Game");
@@ -126,6 +126,8 @@ public class FrameworkTests
         Assert.Equal(11, (scene.GetSpriteByIndex(1) as RoleSprite).BattlePlayerData.RoleID);
         Assert.Equal(12, (scene.GetSpriteByIndex(2) as RoleSprite).BattlePlayerData.RoleID);
         Assert.Null(scene.GetSpriteByIndex(3));
+        PlayerLoop.Frame(0.1f);
+        Assert.NotNull(UIManager.Instance.GetUI<RoomUI>(EnumUIType.theRoomUI));
         scene.GameOver();
         Assert.Null(scene.GetSpriteByIndex(1));
     }
