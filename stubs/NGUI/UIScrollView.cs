@@ -90,15 +90,26 @@ public class UIFollowTarget : MonoBehaviour
 
 public class UITextList : MonoBehaviour
 {
+	// The label the paragraphs are shown on, one a line.
+	public UILabel textLabel;
+
 	List<string> mParagraphs = new List<string>();
 
 	public void Add(string text)
 	{
 		mParagraphs.Add(text);
+		Rebuild();
 	}
 
 	public void Clear()
 	{
 		mParagraphs.Clear();
+		Rebuild();
+	}
+
+	void Rebuild()
+	{
+		if (textLabel != null)
+			textLabel.text = string.Join("\n", mParagraphs);
 	}
 }
