@@ -326,6 +326,7 @@ public class GameModule : BaseObject
 
 	public void EnterGame()
 	{
+		Game.Instance.StartHeartbeat();
 		SceneLogicManager.Instance.ChangeScene((int)EnumSceneID.MainScene, true, true, OnEnterGame);
     }
 

@@ -79,4 +79,34 @@ public class MatchTests
 		Assert.Equal("5", result.LabExp.text);
 		Assert.Equal("1 a 村民\n2 b 狼人\n", result.LabPlayers.text);
 	}
+
+	/// <summary>
+	/// Staying connected (J24): entering the game starts the heartbeat, which sends the role id
+	/// at once and every heart_beat seconds.
+	/// </summary>
+	[Fact]
+	public void EnteringTheGameStartsTheHeartbeat()
+	{
+		PlayerLoop.Reset();
+		Program.Boot();
+		PlayerLoop.Frame(0.02f);
+		using (StandInServer server = new StandInServer("{}"))
+		{
+			Singleton<GameNet>.Instance.OnInit();
+			Singleton<GameNet>.Instance.Connect("ws://127.0.0.1:" + server.Port + "/socket.io/?EIO=4&transport=websocket");
+			Assert.True(StandInServer.RunFrames(() => Singleton<GameNet>.Instance.IsConnected));
+			try
+			{
+				SetRole(new JSONObject("{\"roleBase\": {\"roleID\": 31, \"name\": \"a\"}}"));
+				ModuleManager.Instance.GetModule<PlayerModule>().loginInfo.heartBeat = 1;
+				ModuleManager.Instance.GetModule<GameModule>().EnterGame();
+				Assert.True(StandInServer.RunFrames(() => server.Output.FindAll(line => line == "recv msg {\"roleID\":31,\"t\":1}").Count == 2));
+			}
+			finally
+			{
+				Game.Instance.StopHeartbeat();
+				Singleton<GameNet>.Instance.Close();
+			}
+		}
+	}
 }
