@@ -11,6 +11,14 @@ public class MatchTests
 		PlayerLoop.Frame(0.02f);
 	}
 
+	/// <summary>The game's socket connected to the stand-in server, as RegisterUI connects it.</summary>
+	static void Connect(StandInServer server)
+	{
+		Singleton<GameNet>.Instance.OnInit();
+		Singleton<GameNet>.Instance.Connect("ws://127.0.0.1:" + server.Port + "/socket.io/?EIO=4&transport=websocket");
+		Assert.True(StandInServer.RunFrames(() => Singleton<GameNet>.Instance.IsConnected));
+	}
+
 	static void SetRole(JSONObject roleBase)
 	{
 		PlayerModule player = ModuleManager.Instance.GetModule<PlayerModule>();
@@ -31,9 +39,7 @@ public class MatchTests
 		PlayerLoop.Frame(0.02f);
 		using (StandInServer server = new StandInServer("{\"3000\": [{\"t\": 3000, \"isUp\": 1, \"qt\": -1}]}"))
 		{
-			Singleton<GameNet>.Instance.OnInit();
-			Singleton<GameNet>.Instance.Connect("ws://127.0.0.1:" + server.Port + "/socket.io/?EIO=4&transport=websocket");
-			Assert.True(StandInServer.RunFrames(() => Singleton<GameNet>.Instance.IsConnected));
+			Connect(server);
 			try
 			{
 				Handle(MessageID.MatchGame, "{\"isUp\": 1, \"banTime\": 0, \"qt\": 9}");
@@ -92,9 +98,7 @@ public class MatchTests
 		PlayerLoop.Frame(0.02f);
 		using (StandInServer server = new StandInServer("{}"))
 		{
-			Singleton<GameNet>.Instance.OnInit();
-			Singleton<GameNet>.Instance.Connect("ws://127.0.0.1:" + server.Port + "/socket.io/?EIO=4&transport=websocket");
-			Assert.True(StandInServer.RunFrames(() => Singleton<GameNet>.Instance.IsConnected));
+			Connect(server);
 			try
 			{
 				SetRole(new JSONObject("{\"roleBase\": {\"roleID\": 31, \"name\": \"a\"}}"));

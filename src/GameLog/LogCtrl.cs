@@ -23,23 +23,5 @@ namespace GameLog
             if (IsPrint(LogType.Info))
                 UnityEngine.Debug.Log(message);
         }
-
-        public static void Warn(string message)
-        {
-            if (IsPrint(LogType.Warn))
-                UnityEngine.Debug.LogWarning(message);
-        }
-
-        public static void Error(string message)
-        {
-            if (IsPrint(LogType.Error))
-                UnityEngine.Debug.LogError(message);
-        }
-
-        public static void Assert(string message)
-        {
-            if (IsPrint(LogType.Assert))
-                UnityEngine.Debug.LogError(message);
-        }
     }
 }
