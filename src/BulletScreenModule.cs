@@ -61,12 +61,14 @@ public class BulletScreenModule : BaseObject
     public bool IsBuyTip { get; set; }
 
     /// <summary>
-    /// 各组所选项在该组列表中的位置，默认第一项
+    /// 各组所选项在该组列表中的位置（下标为 EnumType），默认第一项
     /// </summary>
-    public int IndexModel { get; set; }
-    public int IndexTime { get; set; }
-    public int IndexColor { get; set; }
-    public int IndexSize { get; set; }
+    private int[] selectIndexes = new int[4];
+
+    public int IndexModel { set { selectIndexes[(int)EnumType.ShowModel] = value; } }
+    public int IndexTime { set { selectIndexes[(int)EnumType.ShowTime] = value; } }
+    public int IndexColor { set { selectIndexes[(int)EnumType.TxtColor] = value; } }
+    public int IndexSize { set { selectIndexes[(int)EnumType.TxtSize] = value; } }
 
     /// <summary>
     /// 所选各项需要的金币
@@ -99,7 +101,7 @@ public class BulletScreenModule : BaseObject
     public BarragePrototype GetSelect(int type)
     {
         List<BarragePrototype> list = GetBulletScreenForTypes((EnumType)type);
-        int index = GetIndex((EnumType)type);
+        int index = selectIndexes[type];
         if (index < list.Count)
         {
             return list[index];
@@ -109,38 +111,8 @@ public class BulletScreenModule : BaseObject
 
     public void SelectBullectType(BarragePrototype data)
     {
-        int index = GetBulletScreenForTypes((EnumType)data.itemType).IndexOf(data);
-        switch ((EnumType)data.itemType)
-        {
-            case EnumType.ShowModel:
-                IndexModel = index;
-                break;
-            case EnumType.ShowTime:
-                IndexTime = index;
-                break;
-            case EnumType.TxtColor:
-                IndexColor = index;
-                break;
-            case EnumType.TxtSize:
-                IndexSize = index;
-                break;
-        }
+        selectIndexes[data.itemType] = GetBulletScreenForTypes((EnumType)data.itemType).IndexOf(data);
         Singleton<MessageController>.Instance.SendNotification("game_bullet_screen_money", this);
-    }
-
-    private int GetIndex(EnumType type)
-    {
-        switch (type)
-        {
-            case EnumType.ShowModel:
-                return IndexModel;
-            case EnumType.ShowTime:
-                return IndexTime;
-            case EnumType.TxtColor:
-                return IndexColor;
-            default:
-                return IndexSize;
-        }
     }
 
     private int GetNeedMoney(EnumMoneyType coinType)
