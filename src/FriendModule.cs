@@ -440,7 +440,6 @@ public class FriendModule : BaseObject
     {
         FriendUnreadData unreadData = (param1 as FriendUnreadData);
         SendMsgAgrOrRef(ActionId.Agree, unreadData.Target.RoleID,unreadData.Id);
-        RemoveUnread(unreadData.Id, ActionId.Additon);
         Singleton<MessageController>.Instance.SendNotification("friend_unread", this);
     }
     protected void BtnConfire_MsgCancel(ButtonScript obj, object args, object param1, object param2)

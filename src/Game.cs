@@ -359,14 +359,17 @@ public class Game : MonoBehaviour, IGame
 
         heartbeatCount++;
         // Every third send, at counts 3, 6 and 9, a disconnect box opens and is counted. Past 8
-        // boxes, a box that quits on confirm is opened as well.
+        // boxes, a box that quits on confirm is opened instead.
         if (heartbeatCount % 3 == 0)
         {
             if (disconnectMessageBoxNum > 8)
             {
                 UIPanelManager.Instance.OpenMessageBox("重试测试过多,请返回检查网络", ConfireHandler, true);
             }
-            UIPanelManager.Instance.OpenMessageBox("网络连接已断开,请检查网络", true);
+            else
+            {
+                UIPanelManager.Instance.OpenMessageBox("网络连接已断开,请检查网络", true);
+            }
             disconnectMessageBoxNum++;
         }
 

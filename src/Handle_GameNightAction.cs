@@ -6,8 +6,7 @@ using SocketIO;
 public class Handle_GameNightAction : MessageHandleBase
 {
     /// <summary>
-    /// Handles a night-action broadcast. Steps outside 0 to 6 are ignored, so the NIGHT_TYPE_7 case
-    /// below is never reached.
+    /// Handles a night-action broadcast. Steps outside 0 to 7 are ignored.
     /// </summary>
     public override void HandleMessage(SocketIOEvent callback)
     {
@@ -43,8 +42,7 @@ public class Handle_GameNightAction : MessageHandleBase
             res.GetField(ref playerindex, "index");
         }
 
-        // The upper bound cuts off NIGHT_TYPE_7, so the guard-confirmation message is never shown.
-        if (stepID >= 0 && stepID <= 6)
+        if (stepID >= 0 && stepID <= 7)
         {
             GameModule gameModule = ModuleManager.Instance.GetModule<GameModule>();
             ChatModule chatModule = ModuleManager.Instance.GetModule<ChatModule>();

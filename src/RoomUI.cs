@@ -288,7 +288,7 @@ public class RoomUI : BaseUI
             }
             // Called with null. GameBegin does not read its argument.
             GameBegin(null);       // 刷新角色状态。
-            RefreshRoomStatus(EnumRoomStatus.Ready);
+            RefreshRoomStatus(roomModule.GetCurrentRoomData != null ? roomModule.GetCurrentRoomData.Status : EnumRoomStatus.Night);
             if (RoomModule.Instance.CanUseRoom())
             {
                 toggle_Identity.gameObject.SetActive(true);
@@ -1274,9 +1274,9 @@ public class RoomUI : BaseUI
     /// <param name="status"></param>
     private void RefreshRoomStatus(EnumRoomStatus status)
     {
-        // Any status other than Ready counts as in game: the setting button and waiting panel are
-        // hidden, and the channels follow identity and life.
-        if (status != EnumRoomStatus.Ready)
+        // Any status other than Ready or Waiting counts as in game: the setting button and waiting
+        // panel are hidden, and the channels follow identity and life.
+        if (status != EnumRoomStatus.Ready && status != EnumRoomStatus.Waiting)
         {
             NGUITools.SetActive(BtnSetting.gameObject, false);
             NGUITools.SetActive(ObjStatusWait, false);
