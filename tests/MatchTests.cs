@@ -1,31 +1,8 @@
-using SocketIO;
 using UnityEngine;
 using Xunit;
 
 public class MatchTests
 {
-	static void Handle(MessageID id, string json)
-	{
-		Factory_CreateMessage.Instance.CreateNetMessage(id).HandleMessage(new SocketIOEvent("msg", new JSONObject(json)));
-		PlayerLoop.Frame(0.02f);
-		PlayerLoop.Frame(0.02f);
-	}
-
-	/// <summary>The game's socket connected to the stand-in server, as RegisterUI connects it.</summary>
-	static void Connect(StandInServer server)
-	{
-		Singleton<GameNet>.Instance.OnInit();
-		Singleton<GameNet>.Instance.Connect("ws://127.0.0.1:" + server.Port + "/socket.io/?EIO=4&transport=websocket");
-		Assert.True(StandInServer.RunFrames(() => Singleton<GameNet>.Instance.IsConnected));
-	}
-
-	static void SetRole(JSONObject roleBase)
-	{
-		PlayerModule player = ModuleManager.Instance.GetModule<PlayerModule>();
-		player.loginInfo = new LoginInfo();
-		player.UpdateRoleInfo(roleBase);
-	}
-
 	/// <summary>
 	/// Quick match (J8): the wait screen opens on the match reply and its cancel asks the server to
 	/// cancel, whose qt -1 answer closes it; a match found opens the ready screen, whose button
@@ -39,17 +16,17 @@ public class MatchTests
 		PlayerLoop.Frame(0.02f);
 		using (StandInServer server = new StandInServer("{\"3000\": [{\"t\": 3000, \"isUp\": 1, \"qt\": -1}]}"))
 		{
-			Connect(server);
+			server.Connect();
 			try
 			{
-				Handle(MessageID.MatchGame, "{\"isUp\": 1, \"banTime\": 0, \"qt\": 9}");
+				StandInServer.Handle(MessageID.MatchGame, "{\"isUp\": 1, \"banTime\": 0, \"qt\": 9}");
 				MatchWaitUI wait = UIManager.Instance.GetUI<MatchWaitUI>(EnumUIType.theMatchWaitUI);
 				UICamera.Notify(wait.BtnCancel.gameObject, "OnClick", null);
 				Assert.True(StandInServer.RunFrames(() => wait == null));
 				Assert.Contains("recv msg {\"qt\":-1,\"t\":3000}", server.Output);
 
-				SetRole(new JSONObject("{\"roleBase\": {\"roleID\": 31, \"name\": \"a\"}}"));
-				Handle(MessageID.MatchSuccess, "{\"rd\": 5, \"type\": 9, \"roles\": [{\"index\": 1, \"roleBase\": {\"roleID\": 31, \"name\": \"a\"}}]}");
+				StandInServer.SetRole(new JSONObject("{\"roleBase\": {\"roleID\": 31, \"name\": \"a\"}}"));
+				StandInServer.Handle(MessageID.MatchSuccess, "{\"rd\": 5, \"type\": 9, \"roles\": [{\"index\": 1, \"roleBase\": {\"roleID\": 31, \"name\": \"a\"}}]}");
 				GameReadyUI ready = UIManager.Instance.GetUI<GameReadyUI>(EnumUIType.theGameReadyUI);
 				UICamera.Notify(ready.BtnReady.gameObject, "OnClick", null);
 				Assert.True(StandInServer.RunFrames(() => server.Output.Contains("recv msg {\"rd\":5,\"t\":3001}")));
@@ -74,11 +51,11 @@ public class MatchTests
 		SceneLogicManager.Instance.ChangeScene((int)EnumSceneID.MainScene, false);
 		PlayerLoop.Frame(0.02f);
 		PlayerLoop.Frame(0.02f);
-		SetRole(new JSONObject("{\"roleBase\": {\"roleID\": 31, \"name\": \"a\"}}"));
-		Handle(MessageID.GameBegin, "{\"identity\": 1, \"roomID\": 5, \"roomRoles\": [{\"index\": 1, \"roleBase\": {\"roleID\": 31, \"name\": \"a\"}},"
+		StandInServer.SetRole(new JSONObject("{\"roleBase\": {\"roleID\": 31, \"name\": \"a\"}}"));
+		StandInServer.Handle(MessageID.GameBegin, "{\"identity\": 1, \"roomID\": 5, \"roomRoles\": [{\"index\": 1, \"roleBase\": {\"roleID\": 31, \"name\": \"a\"}},"
 			+ " {\"index\": 2, \"roleBase\": {\"roleID\": 32, \"name\": \"b\"}}]}");
 
-		Handle(MessageID.GameResult, "{\"result\": 1, \"time\": 300, \"addCoin\": 10, \"addExp\": 5, \"role01\": [1], \"role02\": [2]}");
+		StandInServer.Handle(MessageID.GameResult, "{\"result\": 1, \"time\": 300, \"addCoin\": 10, \"addExp\": 5, \"role01\": [1], \"role02\": [2]}");
 
 		BattleResultUI result = UIManager.Instance.GetUI<BattleResultUI>(EnumUIType.theBattleResultUI);
 		Assert.Equal("10", result.LabCoin.text);
@@ -98,10 +75,10 @@ public class MatchTests
 		PlayerLoop.Frame(0.02f);
 		using (StandInServer server = new StandInServer("{}"))
 		{
-			Connect(server);
+			server.Connect();
 			try
 			{
-				SetRole(new JSONObject("{\"roleBase\": {\"roleID\": 31, \"name\": \"a\"}}"));
+				StandInServer.SetRole(new JSONObject("{\"roleBase\": {\"roleID\": 31, \"name\": \"a\"}}"));
 				ModuleManager.Instance.GetModule<PlayerModule>().loginInfo.heartBeat = 1;
 				ModuleManager.Instance.GetModule<GameModule>().EnterGame();
 				Assert.True(StandInServer.RunFrames(() => server.Output.FindAll(line => line == "recv msg {\"roleID\":31,\"t\":1}").Count == 2));

@@ -5,7 +5,9 @@ using System.IO;
 using System.Net;
 using System.Net.Sockets;
 using System.Threading;
+using SocketIO;
 using UnityEngine;
+using Xunit;
 
 /// <summary>The stand-in game server (stubs/GameServer) on a free loopback port, for a test's life.</summary>
 sealed class StandInServer : IDisposable
@@ -58,6 +60,30 @@ sealed class StandInServer : IDisposable
 			Thread.Sleep(20);
 		}
 		return until();
+	}
+
+	/// <summary>A server message handed to its handler as the socket hands it, then two frames.</summary>
+	public static void Handle(MessageID id, string json)
+	{
+		Factory_CreateMessage.Instance.CreateNetMessage(id).HandleMessage(new SocketIOEvent("msg", new JSONObject(json)));
+		PlayerLoop.Frame(0.02f);
+		PlayerLoop.Frame(0.02f);
+	}
+
+	/// <summary>The game's socket connected to this server, as RegisterUI connects it.</summary>
+	public void Connect()
+	{
+		Singleton<GameNet>.Instance.OnInit();
+		Singleton<GameNet>.Instance.Connect("ws://127.0.0.1:" + Port + "/socket.io/?EIO=4&transport=websocket");
+		Assert.True(StandInServer.RunFrames(() => Singleton<GameNet>.Instance.IsConnected));
+	}
+
+	/// <summary>The logged-in role, as Login sets it.</summary>
+	public static void SetRole(JSONObject roleBase)
+	{
+		PlayerModule player = ModuleManager.Instance.GetModule<PlayerModule>();
+		player.loginInfo = new LoginInfo();
+		player.UpdateRoleInfo(roleBase);
 	}
 
 	public void Dispose()
