@@ -2,7 +2,7 @@
 // (the Game object with its inspector values, the UI cameras), runs the player loop in real time
 // and reads typed commands on standard input, one a line:
 //   click <path> | type <path> <text> | key <KeyCode> | wait <seconds> | show | quit
-// A path names an object from the UI root, e.g. Panel_account/BtnLogin.
+// A path names an object from the UI root, e.g. Panel_account/BtnLogin; Name[k] is the k-th of that name, from 1.
 using System;
 using System.Collections.Concurrent;
 using System.Diagnostics;
@@ -39,7 +39,7 @@ public static class Program
 			while (PlayerLoop.Running && clock.Elapsed.TotalSeconds >= waitUntil && commands.TryTake(out string command))
 				waitUntil = clock.Elapsed.TotalSeconds + Run(command.Trim());
 			if (commands.IsCompleted && clock.Elapsed.TotalSeconds >= waitUntil)
-				break;
+				Application.Quit();
 			int rest = (int)((start + FrameTime - clock.Elapsed.TotalSeconds) * 1000);
 			if (rest > 0)
 				Thread.Sleep(rest);
@@ -101,8 +101,16 @@ public static class Program
 			case "type":
 				GameObject field = Find(parts[1]);
 				UIInput input = field == null ? null : field.GetComponentInChildren<UIInput>();
+				UIProgressBar slider = field == null ? null : field.GetComponentInChildren<UIProgressBar>();
+				UIPopupList popup = field == null ? null : field.GetComponentInChildren<UIPopupList>();
 				if (input != null)
 					input.value = parts.Length > 2 ? parts[2] : "";
+				else if (slider != null)
+					slider.value = float.Parse(parts[2], CultureInfo.InvariantCulture);
+				else if (popup != null && parts.Length > 2 && popup.items.Contains(parts[2]))
+					popup.value = parts[2];
+				else if (popup != null)
+					Console.WriteLine("the list at " + parts[1] + " offers " + string.Join(", ", popup.items));
 				else if (field != null)
 					Console.WriteLine("no input at " + parts[1]);
 				return 0;
@@ -138,11 +146,17 @@ public static class Program
 		Transform current = UIRoot;
 		foreach (string part in path.Split('/'))
 		{
+			int open = part.IndexOf('[');
+			int k = open > 0 && part.EndsWith("]") ? int.Parse(part.Substring(open + 1, part.Length - open - 2)) : 0;
+			string name = k > 0 ? part.Substring(0, open) : part;
 			Transform next = null;
-			for (int i = current.childCount - 1; i >= 0 && next == null; i--)
+			for (int i = 0, seen = 0; i < current.childCount && k > 0 && next == null; i++)
+				if (NameIs(current.GetChild(i), name) && ++seen == k)
+					next = current.GetChild(i);
+			for (int i = current.childCount - 1; i >= 0 && k == 0 && next == null; i--)
 				if (NameIs(current.GetChild(i), part) && current.GetChild(i).gameObject.activeInHierarchy)
 					next = current.GetChild(i);
-			for (int i = current.childCount - 1; i >= 0 && next == null; i--)
+			for (int i = current.childCount - 1; i >= 0 && k == 0 && next == null; i--)
 				if (NameIs(current.GetChild(i), part))
 					next = current.GetChild(i);
 			if (next == null)
@@ -179,6 +193,12 @@ public static class Program
 		UIInput input = t.GetComponent<UIInput>();
 		if (input != null)
 			line.Append("  input=\"").Append(input.value).Append('"');
+		UIProgressBar slider = t.GetComponent<UIProgressBar>();
+		if (slider != null)
+			line.Append("  value=").Append(slider.value.ToString(CultureInfo.InvariantCulture));
+		UIPopupList popup = t.GetComponent<UIPopupList>();
+		if (popup != null)
+			line.Append("  selected=\"").Append(popup.value).Append('"');
 		UIButton button = t.GetComponent<UIButton>();
 		if (button != null && !button.isEnabled)
 			line.Append("  (disabled)");

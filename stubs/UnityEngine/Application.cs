@@ -48,8 +48,10 @@ namespace UnityEngine
 			PlayerPrefs.ResetMemory();
 		}
 
+		// As the player does on quit, PlayerPrefs are saved.
 		public static void Quit()
 		{
+			PlayerPrefs.Save();
 			World.s_Running = false;
 		}
 
