@@ -4,11 +4,12 @@ using UnityEngine;
 /// <summary>
 /// 房间列表（主界面的房间页 Panel_RoomListUI）
 /// 列表由 "room_list" 刷新：所有已取到的页的房间，最后一页后面还有房间时加一个下一页号，
-/// RoomListItem 显示到它时调用 SendMsgGetRoomList 取那一页
+/// RoomListItem 显示到它时调用 SendMsgGetRoomList 取那一页；创建按钮打开没有房间数据的创建房间界面
 /// </summary>
 public class RoomListUI : BaseUI
 {
     public GridView GridRooms;
+    public UIButton BtnCreate;
 
     GameObject _prefabRoom;
     GameObject _prefabIdentity;
@@ -26,6 +27,7 @@ public class RoomListUI : BaseUI
         _prefabRoom = ResourcesManager.Instance.ResourcesLoad("Prefabs/UI/Control/RoomListItem") as GameObject;
         _prefabIdentity = ResourcesManager.Instance.ResourcesLoad("Prefabs/UI/Control/RoomListSmallItem") as GameObject;
         Singleton<MessageController>.Instance.AddNotification("room_list", EventRoomList);
+        UIExtraManager.SetButtonEventHandler(BtnCreate.gameObject, EnumButtonEvent.OnClick, BtnCreate_Click);
     }
 
     // 作为主界面的子面板时不经过 Release，在销毁时移除监听
@@ -93,5 +95,10 @@ public class RoomListUI : BaseUI
         RoomListItem item = go.GetComponent<RoomListItem>();
         item.Initial(_prefabIdentity);
         return item;
+    }
+
+    void BtnCreate_Click(ButtonScript obj, object args, object param1, object param2)
+    {
+        UIManager.Instance.OpenMutexUI(false, EnumUIType.theRoomCreateUI, null);
     }
 }
