@@ -8,12 +8,15 @@ using UnityEngine;
 public class BattleResultUI : BaseUI
 {
     public UIButton BtnClose;
+    public UIButton BtnReview;
     public UITexture TexResult;
     public UILabel LabResult;
     public UILabel LabTime;
     public UILabel LabCoin;
     public UILabel LabExp;
     public UILabel LabPlayers;
+
+    RoleHistoryData _record;
 
     public override EnumUIType GetUIType()
     {
@@ -24,6 +27,7 @@ public class BattleResultUI : BaseUI
     {
         base.OnLoad();
         UIExtraManager.SetButtonEventHandler(BtnClose.gameObject, EnumButtonEvent.OnClick, BtnClose_Click);
+        UIExtraManager.SetButtonEventHandler(BtnReview.gameObject, EnumButtonEvent.OnClick, BtnReview_Click);
     }
 
     protected override void SetUI(params object[] uiParams)
@@ -57,10 +61,18 @@ public class BattleResultUI : BaseUI
             text += players[i].Index + " " + players[i].Name + " " + GameLanguageHelp.GetLangIdentity(players[i].Identity) + "\n";
         }
         LabPlayers.text = text;
+        _record = uiParams[5] as RoleHistoryData;
+        Utilities.SetActive(BtnReview.gameObject, _record != null);
     }
 
     void BtnClose_Click(ButtonScript obj, object args, object param1, object param2)
     {
         UIManager.Instance.CloseMutexUI(GetUIType());
+    }
+
+    void BtnReview_Click(ButtonScript obj, object args, object param1, object param2)
+    {
+        GameHistoryData history = ModuleManager.Instance.GetModule<GameRecordModule>().GetGameHistory(_record.GameHistoryId);
+        UIManager.Instance.OpenMutexUI(false, true, EnumUIType.theGameRecordReviewUI, history);
     }
 }
