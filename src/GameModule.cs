@@ -347,6 +347,7 @@ public class GameModule : BaseObject
 
 	public void RePlayGame(object data = null)
 	{
+		Game.Instance.StartHeartbeat();
 		// A data value of 1 reopens the main UI and 2 asks the server for the room info. data must
 		// be a boxed int, because the cast throws on null or any other type.
 		if ((int)data==1)
