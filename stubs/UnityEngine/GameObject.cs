@@ -117,8 +117,11 @@ namespace UnityEngine
 			return result.ToArray();
 		}
 
+		// The object itself is searched even when inactive; its children only when active, unless includeInactive.
 		public T GetComponentInChildren<T>(bool includeInactive = false)
 		{
+			T self = GetComponent<T>();
+			if (self != null) return self;
 			T[] all = GetComponentsInChildren<T>(includeInactive);
 			return all.Length > 0 ? all[0] : default(T);
 		}
