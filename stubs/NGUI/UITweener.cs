@@ -179,11 +179,15 @@ public class TweenAlpha : UITweener
 	}
 }
 
-/// <summary>Plays the tweens of its own object (and children when includeChildren); a click plays them forward.</summary>
+/// <summary>Plays the tweens of its own object (and children when includeChildren); a click plays them forward.
+/// When all the tweens it played have finished, it calls onFinished.</summary>
 public class UIPlayTween : MonoBehaviour
 {
 	public bool includeChildren = false;
 	public bool resetOnPlay = false;
+	public List<EventDelegate> onFinished = new List<EventDelegate>();
+
+	int mActive = 0;
 
 	void OnClick()
 	{
@@ -193,10 +197,17 @@ public class UIPlayTween : MonoBehaviour
 	public void Play(bool forward)
 	{
 		UITweener[] tweens = includeChildren ? GetComponentsInChildren<UITweener>() : GetComponents<UITweener>();
+		mActive = tweens.Length;
 		foreach (UITweener tw in tweens)
 		{
 			tw.Play(forward);
 			if (resetOnPlay) tw.ResetToBeginning();
+			EventDelegate.Add(tw.onFinished, OnFinished);
 		}
+	}
+
+	void OnFinished()
+	{
+		if (--mActive == 0) EventDelegate.Execute(onFinished);
 	}
 }
