@@ -46,10 +46,10 @@ public class UIPanel : UIRect
 		get { return mClipRange.w; }
 	}
 
-	/// <summary>Sets the clip region from its bottom-left corner and size.</summary>
+	/// <summary>Sets the clip region from its centre and size.</summary>
 	public void SetRect(float x, float y, float width, float height)
 	{
-		mClipRange = new Vector4(x + width * 0.5f, y + height * 0.5f, width, height);
+		mClipRange = new Vector4(x, y, width, height);
 	}
 
 	/// <summary>Corners of the final clip region in world space: bottom-left, top-left, top-right, bottom-right.</summary>
