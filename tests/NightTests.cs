@@ -17,16 +17,16 @@ public class NightTests
 		{
 			Begin(2);
 			Night(0);
-			Click(Action().button_Confirm);
+			StandInServer.Click(Action().button_Confirm);
 			Assert.Equal("请选择要猎杀的目标", GameObject.FindObjectOfType<MessageTips>().label_Text.text);
-			Click(Row(3));
-			Sent(server, "{\"action\":2,\"target\":3,\"t\":4002}");
+			StandInServer.Click(Row(3));
+			server.Received("{\"action\":2,\"target\":3,\"t\":4002}");
 
 			Begin(3);
 			Night(0);
-			Click(Row(2));
-			Click(Action().button_Confirm);
-			Sent(server, "{\"action\":1,\"target\":2,\"t\":4002}");
+			StandInServer.Click(Row(2));
+			StandInServer.Click(Action().button_Confirm);
+			server.Received("{\"action\":1,\"target\":2,\"t\":4002}");
 			StandInServer.Handle(MessageID.GameNightAction, "{\"action\": 1, \"identity\": 1, \"target\": 2}");
 			Assert.EndsWith("2号玩家是好人[-]", Chat());
 
@@ -34,15 +34,15 @@ public class NightTests
 			Night(0);
 			StandInServer.Handle(MessageID.GameNightAction, "{\"action\": 5, \"target\": 2}");
 			Night(5);
-			Click(Row(2));
-			Click(Action().button_Confirm);
-			Sent(server, "{\"action\":3,\"target\":2,\"t\":4002}");
+			StandInServer.Click(Row(2));
+			StandInServer.Click(Action().button_Confirm);
+			server.Received("{\"action\":3,\"target\":2,\"t\":4002}");
 			StandInServer.Handle(MessageID.GameNightAction, "{\"action\": 3, \"isUp\": 1}");
 			Night(0);
 			Night(5);
-			Click(Row(3));
-			Click(Action().button_Confirm);
-			Sent(server, "{\"action\":4,\"target\":3,\"t\":4002}");
+			StandInServer.Click(Row(3));
+			StandInServer.Click(Action().button_Confirm);
+			server.Received("{\"action\":4,\"target\":3,\"t\":4002}");
 			StandInServer.Handle(MessageID.GameNightAction, "{\"action\": 4, \"isUp\": 1}");
 			Night(0);
 			Night(5);
@@ -50,9 +50,9 @@ public class NightTests
 
 			Begin(6);
 			Night(0);
-			Click(Row(2));
-			Click(Action().button_Confirm);
-			Sent(server, "{\"action\":7,\"target\":2,\"t\":4002}");
+			StandInServer.Click(Row(2));
+			StandInServer.Click(Action().button_Confirm);
+			server.Received("{\"action\":7,\"target\":2,\"t\":4002}");
 			StandInServer.Handle(MessageID.GameNightAction, "{\"action\": 7, \"isUp\": 1, \"target\": 2}");
 			Assert.EndsWith("你守护了2号玩家[-]", Chat());
 		});
@@ -69,14 +69,14 @@ public class NightTests
 		{
 			Begin(1);
 			Day("\"schedule\": 1, \"time\": 15");
-			Click(UIManager.Instance.GetUI<InCopUI>(EnumUIType.theInCopUI).button_Confirm);
-			Sent(server, "{\"action\":1,\"t\":4102}");
+			StandInServer.Click(UIManager.Instance.GetUI<InCopUI>(EnumUIType.theInCopUI).button_Confirm);
+			server.Received("{\"action\":1,\"t\":4102}");
 			Assert.Null(UIManager.Instance.GetUI<InCopUI>(EnumUIType.theInCopUI));
 
 			Day("\"schedule\": 2, \"elector\": [2, 3]");
 			Day("\"schedule\": 4");
-			Click(Row(3));
-			Sent(server, "{\"action\":3,\"target\":3,\"t\":4102}");
+			StandInServer.Click(Row(3));
+			server.Received("{\"action\":3,\"target\":3,\"t\":4102}");
 
 			Day("\"schedule\": 5, \"copTitle\": 3, \"vote\": {\"1\": \"3\", \"4\": \"3\"}");
 			Assert.Equal("竞选结果 : 3", UIManager.Instance.GetUI<VoteResultUI>(EnumUIType.theVoteResultUI).LabResult.text);
@@ -98,20 +98,20 @@ public class NightTests
 			RoomUI room = UIManager.Instance.GetUI<RoomUI>(EnumUIType.theRoomUI);
 			Assert.False(room.ObjSpeakList.activeSelf);
 			Day("\"schedule\": 21, \"current\": 1, \"time\": 10, \"maxTime\": 60, \"order\": [1]");
-			Click(room.button_Speak);
-			Sent(server, "{\"action\":10,\"t\":4102}");
+			StandInServer.Click(room.button_Speak);
+			server.Received("{\"action\":10,\"t\":4102}");
 			StandInServer.Handle(MessageID.GameDayTimeAction, "{\"action\": 10, \"current\": 1}");
 
-			Click(room.button_PlayerInteractive);
+			StandInServer.Click(room.button_PlayerInteractive);
 			PlayerInteractiveUI deduce = UIManager.Instance.GetUI<PlayerInteractiveUI>(EnumUIType.thePlayerInteractiveUI);
-			Click(deduce.grid_Tag.gameObject.GetComponentInChildren<InteractiveItem>().button_Self);
-			Click(Array.Find(deduce.GetComponentsInChildren<InteractivePlayerItem>(), item => item.label_Index.text == "2").button_Self);
-			Click(deduce.button_Confirm);
-			Sent(server, "{\"action\":11,\"msg\":\"我的推断信息:2号(好人) \",\"t\":4102}");
+			StandInServer.Click(deduce.grid_Tag.gameObject.GetComponentInChildren<InteractiveItem>().button_Self);
+			StandInServer.Click(Array.Find(deduce.GetComponentsInChildren<InteractivePlayerItem>(), item => item.label_Index.text == "2").button_Self);
+			StandInServer.Click(deduce.button_Confirm);
+			server.Received("{\"action\":11,\"msg\":\"我的推断信息:2号(好人) \",\"t\":4102}");
 
-			Click(room.button_CancelSpeak);
-			Click(UIManager.Instance.GetUI<MessageBoxTwoUI>(EnumUIType.theMessageBoxTwo).BtnOk);
-			Sent(server, "{\"action\":12,\"t\":4102}");
+			StandInServer.Click(room.button_CancelSpeak);
+			StandInServer.Click(UIManager.Instance.GetUI<MessageBoxTwoUI>(EnumUIType.theMessageBoxTwo).BtnOk);
+			server.Received("{\"action\":12,\"t\":4102}");
 			StandInServer.Handle(MessageID.GameDayTimeAction, "{\"action\": 12, \"current\": 1}");
 			Assert.False(room.ObjSpeakList.activeSelf);
 		});
@@ -133,8 +133,8 @@ public class NightTests
 			Assert.EndsWith("昨晚死亡玩家:2,4号[-]", Chat());
 
 			Day("\"schedule\": 22, \"order\": [1, 3]");
-			Click(Row(3));
-			Sent(server, "{\"action\":22,\"target\":3,\"t\":4102}");
+			StandInServer.Click(Row(3));
+			server.Received("{\"action\":22,\"target\":3,\"t\":4102}");
 			Day("\"schedule\": 23, \"voteMax\": 3, \"vote\": {\"1\": \"3\"}");
 			Assert.Equal("放逐结果 : 3", UIManager.Instance.GetUI<VoteResultUI>(EnumUIType.theVoteResultUI).LabResult.text);
 			Assert.Contains("3号被放逐", Chat());
@@ -151,9 +151,9 @@ public class NightTests
 		{
 			Begin(5);
 			Day("\"schedule\": 11");
-			Click(Row(2));
-			Click(Action().button_Confirm);
-			Sent(server, "{\"action\":21,\"target\":2,\"t\":4102}");
+			StandInServer.Click(Row(2));
+			StandInServer.Click(Action().button_Confirm);
+			server.Received("{\"action\":21,\"target\":2,\"t\":4102}");
 			StandInServer.Handle(MessageID.GameRoleStatus, "{\"index\": 2, \"status\": 1, \"action\": 21}");
 			Assert.Equal("猎人对2号玩家开枪", GameObject.FindObjectOfType<SuperTipsUI>().label_Text.text);
 		});
@@ -170,12 +170,12 @@ public class NightTests
 		{
 			Begin(1);
 			Day("\"schedule\": 13, \"copTitle\": 1");
-			Click(Row(3));
-			Click(Action().button_Confirm);
-			Sent(server, "{\"action\":23,\"target\":3,\"t\":4102}");
+			StandInServer.Click(Row(3));
+			StandInServer.Click(Action().button_Confirm);
+			server.Received("{\"action\":23,\"target\":3,\"t\":4102}");
 			Day("\"schedule\": 26, \"copTitle\": 1");
-			Click(Action().button_Cancel);
-			Sent(server, "{\"action\":24,\"t\":4102}");
+			StandInServer.Click(Action().button_Cancel);
+			server.Received("{\"action\":24,\"t\":4102}");
 			StandInServer.Handle(MessageID.GamePoliceBadgeStatus, "{\"last\": 1, \"now\": 3}");
 			Assert.EndsWith("1号把警徽移交给3号[-]", Chat());
 		});
@@ -193,11 +193,11 @@ public class NightTests
 			Begin(2);
 			RoomUI room = UIManager.Instance.GetUI<RoomUI>(EnumUIType.theRoomUI);
 			Day("\"schedule\": 0");
-			Click(room.button_Burst);
+			StandInServer.Click(room.button_Burst);
 			MessageBox box = GameObject.FindObjectOfType<MessageBox>();
 			Assert.Equal("是否要自爆？", box.label_Text.text);
-			Click(box.button_Confire);
-			Sent(server, "{\"action\":20,\"t\":4102}");
+			StandInServer.Click(box.button_Confire);
+			server.Received("{\"action\":20,\"t\":4102}");
 			StandInServer.Handle(MessageID.GameDayTimeAction, "{\"action\": 20, \"isUp\": 1}");
 			Assert.False(room.button_Burst.gameObject.activeSelf);
 			StandInServer.Handle(MessageID.GameRoleStatus, "{\"index\": 1, \"status\": 1, \"action\": 20}");
@@ -216,15 +216,15 @@ public class NightTests
 		{
 			Begin(1);
 			RoomUI room = UIManager.Instance.GetUI<RoomUI>(EnumUIType.theRoomUI);
-			Click(room.BtnInteractAction);
+			StandInServer.Click(room.BtnInteractAction);
 			InteractActionItem[] items = room.GetComponentsInChildren<InteractActionItem>();
 			Assert.Equal(new[] { "亲吻", "鲜花", "鸡蛋", "心情" }, Array.ConvertAll(items, item => item.LabName.text));
-			Click(items[0].ObjEvent.transform);
+			StandInServer.Click(items[0].ObjEvent.transform);
 			Assert.Equal("您还未选择玩家", GameObject.FindObjectOfType<MessageTips>().label_Text.text);
 
 			SceneLogicManager.Instance.CurrentScene.GetSpriteByIndex(2).gameObject.SendMessage("OnMouseUp");
-			Click(items[0].ObjEvent.transform);
-			Sent(server, "{\"action\":70001,\"target\":2,\"t\":7000}");
+			StandInServer.Click(items[0].ObjEvent.transform);
+			server.Received("{\"action\":70001,\"target\":2,\"t\":7000}");
 		}, true);
 	}
 
@@ -234,13 +234,7 @@ public class NightTests
 	/// </summary>
 	static void Play(Action<StandInServer> steps, bool scene = false)
 	{
-		PlayerLoop.Reset();
-		// The managers outlive the reset: a new start has no modules and no screens open.
-		ModuleManager.Instance.UnRegisterAllModule();
-		UIManager.Release();
-		UIPanelManager.Instance.CloseTopUI(EnumUIType.theSuperTipsUI);
-		Program.Boot();
-		PlayerLoop.Frame(0.02f);
+		StandInServer.Boot();
 		if (scene)
 		{
 			SceneRender render = new GameObject("SceneRender").AddComponent<SceneRender>();
@@ -249,9 +243,7 @@ public class NightTests
 			render.loginSceneGroup = new SceneGroup { focusCamera = new GameObject("login").AddComponent<Camera>() };
 			UnityEngine.Object.DontDestroyOnLoad(render.gameObject);
 		}
-		SceneLogicManager.Instance.ChangeScene((int)EnumSceneID.MainScene, false);
-		PlayerLoop.Frame(0.02f);
-		PlayerLoop.Frame(0.02f);
+		StandInServer.MainScene();
 		using (StandInServer server = new StandInServer("{}"))
 		{
 			server.Connect();
@@ -295,17 +287,6 @@ public class NightTests
 	static UIToggle Row(int seat)
 	{
 		return Array.Find(Action().GetComponentsInChildren<ActionItemBase>(), item => item.label_name.text == "p" + seat).toggle_Self;
-	}
-
-	static void Click(Component control)
-	{
-		UICamera.Notify(control.gameObject, "OnClick", null);
-		PlayerLoop.Frame(0.02f);
-	}
-
-	static void Sent(StandInServer server, string json)
-	{
-		Assert.True(StandInServer.RunFrames(() => server.Output.Contains("recv msg " + json)), json);
 	}
 
 	static string Chat()

@@ -9,14 +9,9 @@ public class RoomTests
 	/// <summary>The player, a, on the stand-in server and in room 5 as the create reply puts him there.</summary>
 	static RoomUI EnterRoom(StandInServer server, string roomData)
 	{
-		PlayerLoop.Reset();
-		ModuleManager.Instance.UnRegisterAllModule();
-		Program.Boot();
-		PlayerLoop.Frame(0.02f);
+		StandInServer.Boot();
 		server.Connect();
-		SceneLogicManager.Instance.ChangeScene((int)EnumSceneID.MainScene, false);
-		PlayerLoop.Frame(0.02f);
-		PlayerLoop.Frame(0.02f);
+		StandInServer.MainScene();
 		StandInServer.SetRole(new JSONObject("{\"roleBase\": {\"roleID\": 31, \"name\": \"a\"}}"));
 		StandInServer.Handle(MessageID.CreateRoom, "{\"isUp\": 1, \"roomData\": {" + roomData + "}}");
 		return UIManager.Instance.GetUI<RoomUI>(EnumUIType.theRoomUI);
@@ -52,13 +47,13 @@ public class RoomTests
 				Assert.Equal("b", Seat(detail, 2).LabName.text);
 				UICamera.Notify(Seat(detail, 2).ObjEvent, "OnClick", null);
 				ClickMenuRow(detail, "踢出房间");
-				Assert.True(StandInServer.RunFrames(() => server.Output.Contains("recv msg {\"action\":5,\"index\":2,\"t\":3011}")));
+				server.Received("{\"action\":5,\"index\":2,\"t\":3011}");
 				StandInServer.Handle(MessageID.RoomAction, "{\"action\": 5, \"roomData\": {" + Room + ", \"roles\": [{\"roleBase\": {\"roleID\": 31, \"name\": \"a\"}}], \"indexs\": [31, 31, 0, 0]}}");
 				Assert.True(Seat(detail, 2).ObjEmpty.activeSelf);
 
 				UICamera.Notify(Seat(detail, 3).ObjEvent, "OnClick", null);
 				ClickMenuRow(detail, "交换位置");
-				Assert.True(StandInServer.RunFrames(() => server.Output.Contains("recv msg {\"action\":8,\"index\":3,\"t\":3011}")));
+				server.Received("{\"action\":8,\"index\":3,\"t\":3011}");
 
 				StandInServer.Handle(MessageID.RoomRefresh, "{\"action\": 9, \"roomData\": {" + Room + ", \"roles\": [], \"watchs\": [{\"roleBase\": {\"roleID\": 31, \"name\": \"a\"}}], \"indexs\": [0, 0, 0, 0]}}");
 				UICamera.Notify(Seat(detail, 1).ObjEvent, "OnClick", null);

@@ -7,14 +7,10 @@ public class SocialTests
 	/// <summary>The player, a, logged in on the stand-in server, in the main scene.</summary>
 	static void LogIn(StandInServer server)
 	{
-		PlayerLoop.Reset();
-		ModuleManager.Instance.UnRegisterAllModule();
-		Program.Boot();
-		PlayerLoop.Frame(0.02f);
+		StandInServer.Boot();
 		server.Connect();
 		StandInServer.SetRole(new JSONObject("{\"roleBase\": {\"roleID\": 31, \"name\": \"a\"}}"));
-		SceneLogicManager.Instance.ChangeScene((int)EnumSceneID.MainScene, false);
-		PlayerLoop.Frame(0.02f);
+		StandInServer.MainScene();
 	}
 
 	/// <summary>The lobby, as entering the game opens it.</summary>
@@ -23,17 +19,6 @@ public class SocialTests
 		LogIn(server);
 		UIManager.Instance.OpenMutexUI(true, EnumUIType.theMainUI);
 		Assert.True(StandInServer.RunFrames(() => Object.FindObjectOfType<ShopUI>() != null));
-	}
-
-	static void Click(Component control)
-	{
-		UICamera.Notify(control.gameObject, "OnClick", null);
-		PlayerLoop.Frame(0.02f);
-	}
-
-	static string Tip()
-	{
-		return Object.FindObjectOfType<MessageTips>().label_Text.text;
 	}
 
 	/// <summary>
@@ -50,28 +35,28 @@ public class SocialTests
 			try
 			{
 				FriendSearchTool search = Object.FindObjectOfType<FriendSearchTool>();
-				Click(search.BtnSearch);
-				Assert.Equal("搜索的名字或ID不能为空", Tip());
+				StandInServer.Click(search.BtnSearch);
+				Assert.Equal("搜索的名字或ID不能为空", StandInServer.Tip());
 				search.InputContent.value = "32";
-				Click(search.BtnSearch);
+				StandInServer.Click(search.BtnSearch);
 				search.InputContent.value = "b";
-				Click(search.BtnSearch);
-				Assert.True(StandInServer.RunFrames(() => server.Output.Contains("recv msg {\"action\":8,\"q\":\"b\",\"t\":8000}")));
+				StandInServer.Click(search.BtnSearch);
+				server.Received("{\"action\":8,\"q\":\"b\",\"t\":8000}");
 				Assert.Contains("recv msg {\"action\":3,\"target\":32,\"t\":8000}", server.Output);
 
 				StandInServer.Handle(MessageID.Friend, "{\"action\": 8, \"firends\": [{\"roleID\": 32, \"name\": \"b\"}]}");
 				FriendSearchItem found = Object.FindObjectOfType<FriendSearchItem>();
 				Assert.Equal("b", found.LabName.text);
-				Click(found.BtnAddition);
-				Assert.True(StandInServer.RunFrames(() => server.Output.Contains("recv msg {\"action\":1,\"target\":32,\"t\":8000}")));
+				StandInServer.Click(found.BtnAddition);
+				server.Received("{\"action\":1,\"target\":32,\"t\":8000}");
 				StandInServer.Handle(MessageID.Friend, "{\"action\": 1}");
-				Assert.Equal("发送添加好友", Tip());
+				Assert.Equal("发送添加好友", StandInServer.Tip());
 
 				StandInServer.Handle(MessageID.FriendPush, "{\"action\": 1, \"id\": 7, \"roleID\": 33, \"name\": \"c\"}");
 				MessageBox box = Object.FindObjectOfType<MessageBox>();
 				Assert.Equal("c请求添加你为好友", box.label_Text.text);
-				Click(box.button_Confire);
-				Assert.True(StandInServer.RunFrames(() => server.Output.Contains("recv msg {\"action\":6,\"target\":33,\"id\":7,\"t\":8000}")));
+				StandInServer.Click(box.button_Confire);
+				server.Received("{\"action\":6,\"target\":33,\"id\":7,\"t\":8000}");
 				StandInServer.Handle(MessageID.Friend, "{\"action\": 6, \"target\": 33, \"id\": 7}");
 				Assert.True(StandInServer.RunFrames(() => Object.FindObjectOfType<FriendMyUI>().GetComponentsInChildren<FriendMyItem>().Any(row => row.LabName.text == "c" && row.BtnChat.gameObject.activeSelf)));
 			}
@@ -97,18 +82,18 @@ public class SocialTests
 				StandInServer.Handle(MessageID.Friend, "{\"action\": 4, \"firends\": [{\"roleID\": 32, \"name\": \"b\"}, {\"roleID\": 33, \"name\": \"c\"}]}");
 				StandInServer.Handle(MessageID.CreateRoom, "{\"isUp\": 1, \"roomData\": {\"roomID\": 5, \"roomName\": \"r\", \"roomNum\": 6, \"status\": 1,"
 					+ " \"roles\": [{\"roleBase\": {\"roleID\": 31, \"name\": \"a\"}}], \"indexs\": [31, 31, 0, 0]}}");
-				Click(UIManager.Instance.GetUI<RoomUI>(EnumUIType.theRoomUI).BtnInviteFirend);
-				Assert.True(StandInServer.RunFrames(() => server.Output.Contains("recv msg {\"action\":10,\"t\":8000}")));
+				StandInServer.Click(UIManager.Instance.GetUI<RoomUI>(EnumUIType.theRoomUI).BtnInviteFirend);
+				server.Received("{\"action\":10,\"t\":8000}");
 				StandInServer.Handle(MessageID.Friend, "{\"action\": 10, \"firends\": [{\"roleID\": 32, \"status\": 1}, {\"roleID\": 33, \"status\": 0}]}");
 				FriendInviteUI invite = UIManager.Instance.GetUI<FriendInviteUI>(EnumUIType.theFriendInviteUI);
 				Assert.True(StandInServer.RunFrames(() => invite.GetComponentsInChildren<FriendInviteItem>().Length == 2));
 				FriendInviteItem[] rows = invite.GetComponentsInChildren<FriendInviteItem>();
 
-				Click(rows.First(row => row.LabName.text == "c").BtnInvite);
-				Assert.Equal("该好友不在线", Tip());
-				Click(rows.First(row => row.LabName.text == "b").BtnInvite);
-				Assert.Equal("邀请已发送", Tip());
-				Assert.True(StandInServer.RunFrames(() => server.Output.Contains("recv msg {\"action\":5,\"target\":32,\"msg\":\"a邀请你进入房间5\",\"t\":8000}")));
+				StandInServer.Click(rows.First(row => row.LabName.text == "c").BtnInvite);
+				Assert.Equal("该好友不在线", StandInServer.Tip());
+				StandInServer.Click(rows.First(row => row.LabName.text == "b").BtnInvite);
+				Assert.Equal("邀请已发送", StandInServer.Tip());
+				server.Received("{\"action\":5,\"target\":32,\"msg\":\"a邀请你进入房间5\",\"t\":8000}");
 				Assert.DoesNotContain(server.Output, line => line.Contains("\"target\":33"));
 			}
 			finally
@@ -133,12 +118,12 @@ public class SocialTests
 				ShopUI shop = Object.FindObjectOfType<ShopUI>();
 				Assert.True(StandInServer.RunFrames(() => shop.GetComponentsInChildren<ShopGroupItem>().Length == 4));
 				ShopGroupItem[] items = shop.GetComponentsInChildren<ShopGroupItem>();
-				Click(items.First(item => item.LabName.text == "钻石").BtnBuy);
-				Assert.Equal("暂不支持购买钻石", Tip());
-				Click(items.First(item => item.LabName.text == "改名卡").BtnBuy);
+				StandInServer.Click(items.First(item => item.LabName.text == "钻石").BtnBuy);
+				Assert.Equal("暂不支持购买钻石", StandInServer.Tip());
+				StandInServer.Click(items.First(item => item.LabName.text == "改名卡").BtnBuy);
 				MessageBox box = Object.FindObjectOfType<MessageBox>();
 				Assert.Equal("是否要购买改名卡？", box.label_Text.text);
-				Click(box.button_Confire);
+				StandInServer.Click(box.button_Confire);
 				Assert.True(StandInServer.RunFrames(() => Object.FindObjectOfType<MessageTips>().label_Text.text == "购买成功"));
 				Assert.Equal(new[] { "recv msg {\"id\":90001,\"t\":9999}" }, server.Output.FindAll(line => line.StartsWith("recv msg") && line.Contains("\"t\":9999")).ToArray());
 			}

@@ -62,6 +62,44 @@ sealed class StandInServer : IDisposable
 		return until();
 	}
 
+	/// <summary>A new start of the game: the managers that outlive PlayerLoop.Reset hold no modules and no open screens.</summary>
+	public static void Boot()
+	{
+		PlayerLoop.Reset();
+		ModuleManager.Instance.UnRegisterAllModule();
+		UIManager.Release();
+		UIPanelManager.Instance.CloseTopUI(EnumUIType.theSuperTipsUI);
+		Program.Boot();
+		PlayerLoop.Frame(0.02f);
+	}
+
+	/// <summary>The main scene loaded, as entering the game loads it.</summary>
+	public static void MainScene()
+	{
+		SceneLogicManager.Instance.ChangeScene((int)EnumSceneID.MainScene, false);
+		PlayerLoop.Frame(0.02f);
+		PlayerLoop.Frame(0.02f);
+	}
+
+	/// <summary>A click on the control, then a frame.</summary>
+	public static void Click(Component control)
+	{
+		UICamera.Notify(control.gameObject, "OnClick", null);
+		PlayerLoop.Frame(0.02f);
+	}
+
+	/// <summary>The text of the tip on screen.</summary>
+	public static string Tip()
+	{
+		return GameObject.FindObjectOfType<MessageTips>().label_Text.text;
+	}
+
+	/// <summary>Asserts that the server receives this message within five seconds.</summary>
+	public void Received(string json)
+	{
+		Assert.True(RunFrames(() => Output.Contains("recv msg " + json)), json);
+	}
+
 	/// <summary>A server message handed to its handler as the socket hands it, then two frames.</summary>
 	public static void Handle(MessageID id, string json)
 	{
