@@ -25,7 +25,7 @@ public class ResourceUpdataUI : BaseUI
         Singleton<MessageController>.Instance.AddNotification("http_msg_error", GetServerExceptionNotify);
     }
 
-    private void Destory()
+    private void OnDestroy()
     {
         Singleton<MessageController>.Instance.RemoveNotification("GetServerInfo", GetServerInfo);
         Singleton<MessageController>.Instance.RemoveNotification("http_msg_error", GetServerExceptionNotify);
