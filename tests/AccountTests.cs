@@ -28,11 +28,6 @@ public class AccountTests : IDisposable
 		Directory.Delete(dir, true);
 	}
 
-	static void Click(Component control)
-	{
-		UICamera.Notify(control.gameObject, "OnClick", null);
-	}
-
 	/// <summary>As the start: the config through the proxy opens Panel_account; the socket then goes to this server.</summary>
 	static RegisterUI Start(StandInServer server)
 	{
