@@ -6,13 +6,19 @@ public class RoomTests
 {
 	const string Room = "\"roomID\": 5, \"roomName\": \"r\", \"roomNum\": 6, \"custom\": 1, \"status\": 1";
 
-	/// <summary>The player, a, on the stand-in server and in room 5 as the create reply puts him there.</summary>
-	static RoomUI EnterRoom(StandInServer server, string roomData)
+	/// <summary>The player, a, on the stand-in server in the main scene.</summary>
+	static void LogIn(StandInServer server)
 	{
 		StandInServer.Boot();
 		server.Connect();
 		StandInServer.MainScene();
 		StandInServer.SetRole(new JSONObject("{\"roleBase\": {\"roleID\": 31, \"name\": \"a\"}}"));
+	}
+
+	/// <summary>The player, a, on the stand-in server and in room 5 as the create reply puts him there.</summary>
+	static RoomUI EnterRoom(StandInServer server, string roomData)
+	{
+		LogIn(server);
 		StandInServer.Handle(MessageID.CreateRoom, "{\"isUp\": 1, \"roomData\": {" + roomData + "}}");
 		return UIManager.Instance.GetUI<RoomUI>(EnumUIType.theRoomUI);
 	}
@@ -100,6 +106,126 @@ public class RoomTests
 			}
 			finally
 			{
+				Singleton<GameNet>.Instance.Close();
+			}
+		}
+	}
+
+	/// <summary>
+	/// Create or edit a room (J10): the lobby room panel's BtnCreate opens the create screen, which
+	/// refuses a too-short name and sends CreateRoom 3010; the owner's BtnSetting edits it ({action:7}).
+	/// </summary>
+	[Fact]
+	public void TheLobbyCreatesARoomAndTheOwnerEditsIt()
+	{
+		using (StandInServer server = new StandInServer("{}"))
+		{
+			LogIn(server);
+			try
+			{
+				UIManager.Instance.OpenMutexUI(true, EnumUIType.theMainUI);
+				Assert.True(StandInServer.RunFrames(() => Object.FindObjectOfType<RoomListUI>() != null));
+				StandInServer.Click(Object.FindObjectOfType<RoomListUI>().BtnCreate);
+				RoomCreateUI create = UIManager.Instance.GetUI<RoomCreateUI>(EnumUIType.theRoomCreateUI);
+				Assert.Equal("创建房间", create.LabTitle.text);
+				create.InputRoomName.value = "abc";
+				StandInServer.Click(create.BtnCreate);
+				Assert.Equal("房间名称最少为4个字", StandInServer.Tip());
+				create.InputRoomName.value = "abcd";
+				StandInServer.Click(create.BtnCreate);
+				server.Received("{\"roomName\":\"abcd\",\"roomNum\":\"9\",\"t\":3010}");
+
+				string roomData = "\"roomID\": 5, \"roomName\": \"abcd\", \"roomNum\": 9, \"custom\": 1, \"status\": 1, \"roles\": [{\"roleBase\": {\"roleID\": 31, \"name\": \"a\"}}], \"indexs\": [31, 31, 0]";
+				StandInServer.Handle(MessageID.CreateRoom, "{\"isUp\": 1, \"roomData\": {" + roomData + "}}");
+				RoomUI room = UIManager.Instance.GetUI<RoomUI>(EnumUIType.theRoomUI);
+				StandInServer.Click(room.BtnSetting);
+				create = UIManager.Instance.GetUI<RoomCreateUI>(EnumUIType.theRoomCreateUI);
+				Assert.Equal("修改房间", create.LabTitle.text);
+				create.InputRoomName.value = "efgh";
+				StandInServer.Click(create.BtnCreate);
+				server.Received("{\"action\":7,\"roomName\":\"efgh\",\"roomPass\":\"\",\"roomNum\":\"9\",\"t\":3011}");
+				StandInServer.Handle(MessageID.RoomAction, "{\"action\": 7, \"roomData\": {" + roomData.Replace("abcd", "efgh") + "}}");
+				Assert.Null(UIManager.Instance.GetUI<RoomCreateUI>(EnumUIType.theRoomCreateUI));
+				Assert.Equal("[5] efgh", room.label_RoomName.text);
+			}
+			finally
+			{
+				Singleton<GameNet>.Instance.Close();
+			}
+		}
+	}
+
+	/// <summary>
+	/// Ready and countdown (J11): BtnReady sends {action:2}; RoomReady 3015 opens the countdown and
+	/// RoomOverReady 3016 closes it and brings BtnReady back; a countdown run to its end closes and
+	/// shows the identity card.
+	/// </summary>
+	[Fact]
+	public void ReadyCountsDownToTheIdentityCardUnlessCancelled()
+	{
+		using (StandInServer server = new StandInServer("{}"))
+		{
+			RoomUI room = EnterRoom(server, Room + ", \"roles\": [{\"roleBase\": {\"roleID\": 31, \"name\": \"a\"}}], \"indexs\": [31, 31, 0, 0]");
+			try
+			{
+				StandInServer.Click(room.BtnReady);
+				server.Received("{\"action\":2,\"t\":3011}");
+				StandInServer.Handle(MessageID.RoomReady, "{\"time\": 6}");
+				Assert.NotNull(UIManager.Instance.GetUI<GameStartEffectUI>(EnumUIType.theGameStartEffectUI));
+				Assert.False(room.BtnReady.gameObject.activeInHierarchy);
+				StandInServer.Handle(MessageID.RoomOverReady, "{}");
+				Assert.Null(UIManager.Instance.GetUI<GameStartEffectUI>(EnumUIType.theGameStartEffectUI));
+				Assert.True(room.BtnReady.gameObject.activeInHierarchy);
+
+				StandInServer.Handle(MessageID.RoomReady, "{\"time\": 6}");
+				Assert.False(room.toggle_Identity.gameObject.activeSelf);
+				GameStartEffectUI effect = UIManager.Instance.GetUI<GameStartEffectUI>(EnumUIType.theGameStartEffectUI);
+				for (int i = 0; i < 500 && effect != null; i++)
+					PlayerLoop.Frame(0.02f);
+				Assert.True(effect == null);
+				Assert.True(room.toggle_Identity.gameObject.activeSelf);
+			}
+			finally
+			{
+				Singleton<GameNet>.Instance.Close();
+			}
+		}
+	}
+
+	/// <summary>
+	/// Reconnect and rebuild (J24): RoleCurrentScene 1009 {scene:2} asks GetRoomInfo 1008, whose
+	/// ReBuildRoomInfo 3500 opens the running room with the wolf's controls; the heartbeat runs
+	/// afterwards; Error 1008 goes back to login.
+	/// </summary>
+	[Fact]
+	public void AReconnectRebuildsTheRunningGameAndError1008GoesBackToLogin()
+	{
+		using (StandInServer server = new StandInServer("{\"1008\": [{\"t\": 3500, \"roomID\": 5, \"day\": 1, \"night\": 0, \"identity\": 2,"
+			+ " \"roomRoles\": [{\"index\": 1, \"roleBase\": {\"roleID\": 31, \"name\": \"a\"}}, {\"index\": 2, \"roleBase\": {\"roleID\": 32, \"name\": \"b\"}}]}]}"))
+		{
+			StandInServer.Boot();
+			server.Connect();
+			try
+			{
+				StandInServer.SetRole(new JSONObject("{\"roleBase\": {\"roleID\": 31, \"name\": \"a\"}}"));
+				ModuleManager.Instance.GetModule<PlayerModule>().loginInfo.heartBeat = 1;
+				StandInServer.Handle(MessageID.RoleCurrentScene, "{\"scene\": 2}");
+				server.Received("{\"t\":1008}");
+				Assert.True(StandInServer.RunFrames(() => UIManager.Instance.GetUI<RoomUI>(EnumUIType.theRoomUI) != null));
+				PlayerLoop.Frame(0.02f);
+				RoomUI room = UIManager.Instance.GetUI<RoomUI>(EnumUIType.theRoomUI);
+				Assert.True(room.button_Burst.gameObject.activeInHierarchy);
+				Assert.False(room.BtnReady.gameObject.activeInHierarchy);
+				Assert.False(room.BtnCancelReady.gameObject.activeInHierarchy);
+				server.Received("{\"roleID\":31,\"t\":1}");
+
+				StandInServer.Handle(MessageID.Error, "{\"code\": 1008}");
+				Assert.True(StandInServer.RunFrames(() => Object.FindObjectOfType<RegisterUI>() != null));
+				Assert.Null(UIManager.Instance.GetUI<RoomUI>(EnumUIType.theRoomUI));
+			}
+			finally
+			{
+				Game.Instance.StopHeartbeat();
 				Singleton<GameNet>.Instance.Close();
 			}
 		}
