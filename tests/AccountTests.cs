@@ -87,7 +87,7 @@ public class AccountTests : IDisposable
 			RegisterUI account = Start(server);
 			Submit(account, account.BtnRegister);
 			Opened<NewLoginUI>();
-			Assert.Contains("recv msg {\"username\":\"u\",\"password\":\"p\",\"t\":1000}", server.Output);
+			server.Received("{\"username\":\"u\",\"password\":\"p\",\"t\":1000}");
 		}
 	}
 
@@ -104,7 +104,7 @@ public class AccountTests : IDisposable
 			Assert.Equal("您已登录，是否强制登陆", box.label_Text.text);
 			Click(box.button_Confire);
 			Opened<FightPanelUI>();
-			Assert.Contains("recv msg {\"username\":\"u\",\"password\":\"p\",\"t\":1003}", server.Output);
+			server.Received("{\"username\":\"u\",\"password\":\"p\",\"t\":1003}");
 
 			Handle(MessageID.ForceLogin, "{\"t\": 1003}");
 			box = Opened<MessageBox>();
@@ -125,8 +125,8 @@ public class AccountTests : IDisposable
 			Start(server);
 			Click(GameObject.FindObjectOfType<AccountPlatform>().BtnLoginQQ);
 			Opened<NewLoginUI>();
-			Assert.Contains("recv msg {\"pf\":\"qq\",\"uid\":\"standin_qq\",\"t\":1006}", server.Output);
-			Assert.Contains("recv msg {\"username\":\"qq1\",\"password\":\"x\",\"t\":1001}", server.Output);
+			server.Received("{\"pf\":\"qq\",\"uid\":\"standin_qq\",\"t\":1006}");
+			server.Received("{\"username\":\"qq1\",\"password\":\"x\",\"t\":1001}");
 		}
 	}
 
@@ -163,7 +163,7 @@ public class AccountTests : IDisposable
 			Click(GameObject.FindObjectOfType<RoleInfoItem>().TexPlayerIcon);
 			RoleDetailSocialUI social = Opened<RoleDetailSocialUI>();
 			Assert.True(RunFrames(() => social.InputMood.value == "hi"));
-			Assert.Contains("recv msg {\"target\":31,\"t\":1005}", server.Output);
+			server.Received("{\"target\":31,\"t\":1005}");
 
 			Click(social.BtnMood);
 			Click(social.BtnMoodOk);
@@ -214,7 +214,7 @@ public class AccountTests : IDisposable
 		{
 			Click(LogIn(server).BtnSwitch);
 			Opened<RegisterUI>();
-			Assert.Contains("recv msg {\"t\":1007}", server.Output);
+			server.Received("{\"t\":1007}");
 		}
 	}
 

@@ -23,7 +23,7 @@ public class MatchTests
 				MatchWaitUI wait = UIManager.Instance.GetUI<MatchWaitUI>(EnumUIType.theMatchWaitUI);
 				UICamera.Notify(wait.BtnCancel.gameObject, "OnClick", null);
 				Assert.True(StandInServer.RunFrames(() => wait == null));
-				Assert.Contains("recv msg {\"qt\":-1,\"t\":3000}", server.Output);
+				server.Received("{\"qt\":-1,\"t\":3000}");
 
 				StandInServer.SetRole(new JSONObject("{\"roleBase\": {\"roleID\": 31, \"name\": \"a\"}}"));
 				StandInServer.Handle(MessageID.MatchSuccess, "{\"rd\": 5, \"type\": 9, \"roles\": [{\"index\": 1, \"roleBase\": {\"roleID\": 31, \"name\": \"a\"}}]}");

@@ -53,7 +53,7 @@ public class NetworkTests
 			Assert.Equal(77, player.Account.RoleID);
 			Assert.Equal("wolf", player.Role.Name);
 			Assert.Contains("没有处理的消息 t = 99999", Log());
-			Assert.Contains("recv msg {\"username\":\"wolf\",\"password\":\"pw\",\"t\":1001}", server.Output);
+			server.Received("{\"username\":\"wolf\",\"password\":\"pw\",\"t\":1001}");
 		}
 		finally
 		{

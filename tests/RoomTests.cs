@@ -93,7 +93,7 @@ public class RoomTests
 				Assert.Equal("是否要退出房间", box.label_Text.text);
 				UICamera.Notify(box.button_Confire.gameObject, "OnClick", null);
 				Assert.True(StandInServer.RunFrames(() => UIManager.Instance.GetUI<MainUI>(EnumUIType.theMainUI) != null));
-				Assert.Contains("recv msg {\"roomID\":5,\"t\":4200}", server.Output);
+				server.Received("{\"roomID\":5,\"t\":4200}");
 				Assert.Null(UIManager.Instance.GetUI<RoomUI>(EnumUIType.theRoomUI));
 				Assert.Null(RoomModule.Instance.GetCurrentRoomData);
 

@@ -42,7 +42,7 @@ public class SocialTests
 				search.InputContent.value = "b";
 				StandInServer.Click(search.BtnSearch);
 				server.Received("{\"action\":8,\"q\":\"b\",\"t\":8000}");
-				Assert.Contains("recv msg {\"action\":3,\"target\":32,\"t\":8000}", server.Output);
+				server.Received("{\"action\":3,\"target\":32,\"t\":8000}");
 
 				StandInServer.Handle(MessageID.Friend, "{\"action\": 8, \"firends\": [{\"roleID\": 32, \"name\": \"b\"}]}");
 				FriendSearchItem found = Object.FindObjectOfType<FriendSearchItem>();

@@ -29,7 +29,7 @@ public class StartTests
 				StandInServer.RunFrames(() => GameObject.FindObjectOfType<RegisterUI>() != null);
 
 				Assert.Equal(opensRegister, GameObject.FindObjectOfType<RegisterUI>() != null);
-				Assert.Contains("http POST http://game.example/game/config", server.Output);
+				Assert.True(StandInServer.RunFrames(() => server.Output.Contains("http POST http://game.example/game/config")));
 				MessageBox messageBox = GameObject.FindObjectOfType<MessageBox>();
 				if (box == null)
 				{
