@@ -6,19 +6,10 @@ public class RoomTests
 {
 	const string Room = "\"roomID\": 5, \"roomName\": \"r\", \"roomNum\": 6, \"custom\": 1, \"status\": 1";
 
-	/// <summary>The player, a, on the stand-in server in the main scene.</summary>
-	static void LogIn(StandInServer server)
-	{
-		StandInServer.Boot();
-		server.Connect();
-		StandInServer.MainScene();
-		StandInServer.SetRole(new JSONObject("{\"roleBase\": {\"roleID\": 31, \"name\": \"a\"}}"));
-	}
-
 	/// <summary>The player, a, on the stand-in server and in room 5 as the create reply puts him there.</summary>
 	static RoomUI EnterRoom(StandInServer server, string roomData)
 	{
-		LogIn(server);
+		server.LogIn();
 		StandInServer.Handle(MessageID.CreateRoom, "{\"isUp\": 1, \"roomData\": {" + roomData + "}}");
 		return UIManager.Instance.GetUI<RoomUI>(EnumUIType.theRoomUI);
 	}
@@ -120,7 +111,7 @@ public class RoomTests
 	{
 		using (StandInServer server = new StandInServer("{}"))
 		{
-			LogIn(server);
+			server.LogIn();
 			try
 			{
 				UIManager.Instance.OpenMutexUI(true, EnumUIType.theMainUI);

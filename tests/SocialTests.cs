@@ -4,19 +4,10 @@ using Xunit;
 
 public class SocialTests
 {
-	/// <summary>The player, a, logged in on the stand-in server, in the main scene.</summary>
-	static void LogIn(StandInServer server)
-	{
-		StandInServer.Boot();
-		server.Connect();
-		StandInServer.SetRole(new JSONObject("{\"roleBase\": {\"roleID\": 31, \"name\": \"a\"}}"));
-		StandInServer.MainScene();
-	}
-
 	/// <summary>The lobby, as entering the game opens it.</summary>
 	static void Lobby(StandInServer server)
 	{
-		LogIn(server);
+		server.LogIn();
 		UIManager.Instance.OpenMutexUI(true, EnumUIType.theMainUI);
 		Assert.True(StandInServer.RunFrames(() => Object.FindObjectOfType<ShopUI>() != null));
 	}
@@ -76,7 +67,7 @@ public class SocialTests
 	{
 		using (StandInServer server = new StandInServer("{}"))
 		{
-			LogIn(server);
+			server.LogIn();
 			try
 			{
 				StandInServer.Handle(MessageID.Friend, "{\"action\": 4, \"firends\": [{\"roleID\": 32, \"name\": \"b\"}, {\"roleID\": 33, \"name\": \"c\"}]}");

@@ -116,6 +116,15 @@ sealed class StandInServer : IDisposable
 		Assert.True(StandInServer.RunFrames(() => Singleton<GameNet>.Instance.IsConnected));
 	}
 
+	/// <summary>A new start, connected to this server, the player a (role 31) logged in, in the main scene.</summary>
+	public void LogIn()
+	{
+		Boot();
+		Connect();
+		SetRole(new JSONObject("{\"roleBase\": {\"roleID\": 31, \"name\": \"a\"}}"));
+		MainScene();
+	}
+
 	/// <summary>The logged-in role, as Login sets it.</summary>
 	public static void SetRole(JSONObject roleBase)
 	{
