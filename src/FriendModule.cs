@@ -24,7 +24,7 @@ public class FriendModule : BaseObject
     private Dictionary<int, FriendData> _mapFriends; // 好友列表
     private List<int> _listRecentContacts = new List<int>(); // 最近聊天
     private List<FriendUnreadData> _listUnread;
-    private ChatMsgData _cacheChat;
+    private Queue<ChatMsgData> _cacheChat; // 待确认的发送消息，按发送顺序
     private Dictionary<int, OldMsgData> _mapHistory;
     private int _friendNum;
     public FriendModule()
@@ -42,6 +42,7 @@ public class FriendModule : BaseObject
         _mapDelete = new Dictionary<int, FriendData>();
         _listUnread = new List<FriendUnreadData>();
         _mapHistory = new Dictionary<int, OldMsgData>();
+        _cacheChat = new Queue<ChatMsgData>();
         base.OnLoad();
     }
 
@@ -108,7 +109,7 @@ public class FriendModule : BaseObject
         json.AddField("msg", content);
         GameNet.Instance.Send(MessageID.Friend, json);
         // ** 收发两边数据
-        _cacheChat = new ChatMsgData(targetId, PlayerModule.Instance.Role.RoleID, content);
+        _cacheChat.Enqueue(new ChatMsgData(targetId, PlayerModule.Instance.Role.RoleID, content));
     }
     /// <summary>
     /// 同意或者拒绝添加好友
@@ -320,9 +321,9 @@ public class FriendModule : BaseObject
     // 发送的消息
     private void ProcessMsgSendContent()
     {
-        AddHistory(_cacheChat, false);
-        Singleton<MessageController>.Instance.SendNotification("friend_chat", this, _cacheChat);
-        _cacheChat = null;
+        ChatMsgData chat = _cacheChat.Dequeue();
+        AddHistory(chat, false);
+        Singleton<MessageController>.Instance.SendNotification("friend_chat", this, chat);
     }
     // 好友删除成功
     private void ProcessMsgDelete(JSONObject data)

@@ -784,22 +784,24 @@ public class GameTest : MonoBehaviour
 	private void OnGUI()
 	{
 		BattlePlayerData player = gmModule.GetBattlePlayerInfo(playerModule.Role.RoleID);
-		// This assumes the local player is seated, because the lookup result is used without a
-		// null check. The text fields accept up to 2 characters, and int.Parse throws on empty or
-		// non-numeric input.
+		// Nothing is drawn until the local player is seated. The text fields accept up to 2
+		// characters; an empty or non-numeric one sends nothing.
+		if (player == null)
+			return;
+		int target;
 		if (player.Identity == EnumPlayerIdentity.Prophet)
 		{
-			if (GUI.Button(new Rect(50, 100, 200, 200), "验人"))
+			if (GUI.Button(new Rect(50, 100, 200, 200), "验人") && int.TryParse(strTarget, out target))
 			{
-				gmModule.SendNightAction(1,int.Parse(strTarget));
+				gmModule.SendNightAction(1,target);
 			}
 			strTarget = GUI.TextField(new Rect(370, 100, 200, 200), strTarget, 2);
 		}
 		else if(player.Identity == EnumPlayerIdentity.Werewolf)
 		{
-            if (GUI.Button(new Rect(50, 300, 200, 200), "杀人"))
+            if (GUI.Button(new Rect(50, 300, 200, 200), "杀人") && int.TryParse(strContent, out target))
             {
-                gmModule.SendNightAction(2,int.Parse(strContent));
+                gmModule.SendNightAction(2,target);
             }
             strContent = GUI.TextField(new Rect(370, 300, 200, 200), strContent, 2);
         }

@@ -442,7 +442,6 @@ public class Handle_GameDayTime : MessageHandleBase
         {
             case DayTime_Schedule.DAYTIME_COP_3:
             case DayTime_Schedule.DAYTIME_DIE_3:
-            case DayTime_Schedule.DAYTIME_VOTE_1:
             case DayTime_Schedule.DAYTIME_VOTE_2:
             case DayTime_Schedule.DAYTIME_VOTE_5:
                 break;

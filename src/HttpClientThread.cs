@@ -10,7 +10,7 @@ using UnityEngine;
 public class BlockingQueue<ITEM>
 {
     private Queue<ITEM> q = new Queue<ITEM>();
-    private EventWaitHandle waitHandle = new EventWaitHandle(false, EventResetMode.AutoReset);
+    private EventWaitHandle waitHandle = new EventWaitHandle(false, EventResetMode.ManualReset);
     private object lockObject = new object();
     public void Submit(ITEM item)
     {
@@ -23,9 +23,9 @@ public class BlockingQueue<ITEM>
 
     public ITEM GetItem()
     {
-        // Several Submits can collapse into a single signal on the auto-reset event. That is why
-        // the event is only cleared once the queue is empty, and why GetItem can return default
-        // when it wakes to an empty queue.
+        // The manual-reset event stays signalled while items remain, so several Submits are all
+        // taken; it is only cleared once the queue is empty, and GetItem can return default when
+        // it wakes to an empty queue.
         waitHandle.WaitOne();
         ITEM result = default(ITEM);
         lock (lockObject)

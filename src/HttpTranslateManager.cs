@@ -43,17 +43,19 @@ public class HttpTranslateManager : Singleton<HttpTranslateManager>
 
     public void OnDestroy()
     {
-        if (qData != null)
-        {
-            qData.Clear();
-            qData = null;
-        }
+        // The thread is stopped before the queue goes, so a reply it still dispatches finds the
+        // queue.
         if (httpClientThread != null)
         {
             // The clients are disposed before the thread is aborted.
             httpClientThread.CancelAsync();
             httpClientThread.StopClientThread();
             httpClientThread = null;
+        }
+        if (qData != null)
+        {
+            qData.Clear();
+            qData = null;
         }
     }
 

@@ -1,8 +1,8 @@
 using System.Collections.Generic;
 
 /// <summary>
-/// Holds the notice list received from the server. The handler is registered once, in the
-/// constructor.
+/// Holds the notice list received from the server. The handler is registered in the constructor,
+/// once per instance.
 /// </summary>
 public class NoticeManager
 {
@@ -67,7 +67,8 @@ public class NoticeManager
 
 	public static void Release()
 	{
-		// Throws if Instance was never read.
+		// Throws if Instance was never read. The next Instance is a new manager that registers again.
 		instance.OnRelease();
+		instance = null;
 	}
 }

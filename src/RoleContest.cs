@@ -39,9 +39,9 @@ using System.Collections.Generic;
             if (!ListState.Contains(PrototypeId))
                 return true;
            
-            // TimeRewardEnd is built from UtcNow but compared with local Now, so the wait shifts
-            // by the device's UTC offset.
-            if (TimeRewardEnd.Ticks <= DateTime.Now.Ticks &&TimeRewardState ==1)
+            // TimeRewardEnd is built from UtcNow and compared with UtcNow, whatever the device's
+            // time zone.
+            if (TimeRewardEnd.Ticks <= DateTime.UtcNow.Ticks &&TimeRewardState ==1)
                 return true;
             return false;
         }

@@ -247,6 +247,8 @@ using System.Linq;
                 {
                     ModuleManager.Instance.GetModule<VoiceModule>().OperateSpeaker(true);
                     ModuleManager.Instance.GetModule<VoiceModule>().OperateMic(false);
+                    _isOperateSpeaker = true;
+                    _isOpenMic = false;
                     SayData = null;
                 }
             }
@@ -254,8 +256,8 @@ using System.Linq;
         }
 
         /// <summary>
-        /// The cached flags only skip calls that would repeat; they start false and are not reset
-        /// by RefreshState.
+        /// The cached flags only skip calls that would repeat; they start false and RefreshState
+        /// sets them to the speaker on and the mic off when it ends the turns.
         /// </summary>
         private void RefreshVoiceMic(bool isOpen)
         {

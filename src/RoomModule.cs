@@ -525,12 +525,12 @@ public class RoomModule : BaseObject
         {
             int x = Random.Range(0, this.MapRooms.Count);
             int a = 0;
-            int y = 0;
             foreach (var roomList in this.MapRooms)
             {
+                int y = 0;
+                int b = Random.Range(0, roomList.Value.MapRooms.Count);
                 foreach (var roomInfo in roomList.Value.MapRooms)
                 {
-                    int b = Random.Range(0, roomList.Value.MapRooms.Count);
                     if (x == a && y == b)
                     {
                         if (!roomInfo.Value.HasPassword)
@@ -544,8 +544,6 @@ public class RoomModule : BaseObject
                         }
                         break;
                     }
-                    // y keeps counting across pages, so after the first page it never restarts
-                    // from zero.
                     y++;
                 }
                 a++;

@@ -5,8 +5,7 @@ using cn.sharesdk.unity3d;
 public partial class ShareSDKManager : Singleton<ShareSDKManager>, IDevice
 {
     /// <summary>
-    /// Null until Init runs; Login calls Init first, but ShareGame uses this field without doing
-    /// so.
+    /// Null until Init runs; Login and ShareGame call Init first.
     /// </summary>
     private ShareSDK _shareSDK;
     public int IsShareSDKLogin(string type)
@@ -93,47 +92,53 @@ public partial class ShareSDKManager : Singleton<ShareSDKManager>, IDevice
     /// </summary>
     public void ShareGame(ShareObject shareObject)
     {
-        // This base content is used for platforms without a customized entry below; QQ, WeChat,
-        // QZone and WeChatMoments each get their own copy.
+        Init();
+        // The argument's title, text, picture and link are shared; an empty one keeps the game's
+        // own. This base content is used for platforms without a customized entry below; QQ,
+        // WeChat, QZone and WeChatMoments each get their own copy.
+        string title = string.IsNullOrEmpty(shareObject.Title) ? "狼人杀3D：高智商的情景聊天游戏" : shareObject.Title;
+        string text = string.IsNullOrEmpty(shareObject.Content) ? "来，请开始你的表演！谁的智商能够碾压全场？" : shareObject.Content;
+        string image = string.IsNullOrEmpty(shareObject.PicPath) ? "http://cdn.gamestudio.example/share.png" : shareObject.PicPath;
+        string url = string.IsNullOrEmpty(shareObject.URL) ? "http://www.gamestudio.example" : shareObject.URL;
         ShareContent content = new ShareContent();
-        content.SetText("来，请开始你的表演！谁的智商能够碾压全场？");
-        content.SetImageUrl("http://cdn.gamestudio.example/share.png");
-        content.SetTitle("狼人杀3D：高智商的情景聊天游戏");
-        content.SetTitleUrl("http://www.gamestudio.example");
+        content.SetText(text);
+        content.SetImageUrl(image);
+        content.SetTitle(title);
+        content.SetTitleUrl(url);
         content.SetSite("示例游戏");
         content.SetSiteUrl("http://www.gamestudio.example");
-        content.SetUrl("http://www.gamestudio.example");
-        content.SetComment("来，请开始你的表演！谁的智商能够碾压全场？");
+        content.SetUrl(url);
+        content.SetComment(text);
         content.SetShareType(ContentType.Image);
 
         ShareContent qq = new ShareContent();
-        qq.SetTitle("狼人杀3D：高智商的情景聊天游戏");
-        qq.SetText("来，请开始你的表演！谁的智商能够碾压全场？");
-        qq.SetImageUrl("http://cdn.gamestudio.example/share.png");
+        qq.SetTitle(title);
+        qq.SetText(text);
+        qq.SetImageUrl(image);
         qq.SetShareType(ContentType.Image);
         qq.SetObjectID("QQ ID");
         content.SetShareContentCustomize(PlatformType.QQ, qq);
 
         ShareContent weChat = new ShareContent();
-        weChat.SetTitle("狼人杀3D：高智商的情景聊天游戏");
-        weChat.SetText("来，请开始你的表演！谁的智商能够碾压全场？");
-        weChat.SetImageUrl("http://cdn.gamestudio.example/share.png");
+        weChat.SetTitle(title);
+        weChat.SetText(text);
+        weChat.SetImageUrl(image);
         weChat.SetShareType(ContentType.Image);
         weChat.SetObjectID("WeChat ID");
         content.SetShareContentCustomize(PlatformType.WeChat, weChat);
 
         ShareContent qzone = new ShareContent();
-        qzone.SetTitle("狼人杀3D：高智商的情景聊天游戏");
-        qzone.SetText("来，请开始你的表演！谁的智商能够碾压全场？");
-        qzone.SetImageUrl("http://cdn.gamestudio.example/share.png");
+        qzone.SetTitle(title);
+        qzone.SetText(text);
+        qzone.SetImageUrl(image);
         qzone.SetShareType(ContentType.Image);
         qzone.SetObjectID("QZone ID");
         content.SetShareContentCustomize(PlatformType.QZone, qzone);
 
         ShareContent pengyoqun = new ShareContent();
-        pengyoqun.SetTitle("狼人杀3D：高智商的情景聊天游戏");
-        pengyoqun.SetText("来，请开始你的表演！谁的智商能够碾压全场？");
-        pengyoqun.SetImageUrl("http://cdn.gamestudio.example/share.png");
+        pengyoqun.SetTitle(title);
+        pengyoqun.SetText(text);
+        pengyoqun.SetImageUrl(image);
         pengyoqun.SetShareType(ContentType.Image);
         pengyoqun.SetObjectID("WeChatMoments ID");
         content.SetShareContentCustomize(PlatformType.WeChatMoments, pengyoqun);

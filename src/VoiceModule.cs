@@ -91,6 +91,11 @@ public class VoiceModule : BaseObject, IUpdate
 
         isInit = false;
         RoomName = string.Empty;
+        if (_hasCountDownEvent)
+        {
+            Singleton<MessageController>.Instance.RemoveNotification("gametimecount_onesecond", TimeCountDown);
+            _hasCountDownEvent = false;
+        }
         Game.Instance.VoiceEngine.OnJoinRoomComplete -= onJoinRoomComplete;
         Game.Instance.VoiceEngine.OnQuitRoomComplete -= onQuitRoomComplete;
         Game.Instance.VoiceEngine.OnApplyMessageKeyComplete -= onApplyMessageKeyComplete;
@@ -171,9 +176,8 @@ public class VoiceModule : BaseObject, IUpdate
         code = (GCloudVoiceErr)Game.Instance.VoiceEngine.QuitRoom(roomName, Timeout);
         GameDebug.Log(string.Format("QuitRoom:{0} return code:{1}", roomName, code.ToString()));
         RoomName = string.Empty;
-        // Resets the speaker index to 0, not -1, so IsMineSpeak can still match seat 0 after
-        // leaving.
-        CurrentIndex = 0;
+        // Ends any turn: nobody speaks (-1) and the countdown stops.
+        SetSpeakStatus(EnumSpeakStatus.None, -1);
 
     }
 
@@ -249,7 +253,7 @@ public class VoiceModule : BaseObject, IUpdate
         }
         // Both deadlines are absolute UTC times, so LeftTime is computed from the clock and not
         // from the countdown ticks that were missed.
-        EndSpeakTime = DateTime.UtcNow.AddSeconds(maxTime);
+        EndSpeakTime = DateTime.UtcNow.AddSeconds(MaxTime);
         EndSpeakTimePre = DateTime.UtcNow.AddSeconds(MinTime);
         // Must run after the deadlines are set, because SetSpeakStatus reads them to compute
         // LeftTime.

@@ -218,27 +218,33 @@ public class AccountTests : IDisposable
 		}
 	}
 
-	/// <summary>Notices (J38): the two notices the start fetched show on Panel_Notice, newest nid first.</summary>
+	/// <summary>Notices (J38): the two notices the start fetched show on Panel_Notice, newest nid first; after
+	/// NoticeManager.Release a new fetch fills the list again.</summary>
 	[Fact]
 	public void NoticesShowNewestFirst()
 	{
 		using (StandInServer server = new StandInServer("{" + Login + "}"))
 		{
-			Click(Lobby(server).button_Notice);
+			FightPanelUI fight = Lobby(server);
+			NoticeManager.Release();
+			NoticeManager.Instance.SendGetNotice();
+			Assert.True(RunFrames(() => NoticeManager.Instance.noticeDataList.Count == 2));
+			Click(fight.button_Notice);
 			NoticeUI notice = Opened<NoticeUI>();
 			Assert.True(RunFrames(() => notice.grid.transform.childCount == 2));
 			Assert.Equal(new[] { "维护公告", "欢迎" }, notice.grid.GetComponentsInChildren<NoticeItem>().Select(item => item.label_title.text));
 		}
 	}
 
-	/// <summary>Share and quit (J39, J40): sharing deletes the saved account; in the start, Escape asks "是否退出游戏"
-	/// and its OK ends the game, which kills its process.</summary>
+	/// <summary>Share and quit (J39, J40): sharing deletes the saved account; a phone's share before any QQ/WeChat
+	/// login reaches ShareSDK; in the start, Escape asks "是否退出游戏" and its OK ends the game, which kills its process.</summary>
 	[Fact]
 	public void SharingDeletesTheSavedAccountAndEscapeQuits()
 	{
 		using (StandInServer server = new StandInServer("{" + Login + "}"))
 		{
 			FightPanelUI fight = Lobby(server);
+			new ShareSDKManager().ShareGame(new ShareObject());
 			Assert.Equal("u", PlayerPrefs.GetString("UserName"));
 			Click(fight.BtnShareGame);
 			Assert.Equal("", PlayerPrefs.GetString("UserName") + PlayerPrefs.GetString("Password"));

@@ -26,7 +26,8 @@ public class LobbyTests
 
 	/// <summary>
 	/// Lobby navigation (J6): the room toggle centres the room list, which asks for the rooms; an unread
-	/// friend message and an unclaimed ranked reward show their red dots; GameResultRoleInfo shows "+500"
+	/// friend message and an unclaimed ranked reward show their red dots (a timed reward only once due, in any time
+	/// zone); GameResultRoleInfo shows "+500"
 	/// on the header and then the new coin.
 	/// </summary>
 	[Fact]
@@ -50,6 +51,20 @@ public class LobbyTests
 				Assert.False(main.objPendingCompete.activeSelf);
 				StandInServer.Handle(MessageID.CompeteInfo, "{\"roleContest\": {\"roleID\": 31, \"level\": 60001}}");
 				Assert.True(main.objPendingCompete.activeSelf);
+				// on a device east of UTC the claimed level's timed reward is not due before its 600 s
+				string zone = System.Environment.GetEnvironmentVariable("TZ");
+				System.Environment.SetEnvironmentVariable("TZ", "Asia/Shanghai");
+				System.TimeZoneInfo.ClearCachedData();
+				try
+				{
+					StandInServer.Handle(MessageID.CompeteInfo, "{\"roleContest\": {\"roleID\": 31, \"level\": 60001, \"levelReward\": [60001], \"isReward\": 1, \"rewardTime\": 600}}");
+					Assert.False(main.objPendingCompete.activeSelf);
+				}
+				finally
+				{
+					System.Environment.SetEnvironmentVariable("TZ", zone);
+					System.TimeZoneInfo.ClearCachedData();
+				}
 
 				RoleInfoItem header = Header();
 				Assert.Equal("100", header.LabCoin.text);

@@ -205,6 +205,13 @@ public class ModulesTests
 		Handle(MessageID.Friend, "{\"action\":9,\"msgs\":[{\"action\":5,\"id\":7,\"to\":" + Me + ",\"from\":11,\"time\":5,\"msg\":\"later\"}]}");
 		Assert.Same(friends.GetFriend(11), Assert.Single(friends.GetUnread()).Target);
 		Assert.Equal(2, friends.GetHistory(11).ListData.Count);
+
+		// two sends before the first acknowledgement: each ack files its own text
+		friends.SendMsgContent(11, "one");
+		friends.SendMsgContent(11, "two");
+		Handle(MessageID.Friend, "{\"action\":5}");
+		Handle(MessageID.Friend, "{\"action\":5}");
+		Assert.Equal(new[] { "hi", "later", "one", "two" }, friends.GetHistory(11).ListData.ConvertAll(m => m.Content));
 	}
 
 	[Fact]
@@ -227,5 +234,19 @@ public class ModulesTests
 		Handle(MessageID.RoomList, "{\"isUp\":1,\"type\":0,\"roomList\":[]}");
 		Assert.Null(pages[1].Content);
 		Assert.False(page.HasNextRoom);
+	}
+
+	/// <summary>A random join over two stored pages of three open rooms joins one each time, whichever page it picks.</summary>
+	[Fact]
+	public void RandomJoinJoinsARoomOnAnyStoredPage()
+	{
+		RoomModule rooms = new RoomModule();
+		Reset(rooms);
+		for (int page = 0; page < 2; page++)
+			Handle(MessageID.RoomList, "{\"isUp\":1,\"type\":0,\"roomList\":[{\"roomID\":" + (page * 3 + 1) + ",\"roomNum\":9},{\"roomID\":" + (page * 3 + 2)
+				+ ",\"roomNum\":9},{\"roomID\":" + (page * 3 + 3) + ",\"roomNum\":9}]}");
+		Assert.Equal(2, rooms.MapRooms.Count);
+		for (int i = 0; i < 20; i++)
+			Assert.True(rooms.RandomAddRoom(2));
 	}
 }

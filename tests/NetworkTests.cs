@@ -63,6 +63,19 @@ public class NetworkTests
 		}
 	}
 
+	/// <summary>Two HTTP requests queued before the client thread takes one: both are handed on.</summary>
+	[Fact]
+	public void TwoQueuedRequestsAreBothTaken()
+	{
+		BlockingQueue<string> queue = new BlockingQueue<string>();
+		queue.Submit("config");
+		queue.Submit("notices");
+		Assert.Equal("config", queue.GetItem());
+		System.Threading.Tasks.Task<string> second = System.Threading.Tasks.Task.Run(() => queue.GetItem());
+		Assert.True(second.Wait(2000));
+		Assert.Equal("notices", second.Result);
+	}
+
 	[Fact]
 	public void SendBeforeConnectingOnlyLogs()
 	{

@@ -118,8 +118,9 @@ public class NightTests
 	}
 
 	/// <summary>
-	/// Deaths and exile vote (J19): the death list and a peaceful night are announced; the vote
-	/// sends {action:22,target}; the result screen and chat tell "3号被放逐".
+	/// Deaths and exile vote (J19): the death list and a peaceful night are announced; the vote's
+	/// start shuts the last words' mic; the vote sends {action:22,target}; the result screen and chat
+	/// tell "3号被放逐".
 	/// </summary>
 	[Fact]
 	public void DeathsAreAnnouncedAndTheExileVoteIsSent()
@@ -132,12 +133,45 @@ public class NightTests
 			Day("\"schedule\": 10, \"die\": [2, 4]");
 			Assert.EndsWith("昨晚死亡玩家:2,4号[-]", Chat());
 
+			VoiceModule voice = ModuleManager.Instance.GetModule<VoiceModule>();
+			Day("\"schedule\": 12, \"current\": 1, \"time\": 10, \"maxTime\": 60");
+			StandInServer.Handle(MessageID.GameDayTimeAction, "{\"action\": 10, \"current\": 1}");
+			Assert.True(voice.IsMicOpen);
+			Day("\"schedule\": 20");
+			Assert.False(voice.IsMicOpen);
+			Assert.Equal(-1, voice.CurrentIndex);
+
 			Day("\"schedule\": 22, \"order\": [1, 3]");
 			StandInServer.Click(Row(3));
 			server.Received("{\"action\":22,\"target\":3,\"t\":4102}");
 			Day("\"schedule\": 23, \"voteMax\": 3, \"vote\": {\"1\": \"3\"}");
 			Assert.Equal("放逐结果 : 3", UIManager.Instance.GetUI<VoteResultUI>(EnumUIType.theVoteResultUI).LabResult.text);
 			Assert.Contains("3号被放逐", Chat());
+		});
+	}
+
+	/// <summary>
+	/// Speaking in turn (J18): leaving the game or releasing the voice module during a turn stops its
+	/// countdown; after leaving nobody is the speaker.
+	/// </summary>
+	[Fact]
+	public void LeavingOrReleasingStopsTheTurnCountdown()
+	{
+		Play(server =>
+		{
+			Begin(1);
+			VoiceModule voice = ModuleManager.Instance.GetModule<VoiceModule>();
+			Day("\"schedule\": 21, \"current\": 2, \"time\": 10, \"maxTime\": 60, \"order\": [2]");
+			StandInServer.Handle(MessageID.GameRoleStatus, "{\"isUp\": 1}");
+			Assert.Equal(-1, voice.CurrentIndex);
+			Assert.Equal(EnumSpeakStatus.None, voice.SpeakStatus);
+
+			Begin(1);
+			Day("\"schedule\": 21, \"current\": 2, \"time\": 10, \"maxTime\": 60, \"order\": [2]");
+			int left = voice.LeftTime;
+			voice.Release();
+			Singleton<MessageController>.Instance.SendNotification("gametimecount_onesecond", null);
+			Assert.Equal(left, voice.LeftTime);
 		});
 	}
 

@@ -184,9 +184,39 @@ public class RoomTests
 	}
 
 	/// <summary>
+	/// The room's speaking turn (J18): RoomTalk with the player's seat opens the mic; the countdown
+	/// to a game closes it; back in the ready room the player's next turn opens it again.
+	/// </summary>
+	[Fact]
+	public void TheRoomTurnOpensTheMicAgainAfterTheRoomLeftReady()
+	{
+		string roomData = Room + ", \"roles\": [{\"roleBase\": {\"roleID\": 31, \"name\": \"a\"}}], \"indexs\": [31, 31, 0, 0]";
+		using (StandInServer server = new StandInServer("{}"))
+		{
+			EnterRoom(server, roomData);
+			try
+			{
+				VoiceModule voice = ModuleManager.Instance.GetModule<VoiceModule>();
+				StandInServer.Handle(MessageID.RoomTalk, "{\"current\": 1, \"maxTime\": 60, \"sayList\": [1]}");
+				Assert.True(voice.IsMicOpen);
+				StandInServer.Handle(MessageID.RoomReady, "{\"time\": 6}");
+				Assert.False(voice.IsMicOpen);
+				StandInServer.Handle(MessageID.RoomOverReady, "{}");
+				StandInServer.Handle(MessageID.RoomRefresh, "{\"action\": 11, \"roomData\": {" + roomData + "}}");
+				StandInServer.Handle(MessageID.RoomTalk, "{\"current\": 1, \"maxTime\": 60, \"sayList\": [1]}");
+				Assert.True(voice.IsMicOpen);
+			}
+			finally
+			{
+				Singleton<GameNet>.Instance.Close();
+			}
+		}
+	}
+
+	/// <summary>
 	/// Reconnect and rebuild (J24): RoleCurrentScene 1009 {scene:2} asks GetRoomInfo 1008, whose
 	/// ReBuildRoomInfo 3500 opens the running room with the wolf's controls; the heartbeat runs
-	/// afterwards; Error 1008 goes back to login.
+	/// afterwards; the first speaking turn is capped to its time; Error 1008 goes back to login.
 	/// </summary>
 	[Fact]
 	public void AReconnectRebuildsTheRunningGameAndError1008GoesBackToLogin()
@@ -209,6 +239,11 @@ public class RoomTests
 				Assert.False(room.BtnReady.gameObject.activeInHierarchy);
 				Assert.False(room.BtnCancelReady.gameObject.activeInHierarchy);
 				server.Received("{\"roleID\":31,\"t\":1}");
+
+				// the first turn after the rebuild lasts only its time, not maxTime
+				StandInServer.Handle(MessageID.GameDayTime, "{\"schedule\": 21, \"current\": 1, \"time\": 10, \"maxTime\": 60, \"order\": [1]}");
+				StandInServer.Handle(MessageID.GameDayTimeAction, "{\"action\": 10, \"current\": 1}");
+				Assert.InRange(ModuleManager.Instance.GetModule<VoiceModule>().LeftTime, 9, 10);
 
 				StandInServer.Handle(MessageID.Error, "{\"code\": 1008}");
 				Assert.True(StandInServer.RunFrames(() => Object.FindObjectOfType<RegisterUI>() != null));
