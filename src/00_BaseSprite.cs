@@ -308,8 +308,8 @@ public class BaseSprite : IUpdate, IInteract, ILoad, IDynamicProperty
     }
     public bool IsPlayAnimator()
     {
-       // An ActionID of 0 is treated as no animator action playing.
-       if( animatorControl.ActionID == 0)
+       // An ActionID of 0, or no animator at all, is treated as no animator action playing.
+       if( animatorControl == null || animatorControl.ActionID == 0)
            return false;
        else
            return true;
@@ -471,14 +471,15 @@ public class BaseSprite : IUpdate, IInteract, ILoad, IDynamicProperty
         {
             foreach (SpriteAction item in actions)
             {
+                // A current action that is kept stays subscribed and at the head of the queue.
+                if (item == this.currentAction)
+                    continue;
                 // The handler is removed before Cancel, so no state change raised by cancelling
-                // reaches the completion handler. The list is then nulled and recreated by the
-                // next add.
+                // reaches the completion handler.
                 item.ActionStateChanged -= new ActionHandler(HandleActionActionComplateHandler);
                 item.Cancel();
             }
-            this.actions.Clear();
-            this.actions = null;
+            this.actions.RemoveAll(item => item != this.currentAction);
         }
     }
 

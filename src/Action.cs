@@ -135,13 +135,13 @@ public abstract class Action : IAction, IUpdate, ICommand
     #endregion
 
 	/// <summary>
-	/// OnExecute runs before the state becomes Start. A synchronous action that calls Finish inside
-	/// OnExecute raises Completed first, then Start.
+	/// The state becomes Start before OnExecute runs, so a synchronous action that calls Finish
+	/// inside OnExecute raises Start, then Completed, and ends Completed.
 	/// </summary>
 	public void Execute()
     {
-        this.OnExecute();
         this.State = EnumActionState.Start;
+        this.OnExecute();
     }
 
     protected virtual void OnExecute()

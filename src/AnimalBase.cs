@@ -12,6 +12,7 @@ public class AnimalBase : MonoBehaviour
     void Start()
     {
         animator = GetComponent<Animator>();
+        OnStart();
         RandomTime();
     }
 

@@ -143,8 +143,9 @@ public class AnimationControl : MonoBehaviour
                 AnimationEventArgs animationEventArgs = new AnimationEventArgs(showName,EnumAnimateSystemType.EnumAnimation);
                 AnimationOnceComplete(this, animationEventArgs);
             }
-            // Resetting the count lets looping clips fire the event again after each full pass.
-            currenTime = 0;
+            // Resetting the count lets looping clips fire the event again after each full pass. A
+            // play-once clip has stopped, so its count is held below any length until the next play.
+            currenTime = spriteAnimation[showName].wrapMode == WrapMode.Once ? float.NegativeInfinity : 0;
         }
     }
     /// <summary>

@@ -4,10 +4,9 @@ using UnityEngine.Experimental.Director;
 public class AnimatorDance : AnimatorBaseState
 {
     /// <summary>
-    /// This overload differs from the base signature. ActionID is cleared on exit instead of on
-    /// entry.
+    /// Overrides the base entry so ActionID is cleared on exit instead of on entry.
     /// </summary>
-    public override void OnStateEnter(Animator animator, AnimatorStateInfo stateInfo, int layerIndex, AnimatorControllerPlayable controller)
+    public override void OnStateEnter(Animator animator, AnimatorStateInfo stateInfo, int layerIndex)
     {
 
     }

@@ -97,6 +97,8 @@ public class CameraControl : MonoBehaviour
             // Zoom never changes x; sideways movement belongs to panning alone.
             amount.x = 0;
             idealPos += amount;
+            // Each pinch event's delta is applied once; held fingers send no new delta.
+            zoomAmount = 0;
         }
 
         idealPos = ConstrainToMoveArea(idealPos);

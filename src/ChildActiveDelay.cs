@@ -15,6 +15,7 @@ public class ChildActiveDelay : MonoBehaviour {
 	void OnEnable () {
         currentTime = 0;
         child.SetActive(false);
+        CancelInvoke("ShowChild");
         Invoke("ShowChild", delay);
 	}
 

@@ -152,17 +152,25 @@ public class Process : IProcess
 
     public bool Remove(IAction node)
     {
-        return this.nodes.Remove(node);
+        if (!this.nodes.Remove(node))
+        {
+            return false;
+        }
+        this.allNodes.Remove(node);
+        --actionCount;
+        node.ActionStateChanged -= this.HandleNodeActionStateChanged;
+        node.ActionUpdateCompleted -= this.HandleActionUpdateCompleted;
+        return true;
     }
 
     /// <summary>
-    /// A negative index fails the bounds check and makes List.RemoveAt throw.
+    /// A negative index fails the bounds check and makes the list indexer throw.
     /// </summary>
     public bool RemoveAt(int index)
     {
         if (this.nodes.Count > index)
         {
-            this.nodes.RemoveAt(index);
+            this.Remove(this.nodes[index]);
         }
         else
         {
@@ -180,9 +188,10 @@ public class Process : IProcess
     {
         // Cancels every action not already canceled and detaches the wait handler, so a canceled
         // action cannot advance the queue. Actions with CanCancel false are skipped by Cancel but
-        // still detached.
+        // still detached. The counters restart, so the process can be reused with new actions.
         for (int i = 0; i < this.allNodes.Count; i++)
         {
+            allNodes[i].ActionUpdateCompleted -= this.HandleActionUpdateCompleted;
             if (allNodes[i].State != EnumActionState.Canceled)
             {
                 allNodes[i].Cancel();
@@ -196,6 +205,9 @@ public class Process : IProcess
 
         this.nodes.Clear();
         this.afterNodes.Clear();
+        this.allNodes.Clear();
+        actionCount = 0;
+        actionUpdateCompleteCount = 0;
     }
 
     /// <summary>

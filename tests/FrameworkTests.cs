@@ -22,6 +22,20 @@ public class FrameworkTests
         public void Load(Type type) { LoadModulesData(type); }
     }
 
+    class StepAction : SpriteAction
+    {
+        public bool finishOnExecute;
+        protected override void OnExecute() { if (finishOnExecute) Finish(); }
+        public void Done() { Finish(); }
+        public void UpdateDone() { UpdateComplete(false); }
+    }
+
+    class StartedAnimal : AnimalBase
+    {
+        public bool started;
+        protected override void OnStart() { started = animator != null; }
+    }
+
     [Fact]
     public void BaseUI_runs_OnLoad_SetUI_OnLoadData_then_updates_while_Ready_and_closes_before_release()
     {
@@ -130,5 +144,86 @@ public class FrameworkTests
         Assert.NotNull(UIManager.Instance.GetUI<RoomUI>(EnumUIType.theRoomUI));
         scene.GameOver();
         Assert.Null(scene.GetSpriteByIndex(1));
+    }
+
+    [Fact]
+    public void Sprite_and_process_actions_keep_their_queue_state_through_clear_remove_and_a_synchronous_finish()
+    {
+        PlayerLoop.Reset();
+        BaseSprite sprite = new BaseSprite();
+        sprite.Load();
+        List<object> done = new List<object>();
+        sprite.SpriteNotify += (s, type, content) => { if (type == EnumSpriteNotifyType.ActionComplate) done.Add(content); };
+        StepAction running = new StepAction(), queued = new StepAction();
+        sprite.AddAction(running);
+        sprite.AddAction(queued);
+        sprite.OnUpdate(0.1f);
+        sprite.ClearAction(false);
+        Assert.Equal(EnumActionState.Start, running.State);
+        Assert.Equal(EnumActionState.Canceled, queued.State);
+        running.Done();
+        Assert.Equal(new object[] { running }, done);
+
+        StepAction sync = new StepAction { finishOnExecute = true };
+        sync.Execute();
+        Assert.Equal(EnumActionState.Completed, sync.State);
+
+        Process process = new Process();
+        bool updated = false;
+        process.ProcessUpateComplete += p => updated = true;
+        StepAction first = new StepAction(), removed = new StepAction();
+        process.Add(first, removed);
+        process.Remove(removed);
+        process.Start();
+        first.UpdateDone();
+        Assert.True(updated);
+    }
+
+    [Fact]
+    public void Legacy_animation_sprite_reports_no_animator_play_and_a_play_once_clip_completes_once()
+    {
+        PlayerLoop.Reset();
+        GameObject model = new GameObject("model");
+        model.AddComponent<Animation>()["Die"].wrapMode = WrapMode.Once;
+        BaseSprite sprite = new BaseSprite();
+        sprite.gameObject = model;
+        Assert.False(sprite.IsPlayAnimator());
+
+        int completed = 0;
+        sprite.SpriteNotify += (s, type, content) => { if (type == EnumSpriteNotifyType.AnimationComplate) completed++; };
+        sprite.animationControl.Play("Die");
+        for (int i = 0; i < 4; i++)
+            PlayerLoop.Frame(0.1f);
+        Assert.Equal(1, completed);
+
+        // The animator calls each state behaviour's three-argument entry; the dance state clears
+        // ActionID only on exit.
+        Animator animator = new GameObject("dancer").AddComponent<Animator>();
+        animator.SetInteger("ActionID", 3);
+        new AnimatorDance().OnStateEnter(animator, new AnimatorStateInfo(), 0);
+        var parameters = (Dictionary<string, object>)typeof(Animator).GetField("m_Parameters", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).GetValue(animator);
+        Assert.Equal(3, parameters["ActionID"]);
+    }
+
+    [Fact]
+    public void An_animal_runs_its_OnStart_and_a_held_pinch_zooms_the_camera_once()
+    {
+        PlayerLoop.Reset();
+        GameObject animal = new GameObject("rabbit");
+        animal.AddComponent<Animator>();
+        StartedAnimal started = animal.AddComponent<StartedAnimal>();
+        PlayerLoop.Frame(0.1f);
+        Assert.True(started.started);
+
+        GameObject cameraObject = new GameObject("camera");
+        CameraControl control = cameraObject.AddComponent<CameraControl>();
+        control.zoomForward = new GameObject("forward").transform;
+        control.zoomForward.position = new Vector3(0, 0, 100);
+        control.Init();
+        // FingerGestures sends OnPinch only while the fingers move; they are then held still.
+        cameraObject.SendMessage("OnPinch", new PinchGesture { Delta = 96 });
+        for (int i = 0; i < 3; i++)
+            PlayerLoop.Frame(0.1f);
+        Assert.Equal(-12.7f, cameraObject.transform.position.z, 3);
     }
 }
