@@ -338,9 +338,8 @@ public class ActionUI : BaseUI
     #endregion DayTime View
 
     /// <summary>
-    /// Activates only the panel that matches and hides those before it; panels after the match keep
-    /// their state. Returns null for None or no match, and callers then throw when they read
-    /// grid_PlayerList.
+    /// Activates only the panel that matches and hides all the others. Returns null for None or no
+    /// match, and callers then throw when they read grid_PlayerList.
     /// </summary>
     ActionParam SetActionParamObjActive(ActionParamEnum paramType)
     {
@@ -356,7 +355,6 @@ public class ActionUI : BaseUI
             {
                 param = act_Params[i];
                 Utilities.SetActive(act_Params[i].obj_Main, true);
-                break;
             }
             else
             {
@@ -592,9 +590,9 @@ public class ActionUI : BaseUI
     /// </summary>
     protected override void OnUpdate(float deltaTime)
     {
-        // TimeSpan.Seconds is the seconds part only, 0 to 59, so 75 s remaining shows as 15.
+        // Whole seconds remaining, so 75 s remaining shows as 75.
         // Negative values are not displayed, so the label freezes at 0.
-        int dTime = (gameModule.ActionEndTime - System.DateTime.UtcNow).Seconds;
+        int dTime = (int)(gameModule.ActionEndTime - System.DateTime.UtcNow).TotalSeconds;
         if (_tempTime != dTime && dTime > -1)
         {
             string time = dTime + "s";

@@ -74,10 +74,10 @@ public class ChatItem : MonoBehaviour
     private bool isInMainUI = false;                  // 聊天内容是否在主界面上显示，有较大的不同，需要调整大小与位置等值
 
 
-    void Start()
+    void OnEnable()
     {
-        // Waits for the end of the frame so the labels built in InitData exist before their bounds
-        // are measured.
+        // Runs on every enable, so a reused item is measured again. Waits for the end of the frame
+        // so the labels built in InitData exist before their bounds are measured.
         StartCoroutine(resetSize());
     }
 
@@ -426,8 +426,7 @@ public class ChatItem : MonoBehaviour
     }
     void OnDisable()
     {
-        // Clears state so the item can be reused; _listLab itself is not cleared, so its entries
-        // stay listed after being destroyed.
+        // Clears state so the item can be reused; the destroyed labels leave _listLab too.
         _contentList.Clear();
         _lineContent.Clear();
 
@@ -440,5 +439,6 @@ public class ChatItem : MonoBehaviour
         {
             GameObject.Destroy(_listLab[i]);
         }
+        _listLab.Clear();
     }
 }

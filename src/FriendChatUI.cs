@@ -125,6 +125,7 @@ public class FriendChatUI : BaseUI
         Singleton<MessageController>.Instance.AddNotification("friend_chat", EventFriendChat);
         Singleton<MessageController>.Instance.AddNotification("friend_unread", EventUnRead);
 
+        UIExtraManager.SetButtonEventHandler(BtnClose.gameObject, EnumButtonEvent.OnClick, BtnClose_Click, null, null);
         UIExtraManager.SetButtonEventHandler(BtnText.gameObject, EnumButtonEvent.OnClick, BtnText_Click, null, null);
         UIExtraManager.SetButtonEventHandler(BtnVoice.gameObject, EnumButtonEvent.OnClick, BtnVoice_Click, null, null);
     }

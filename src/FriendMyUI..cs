@@ -42,7 +42,7 @@ public class FriendMyUI : MonoBehaviour
     }
 
 
-    void DisEnable()
+    void OnDisable()
     {
         _curPageIdx = 1;
         Singleton<MessageController>.Instance.RemoveNotification("friend_lists", EventFriendLists);
@@ -67,12 +67,12 @@ public class FriendMyUI : MonoBehaviour
     }
 
     /// <summary>
-    /// The row count is read from the module, not from the list passed to the grid, so it counts
-    /// every unread entry, not only additions.
+    /// The row count is read from the module, not from the list passed to the grid; like that
+    /// list it counts only the addition requests among the unread entries.
     /// </summary>
     private int GetNumOfRows(GridView gridView)
     {
-        return FriendModule.Instance.GetFriend().Count+ FriendModule.Instance.GetUnread().Count;
+        return FriendModule.Instance.GetFriend().Count+ FriendModule.Instance.GetUnread(-1, FriendModule.ActionId.Additon).Count;
     }
 
     void RefreshContent()

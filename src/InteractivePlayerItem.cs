@@ -95,6 +95,11 @@ public class InteractivePlayerItem : MonoBehaviour
             // player's avatar.
             _BoxCollider.size = new Vector3(120, 120, 1);
         }
+        else if (this.interactiveItem.gameObject.activeSelf)
+        {
+            // A copy still shown here gives its tag back before it takes the new one.
+            this.interactiveItem.sourceInteractiveItem.AddNum();
+        }
 
         this.interactiveItem.gameObject.SetActive(true);
         this.interactiveItem.Init(CurrentSelect.GetIdentityData(), CurrentSelect.GetIdentityNum(), CurrentSelect,false);

@@ -178,6 +178,7 @@ public class PlayerHeadInfoItem : MonoBehaviour
             {
                 sprite_Ready.gameObject.SetActive(false);
             }
+            grid_Info.Reposition();
         }
     }
 

@@ -59,6 +59,20 @@ public class NightTests
 	}
 
 	/// <summary>
+	/// Night ability panel (J16): a wolf's panel is the only action panel shown.
+	/// </summary>
+	[Fact]
+	public void OnlyTheActionsPanelIsShown()
+	{
+		Play(server =>
+		{
+			Begin(2);
+			Night(0);
+			Assert.Equal(new[] { true, false, false, false, false, false, false, false }, Array.ConvertAll(Action().act_Params, param => param.obj_Main.activeSelf));
+		});
+	}
+
+	/// <summary>
 	/// Sheriff election (J17): Panel_InCop's confirm runs {action:1}; a voter picks a candidate
 	/// {action:3,target}; the result screen and the chat name the elected sheriff.
 	/// </summary>
@@ -114,6 +128,27 @@ public class NightTests
 			server.Received("{\"action\":12,\"t\":4102}");
 			StandInServer.Handle(MessageID.GameDayTimeAction, "{\"action\": 12, \"current\": 1}");
 			Assert.False(room.ObjSpeakList.activeSelf);
+		});
+	}
+
+	/// <summary>
+	/// Deductions (J18): a player tagged good and then bad gives the good tag its count back.
+	/// </summary>
+	[Fact]
+	public void RetaggingAPlayerGivesTheOldTagBack()
+	{
+		Play(server =>
+		{
+			Begin(1);
+			StandInServer.Click(UIManager.Instance.GetUI<RoomUI>(EnumUIType.theRoomUI).button_PlayerInteractive);
+			PlayerInteractiveUI deduce = UIManager.Instance.GetUI<PlayerInteractiveUI>(EnumUIType.thePlayerInteractiveUI);
+			InteractiveItem[] tags = deduce.grid_Tag.gameObject.GetComponentsInChildren<InteractiveItem>();
+			InteractivePlayerItem two = Array.Find(deduce.GetComponentsInChildren<InteractivePlayerItem>(), item => item.label_Index.text == "2");
+			StandInServer.Click(tags[0].button_Self);
+			StandInServer.Click(two.button_Self);
+			StandInServer.Click(tags[1].button_Self);
+			StandInServer.Click(two.button_Self);
+			Assert.Equal(new[] { 3, 0 }, new[] { tags[0].GetIdentityNum(), tags[1].GetIdentityNum() });
 		});
 	}
 

@@ -59,6 +59,40 @@ public class SocialTests
 	}
 
 	/// <summary>
+	/// Friends list and chat (J26, J28): an unread chat message adds no row to the lobby's friend
+	/// panel; a friend's chat window closes by its close button; the disabled panel stops listening.
+	/// </summary>
+	[Fact]
+	public void TheFriendPanelListsFriendsTheChatClosesAndTheHiddenPanelStopsListening()
+	{
+		using (StandInServer server = new StandInServer("{}"))
+		{
+			Lobby(server);
+			try
+			{
+				FriendMyUI panel = Object.FindObjectOfType<FriendMyUI>();
+				StandInServer.Handle(MessageID.Friend, "{\"action\": 4, \"firends\": [{\"roleID\": 32, \"name\": \"b\"}]}");
+				StandInServer.Handle(MessageID.FriendPush, "{\"action\": 5, \"from\": 32, \"msg\": \"hi\"}");
+				Assert.True(StandInServer.RunFrames(() => panel.GetComponentsInChildren<FriendMyItem>().Any(row => row.LabName.text == "b")));
+				Assert.Single(panel.GetComponentsInChildren<FriendMyItem>(true));
+
+				StandInServer.Click(panel.GetComponentsInChildren<FriendMyItem>()[0].BtnChat);
+				FriendChatUI chat = UIManager.Instance.GetUI<FriendChatUI>(EnumUIType.theFriendChatUI);
+				StandInServer.Click(chat.BtnClose);
+				Assert.True(StandInServer.RunFrames(() => UIManager.Instance.GetUI<FriendChatUI>(EnumUIType.theFriendChatUI) == null));
+
+				panel.gameObject.SetActive(false);
+				PlayerLoop.Frame(0.02f);
+				Assert.False(Singleton<MessageController>.Instance.HasNotificationHandler("friend_lists"));
+			}
+			finally
+			{
+				Singleton<GameNet>.Instance.Close();
+			}
+		}
+	}
+
+	/// <summary>
 	/// Invite a friend (J29): the room's invite button lists the friends after the status reply;
 	/// an online friend gets the chat message naming the room, an offline one is refused.
 	/// </summary>
