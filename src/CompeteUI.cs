@@ -177,6 +177,8 @@ public class CompeteUI : MonoBehaviour
             Utilities.SetListData(_nextRewardItems, listCr2, EventGetItemNext, EventSetDataNext);
 
             // 时间奖励
+            // A countdown left from an earlier notification is stopped, so at most one runs.
+            Singleton<MessageController>.Instance.RemoveNotification("gametimecount_onesecond", TimeCountDown);
             Utilities.SetActive(ObjTimeCurrent, false);
             Utilities.SetActive(ObjTimeTomorrow, false);
             Utilities.SetActive(ObjTimeGet, false);
@@ -274,6 +276,12 @@ public class CompeteUI : MonoBehaviour
     void ObjEventTimeReward_Click(ButtonScript obj, object args, object param1, object param2)
     {
       
+        // Nothing can be claimed before the contest info has arrived.
+        if (_roleContest == null)
+        {
+            return;
+        }
+
         // 判断本日是否已经达到可领取奖励上限
         if (_roleContest.RewardNum >= _roleContest.RewardMaxNum)
         {

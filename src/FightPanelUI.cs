@@ -81,9 +81,6 @@ public class FightPanelUI : MonoBehaviour
     {
         ShareObject shareObj = new ShareObject();
         DeviceUtility.Instance.ShareGame(shareObj);
-        // Sharing also deletes the stored user name and password.
-        Singleton<SettingManager>.Instance.DelValue(EnumSettingType.UserName);
-        Singleton<SettingManager>.Instance.DelValue(EnumSettingType.Password);
     }
 
     private void ButtonFight_Click(ButtonScript obj, object args, object param1, object param2)

@@ -77,14 +77,15 @@ public class GameRecordDetailUI : BaseUI
                 mapLose.Add(kvp.Key, kvp.Value);
             }
         }
-        EnumGameResult winRes = EnumGameResult.Lose;
+        EnumGameResult winRes = EnumGameResult.Win;
         EnumGameResult loseRes = EnumGameResult.Lose;
         // The indexer throws KeyNotFoundException if the player's RoleID is not in MapIdentities.
         GameIdentityData line = gd.MapIdentities[ data.RoleID];
-        // Both results are Lose, so both calls take the _campLose branch; _campWin stays null and
-        // the layout block below never runs.
-        SetCampData(winRes, EnumCampType.Villager, mapWin);
-        SetCampData(loseRes, EnumCampType.Werewolf, mapLose);
+        // The villagers won when the player is a villager who won or a werewolf who lost. One camp
+        // wins and the other loses, so the layout block below runs on the second call.
+        bool villagerWin = (GameRecordHelp.GetIdentityCamp(line.Identity) == EnumCampType.Villager) == (GameRecordHelp.GetGameResult(data, gd) == EnumGameResult.Win);
+        SetCampData(villagerWin ? winRes : loseRes, EnumCampType.Villager, mapWin);
+        SetCampData(villagerWin ? loseRes : winRes, EnumCampType.Werewolf, mapLose);
     }
     void SetCampData(EnumGameResult res, EnumCampType type, Dictionary<int, GameIdentityData> map)
     {

@@ -235,9 +235,9 @@ private void SetGroupData(GameReviewData data)
                     GRReviewGroupItem item1 = group.AddChild();
                     item1.SetTitle("竞选结果:");
                     GRReviewGroupItem item_sheriff = group.AddChild();
-                    // The last entry in SheriffPosition is taken as the current sheriff, and it
-                    // seeds _sheriffIndex for the transfer check further down.
-                    int index = data.SheriffPosition[data.SheriffPosition.Count - 1];
+                    // The first entry in SheriffPosition is the elected sheriff, and it seeds
+                    // _sheriffIndex for the transfer check further down.
+                    int index = data.SheriffPosition[0];
                     GameIdentityData identity2 = _data.GetIdentityDataIdx(index);
                     item_sheriff.SetContent("玩家");
                     GRReviewGroupInfoItem item_target = CreateReviewGroupInfoItem(item_sheriff);
@@ -296,10 +296,8 @@ private void SetGroupData(GameReviewData data)
             if (CheckIsValid(data.HunterTarget))
             {
                 GameIdentityData identity = _data.GetIdentityData(EnumPlayerIdentity.Hunter);
-                // This lookup goes through GetIdentityData with an int seat, while the later
-                // branch uses GetIdentityDataIdx for the same HunterTarget.
-                GameIdentityData identity2 = _data.GetIdentityData(data.HunterTarget);
-                if (CheckIsValid(data.VoteMap) && data.VoteMap.ContainsKey(identity.BattlePlayerData.RoleID))
+                GameIdentityData identity2 = _data.GetIdentityDataIdx(data.HunterTarget);
+                if (CheckIsValid(data.VoteMap) && data.VoteMap.ContainsKey(identity.Index))
                 {
                     check = true;
                 }

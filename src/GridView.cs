@@ -557,7 +557,7 @@ public class GridView : UIGrid
 			return;
 		
 		int index = 0;
-		int minIndex = 999;
+		int minIndex = int.MaxValue;
 		int maxIndex = -1;
 		for (int i = 0; i < itemList.Count; i++) 
 		{

@@ -9,7 +9,7 @@ public class LoginUI : BaseUI
     public UIButton button_Enter;
     public UISlider Slider_Progress;
 
-    private int changeSceneId;
+    private int changeSceneId = (int)EnumSceneID.MainScene;
     private AsyncOperation oper;
     private event EventHandler<EventArgs> m_LoadCompleted;
 
@@ -64,7 +64,7 @@ public class LoginUI : BaseUI
     private bool isStart;
     IEnumerator AsyncLoadedNextScene()
     {
-        string fileName = string.Empty;
+        string fileName = SceneLogicManager.Instance.GetSceneFileName(changeSceneId);
         oper = SceneManager.LoadSceneAsync(fileName);
         yield return oper;
 

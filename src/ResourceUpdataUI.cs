@@ -99,9 +99,9 @@ public class ResourceUpdataUI : BaseUI
     
 
     /// <summary>
-    /// Each dot-separated part is weighted by a power of 100 that counts from the part count, so
-    /// "1.2.3" gives 1*1000000 + 2*10000 + 3*100 = 1020300. Each part must stay below 100, and a
-    /// non-numeric part throws.
+    /// Each dot-separated part is weighted by a power of 100 counted from the first part, so
+    /// "1.2.3" gives 1*1000000 + 2*10000 + 3*100 = 1020300 and "1.2" gives 1020000. Each part must
+    /// stay below 100, and a non-numeric part throws.
     /// </summary>
     private int GetVersion(string version)
     {
@@ -110,7 +110,7 @@ public class ResourceUpdataUI : BaseUI
         int versionLength = s.Length;
         for (int i = 0; i < versionLength; i++)
         {
-            versionInt += int.Parse(s[i]) * Convert.ToInt32(Mathf.Pow(100, versionLength - i));
+            versionInt += int.Parse(s[i]) * Convert.ToInt32(Mathf.Pow(100, 3 - i));
 
         }
         return versionInt;

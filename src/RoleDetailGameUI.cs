@@ -11,12 +11,12 @@ public class RoleDetailGameUI : MonoBehaviour, IRoleDetailSub
     public UIButton BtnChangeIcon;
 
     /// <summary>
-    /// The play-number label shows LoseTime, the same value as the lose label.
+    /// The play-number label shows the games played: wins plus losses.
     /// </summary>
     public void SetItemData(RoleInfo data)
     {
         LabExp.text = data.Exp.ToString();
-        LabPlayNumber.text = data.LoseTime.ToString();
+        LabPlayNumber.text = (data.WinTime + data.LoseTime).ToString();
         InpName.value = data.Name;
         LabWin.text = data.WinTime.ToString();
         LabLose.text = data.LoseTime.ToString();

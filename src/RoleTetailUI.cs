@@ -63,13 +63,13 @@ public class RoleTetailUI : BaseUI
     }
 
     /// <summary>
-    /// Redraws the social panel only when the changed friend is the role on display; _detailData
-    /// must already be set.
+    /// Redraws the social panel only when the changed friend is the role on display, once the
+    /// role info reply has set _detailData.
     /// </summary>
     private void EventRefreshFriend(Notification notify)
     {
         var data = notify.GetParam<FriendData>(0);
-        if (data.RoleID == _detailData.RoleID)
+        if (_detailData != null && data.RoleID == _detailData.RoleID)
         {
             _social.SetItemData(_detailData);
         }

@@ -175,6 +175,21 @@ public class AccountTests : IDisposable
 		}
 	}
 
+	/// <summary>Profile (J35): the game page shows the games played, wins plus losses.</summary>
+	[Fact]
+	public void ProfileGamePageCountsTheGamesPlayed()
+	{
+		PlayerLoop.Reset();
+		RoleDetailGameUI page = new GameObject("RoleDetailGame").AddComponent<RoleDetailGameUI>();
+		page.LabExp = new GameObject("LabExp").AddComponent<UILabel>();
+		page.LabPlayNumber = new GameObject("LabPlayNumber").AddComponent<UILabel>();
+		page.LabWin = new GameObject("LabWin").AddComponent<UILabel>();
+		page.LabLose = new GameObject("LabLose").AddComponent<UILabel>();
+		page.InpName = new GameObject("InpName").AddComponent<UIInput>();
+		page.SetItemData(new RoleInfo(new JSONObject("{\"roleGame\": {\"win\": 3, \"lose\": 2}}")));
+		Assert.Equal(new[] { "5", "3", "2" }, new[] { page.LabPlayNumber.text, page.LabWin.text, page.LabLose.text });
+	}
+
 	/// <summary>Settings (J36): the sliders and popups go to PlayerPrefs, and a match then asks for 12 players; Apply
 	/// sends AutoRefuseFriend 8002 only when the toggle changed, and the reply's onf shows it checked next time.</summary>
 	[Fact]
@@ -231,17 +246,17 @@ public class AccountTests : IDisposable
 		}
 	}
 
-	/// <summary>Share and quit (J39, J40): sharing deletes the saved account; in the start, Escape asks "是否退出游戏"
+	/// <summary>Share and quit (J39, J40): sharing keeps the saved account; in the start, Escape asks "是否退出游戏"
 	/// and its OK ends the game, which kills its process.</summary>
 	[Fact]
-	public void SharingDeletesTheSavedAccountAndEscapeQuits()
+	public void SharingKeepsTheSavedAccountAndEscapeQuits()
 	{
 		using (StandInServer server = new StandInServer("{" + Login + "}"))
 		{
 			FightPanelUI fight = Lobby(server);
 			Assert.Equal("u", PlayerPrefs.GetString("UserName"));
 			Click(fight.BtnShareGame);
-			Assert.Equal("", PlayerPrefs.GetString("UserName") + PlayerPrefs.GetString("Password"));
+			Assert.Equal("u p", PlayerPrefs.GetString("UserName") + " " + PlayerPrefs.GetString("Password"));
 
 			ProcessStartInfo start = new ProcessStartInfo("dotnet") { RedirectStandardInput = true, RedirectStandardOutput = true };
 			start.ArgumentList.Add(Path.Combine(AppContext.BaseDirectory, "Host.dll"));

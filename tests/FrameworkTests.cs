@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Linq;
 using SocketIO;
 using UnityEngine;
 using Xunit;
@@ -130,5 +131,30 @@ public class FrameworkTests
         Assert.NotNull(UIManager.Instance.GetUI<RoomUI>(EnumUIType.theRoomUI));
         scene.GameOver();
         Assert.Null(scene.GetSpriteByIndex(1));
+    }
+
+    [Fact]
+    public void GridView_moves_back_to_a_row_above_999_from_the_end_of_a_long_list()
+    {
+        PlayerLoop.Reset();
+        GameObject view = new GameObject("View");
+        view.AddComponent<UIPanel>().baseClipRegion = new Vector4(0, -450, 600, 1000);
+        GameObject rows = new GameObject("Grid");
+        rows.transform.parent = view.transform;
+        GridView grid = rows.AddComponent<GridView>();
+        grid.maxPerLine = 1;
+        grid.cellHeight = 100;
+        List<object> data = new List<object>(new object[1100]);
+        grid.numOfRows = g => data.Count;
+        grid.itemForRowAtIndexPath = (g, i) => NGUITools.AddChild(rows, null).AddComponent<ListItemBase>();
+        grid.StartCoroutine(grid.InitViewList(data, UIScrollView.Movement.Vertical));
+        for (int i = 0; i < 5; i++)
+            PlayerLoop.Frame(0.02f);
+
+        Func<int> first = () => grid.itemList.Where(item => item.gameObject.activeInHierarchy).Min(item => item.ItemIndex);
+        grid.MoveToIndex(1090);
+        Assert.True(first() > 999);
+        grid.MoveToIndex(1010);
+        Assert.Equal(1005, first());
     }
 }

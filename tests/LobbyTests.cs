@@ -69,7 +69,7 @@ public class LobbyTests
 	/// <summary>
 	/// Ranked (J34): below contest_exp the compete panel is locked with its open level and asks nothing;
 	/// once a game's exp reaches it, centring sends CompeteInfo and shows the level; the level reward sends
-	/// CompeteReward {type:1}; the timed reward is refused while its timer runs.
+	/// CompeteReward {type:1}; the timed reward is refused while its timer runs, which a second info does not speed up.
 	/// </summary>
 	[Fact]
 	public void RankedUnlocksShowsTheLevelAndClaimsTheLevelReward()
@@ -95,6 +95,12 @@ public class LobbyTests
 				Assert.True(StandInServer.RunFrames(() => compete.LabGrade.text == "白银"));
 				Assert.True(compete.ObjNormal.activeSelf);
 				Assert.True(compete.ObjTimeCurrent.activeSelf);
+				// The info again (e.g. centring again) keeps one countdown: a tick takes one second.
+				StandInServer.Handle(MessageID.CompeteInfo, "{" + contest + "}}");
+				Singleton<MessageController>.Instance.SendNotification("gametimecount_onesecond", this);
+				string left = compete.LabTime.text;
+				Singleton<MessageController>.Instance.SendNotification("gametimecount_onesecond", this);
+				Assert.Equal(System.TimeSpan.Parse(left).Add(System.TimeSpan.FromSeconds(-1)), System.TimeSpan.Parse(compete.LabTime.text));
 
 				CompeteRewardItem reward = compete.GridCurrentRewardNode.gameObject.GetComponentInChildren<CompeteRewardItem>();
 				StandInServer.Click(reward.ObjEvent);
@@ -115,7 +121,8 @@ public class LobbyTests
 
 	/// <summary>
 	/// Game records and review (J33): the profile's record button sends GameHistory and lists the games
-	/// newest first; a row's detail opens the result screen, whose review shows that game's days.
+	/// newest first; a row's detail opens the result screen, whose review shows that game's days: the sheriff
+	/// elected, then the badge passed on the same day.
 	/// </summary>
 	[Fact]
 	public void RecordsListNewestFirstAndTheReviewShowsTheDays()
@@ -126,7 +133,7 @@ public class LobbyTests
 			+ " \"6000\": [{\"t\": 6000, \"roleHistorys\": [{\"historyID\": 1, \"gameResult\": 2, \"gameHistoryID\": 11, \"reduceCoin\": 5},"
 			+ " {\"historyID\": 2, \"gameResult\": 1, \"gameHistoryID\": 12, \"addCoin\": 10}],"
 			+ " \"gameHistorys\": [{\"historyID\": 11, \"startTime\": \"100\", \"endTime\": \"1000\", " + identities + ", \"records\": []},"
-			+ " {\"historyID\": 12, \"startTime\": \"1100\", \"endTime\": \"2000\", " + identities + ", \"records\": [{\"day\": 2, \"dieList\": [1]}, {\"day\": 1}]}]}]}"))
+			+ " {\"historyID\": 12, \"startTime\": \"1100\", \"endTime\": \"2000\", " + identities + ", \"records\": [{\"day\": 2, \"dieList\": [1]}, {\"day\": 1, \"electors\": [1, 2], \"copTitle\": [1, 2]}]}]}]}"))
 		{
 			Lobby(server, "");
 			try
@@ -147,13 +154,39 @@ public class LobbyTests
 				Assert.Equal("10", result.LabCoin.text);
 				StandInServer.Click(result.BtnReview);
 				GameRecordReviewUI review = UIManager.Instance.GetUI<GameRecordReviewUI>(EnumUIType.theGameRecordReviewUI);
-				Assert.Equal(new[] { "首夜", "第1天-白天", "第2天-晚上", "第2天-白天" },
+				Assert.Equal(new[] { "首夜", "竞选警长", "第1天-白天", "第2天-晚上", "第2天-白天" },
 					review.Grid.GetComponentsInChildren<GRReviewGroup>().Select(group => group.LabTitle.text).ToArray());
+				GRReviewGroupInfoItem[] infos = review.Grid.GetComponentsInChildren<GRReviewGroupInfoItem>();
+				Assert.Equal(new[] { "1号a", "2号b" }, new[] { "当选警长", "成为警长" }
+					.Select(param => infos.Single(info => info.LabParam.text == param).LabName.text.Split('[')[0]).ToArray());
 			}
 			finally
 			{
 				Singleton<GameNet>.Instance.Close();
 			}
 		}
+	}
+
+	/// <summary>Game record detail (J33): a villager's lost game shows the villagers lost and the werewolves won.</summary>
+	[Fact]
+	public void RecordDetailShowsTheWinningAndTheLosingCamp()
+	{
+		StandInServer.Boot();
+		StandInServer.SetRole(new JSONObject("{\"roleBase\": {\"roleID\": 31, \"name\": \"a\"}}"));
+		ModuleManager.Instance.GetModule<GameRecordModule>().ProcessMsgRecord(new JSONObject("{\"roleHistorys\": [{\"historyID\": 1, \"gameResult\": 2, \"gameHistoryID\": 11, \"roleID\": 31}],"
+			+ " \"gameHistorys\": [{\"historyID\": 11, \"startTime\": \"100\", \"endTime\": \"1000\", \"identitys\": [{\"identity\": 1, \"index\": 1, \"roleBase\": {\"roleID\": 31}},"
+			+ " {\"identity\": 2, \"index\": 2, \"roleBase\": {\"roleID\": 32}}]}]}"));
+		GameObject view = new GameObject("GameRecordDetail");
+		view.SetActive(false);
+		GameRecordDetailUI detail = view.AddComponent<GameRecordDetailUI>();
+		detail.BtnClose = new GameObject("BtnClose").AddComponent<UIButton>();
+		detail.BtnReview = new GameObject("BtnReview").AddComponent<UIButton>();
+		detail.ObjCampNode = new GameObject("ObjCampNode");
+		detail.ObjLine = new GameObject("ObjLine");
+		view.SetActive(true);
+		detail.SetUIWhenOpening(ModuleManager.Instance.GetModule<GameRecordModule>().GetRoleHistory(1));
+		PlayerLoop.Frame(0.02f);
+		Assert.Equal(new[] { "村民方失败", "狼人方胜利" },
+			detail.ObjCampNode.GetComponentsInChildren<GameRecordCamp>().Select(camp => camp.LabCampName.text + camp.LabResult.text).ToArray());
 	}
 }
