@@ -44,7 +44,7 @@ public class AudioManager
 
 	/// <summary>
 	/// Prototype ID last set on the background source, or -1. A repeat request for the same music
-	/// is skipped.
+	/// is skipped. StopBackGroundAudio resets it to -1.
 	/// </summary>
 	private int backgroundAudioID = -1;
 	/// <summary>
@@ -283,6 +283,8 @@ public class AudioManager
 		if (this.audioSourceBackground != null && audioSourceBackground.isPlaying) {
 			audioSourceBackground.Stop ();
 		}
+		// Clearing the ID lets the same music be requested again.
+		this.backgroundAudioID = -1;
 	}
 	#endregion
 

@@ -58,12 +58,12 @@ public class ModuleManager
         if(!dicModulesData.ContainsKey(key))
         {
             dicModulesData.Add(key, obj);
-        }
 
-        // hook
-        if (obj is IUpdate)
-        {
-            Game.Instance.RegisterUpdateObject(obj as IUpdate);
+            // hook
+            if (obj is IUpdate)
+            {
+                Game.Instance.RegisterUpdateObject(obj as IUpdate);
+            }
         }
     }
 

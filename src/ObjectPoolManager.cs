@@ -228,7 +228,10 @@ public class ObjectPoolManager
 		if (PoolManager.Pools.ContainsKey (poolName)) {
 			SpawnPool spawnPool = PoolManager.Pools [poolName];
 			// If the default pool goes away, the overloads that take no pool fall back to the
-			// global pool.
+			// global pool, or to none when the global pool itself goes away.
+			if (spawnPool == this.globalPool) {
+				this.globalPool = null;
+			}
 			if (spawnPool == this.defaultPool) {
 				this.defaultPool = this.globalPool;
 			}

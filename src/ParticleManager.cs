@@ -11,6 +11,8 @@ public class ParticleManager
     {
         _listItems = new List<GameObject>();
         gameObject = new GameObject("ParticleManager");
+        // The singleton outlives scenes, so its container must too.
+        GameObject.DontDestroyOnLoad(gameObject);
     }
 
     public static ParticleManager Instance
@@ -34,7 +36,7 @@ public class ParticleManager
         ParticleItem t = NGUITools.AddMissingComponent<ParticleItem>(obj);
         _listItems.Add(t.gameObject);
         t.transform.parent = gameObject.transform;
-        t.Initial(path, pos, EventItemPlayFinish, delayTime);
+        t.Initial(path, pos, o => { if (callFinish != null) callFinish(t); EventItemPlayFinish(o); }, delayTime);
     }
 
     private void EventItemPlayFinish(GameObject obj)

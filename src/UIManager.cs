@@ -121,12 +121,16 @@ public class UIManager
 
     private void OpenMutexUI(EnumUIType uiType, bool isBlur, object[] uiObjParams)
     {
-        // An already listed type is not reopened, but the notification is still sent, with the
-        // live list rather than a copy.
-        if (!listMutexUI.Contains(uiType))
+        // An already listed type is not reopened while its UI is open, but the notification is
+        // still sent, with the live list rather than a copy. A listed type whose UI was closed
+        // through CloseUI or failed to load is opened again.
+        if (!listMutexUI.Contains(uiType) || !dicAllOpenUI.ContainsKey(uiType))
         {
             OpenUI(false, isBlur, uiType, uiObjParams);
-            listMutexUI.Add(uiType);
+            if (!listMutexUI.Contains(uiType))
+            {
+                listMutexUI.Add(uiType);
+            }
         }
         Singleton<MessageController>.Instance.SendNotification("ui_open_mutex", this, listMutexUI); 
     }

@@ -294,7 +294,7 @@ public class UIPanelManager
     /// </summary>
     public void CloseMessageBox(bool isDestroy)
     {
-        // Immediate removal skips the tween and does not process pending click data.
+        // Immediate removal skips the tween and drops pending click data.
         if (isDestroy)
         {
             DirectDestroyMessageBox();
@@ -318,7 +318,7 @@ public class UIPanelManager
 		// box.
 		messageBoxComponent.tweenScales[3].enabled = true;
 		messageBoxComponent.tweenScales[4].enabled = true;
-		// Runs once the tween ends, and releases the pending click data before destroying the box.
+		// Runs once the tween ends, destroys the box, then passes on the pending click data.
 		messageBoxComponent.tweenScales[4].SetOnFinished (DestroyMessageBox);
     }
 
@@ -330,15 +330,18 @@ public class UIPanelManager
             return;
         }
 
-        if (buttonCloseData != null)
-        {
-            buttonCloseData.DoClose();
-            buttonCloseData = null;
-        }
+        ButtonCloseData closeData = buttonCloseData;
+        buttonCloseData = null;
 
 
         GameObject.Destroy(messageBoxComponent.gameObject);
         messageBoxComponent = null;
+
+        // The handler runs after the box is gone, so a box it opens stays.
+        if (closeData != null)
+        {
+            closeData.DoClose();
+        }
     }
 
 
@@ -347,6 +350,8 @@ public class UIPanelManager
     /// </summary>
     private void DirectDestroyMessageBox()
     {
+        // Click data of a box still closing goes with it, so it cannot reach the next box.
+        buttonCloseData = null;
         if (messageBoxComponent == null)
         {
             return;

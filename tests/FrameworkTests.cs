@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using SocketIO;
 using UnityEngine;
+using UnityEngine.SceneManagement;
 using Xunit;
 
 public class FrameworkTests
@@ -130,5 +131,66 @@ public class FrameworkTests
         Assert.NotNull(UIManager.Instance.GetUI<RoomUI>(EnumUIType.theRoomUI));
         scene.GameOver();
         Assert.Null(scene.GetSpriteByIndex(1));
+    }
+
+    [Fact]
+    public void Background_music_stopped_plays_again_when_asked_for_again()
+    {
+        AudioManager.Release();
+        StandInServer.Boot();
+        AudioSource music = Game.Instance.GetComponent<AudioSource>();
+        AudioManager.Instance.PlayGameAudio(34002);
+        Assert.True(music.isPlaying);
+        AudioManager.Instance.StopGameAudio(34002);
+        AudioManager.Instance.PlayGameAudio(34002);
+        Assert.True(music.isPlaying);
+    }
+
+    [Fact]
+    public void A_particle_effect_shown_after_a_scene_change_sits_in_its_container_and_calls_back()
+    {
+        PlayerLoop.Reset();
+        ParticleManager particles = ParticleManager.Instance;
+        SceneManager.LoadSceneAsync("next");
+        PlayerLoop.Frame(0.1f);
+        PlayerLoop.Frame(0.1f);
+
+        List<string> finished = new List<string>();
+        particles.ShowParticle("Effects/death", Vector3.zero, 0, item => finished.Add(item.name));
+        Assert.NotNull(GameObject.Find("ParticleManager/0"));
+        Assert.True(StandInServer.RunFrames(() => finished.Count > 0));
+        Assert.Equal(new[] { "0" }, finished);
+    }
+
+    [Fact]
+    public void A_mutex_UI_closed_through_CloseUI_opens_again()
+    {
+        StandInServer.Boot();
+        Assert.NotNull(UIManager.Instance.GetUIObject(EnumUIType.theResourceUpdataUI));
+        UIManager.Instance.CloseUI(EnumUIType.theResourceUpdataUI);
+        UIManager.Instance.OpenMutexUI(false, EnumUIType.theResourceUpdataUI);
+        Assert.NotNull(UIManager.Instance.GetUIObject(EnumUIType.theResourceUpdataUI));
+    }
+
+    [Fact]
+    public void A_message_box_runs_its_own_handler_and_a_box_the_handler_opens_stays()
+    {
+        StandInServer.Boot();
+        UIManager.Instance.CloseAllUI();
+        List<string> log = new List<string>();
+        MessageBox first = UIPanelManager.Instance.OpenMessageBox("first", (obj, args, p1, p2) => log.Add("first"));
+        StandInServer.Click(first.button_ConfireCenter);
+        // A new box opens while the first one still plays its closing tween.
+        MessageBox second = UIPanelManager.Instance.OpenMessageBox("second", (obj, args, p1, p2) =>
+        {
+            log.Add("second");
+            UIPanelManager.Instance.OpenMessageBox("third");
+        });
+        StandInServer.Click(second.button_ConfireCenter);
+        Assert.True(StandInServer.RunFrames(() => second == null));
+        PlayerLoop.Frame(0.1f);
+
+        Assert.Equal(new[] { "second" }, log);
+        Assert.Equal("third", GameObject.FindObjectOfType<MessageBox>().label_Text.text);
     }
 }
