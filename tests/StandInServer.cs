@@ -62,11 +62,12 @@ sealed class StandInServer : IDisposable
 		return until();
 	}
 
-	/// <summary>A new start of the game: the managers that outlive PlayerLoop.Reset hold no modules and no open screens.</summary>
+	/// <summary>A new start of the game: the managers that outlive PlayerLoop.Reset hold no modules, no open screens and no listeners.</summary>
 	public static void Boot()
 	{
 		PlayerLoop.Reset();
 		ModuleManager.Instance.UnRegisterAllModule();
+		Singleton<MessageController>.Instance.RemoveAllNotification();
 		UIManager.Release();
 		UIPanelManager.Instance.CloseTopUI(EnumUIType.theSuperTipsUI);
 		Program.Boot();
