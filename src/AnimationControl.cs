@@ -140,8 +140,7 @@ public class AnimationControl : MonoBehaviour
         {
             if (AnimationOnceComplete != null)
             {
-                AnimationEventArgs animationEventArgs = new AnimationEventArgs(showName,EnumAnimateSystemType.EnumAnimation);
-                AnimationOnceComplete(this, animationEventArgs);
+                AnimationOnceComplete(this, new AnimationEventArgs(showName,EnumAnimateSystemType.EnumAnimation));
             }
             // Resetting the count lets looping clips fire the event again after each full pass. A
             // play-once clip has stopped, so its count is held below any length until the next play.

@@ -131,8 +131,7 @@ public class AnimatorControl : MonoBehaviour
         if (AnimationOnceComplete != null)
         {
             AnimationEventArgs animationEventArgs = new AnimationEventArgs(string.Empty,EnumAnimateSystemType.EnumAnimator);
-            AnimatorStateInfo stateInfo = spriteAnimator.GetCurrentAnimatorStateInfo(0);
-            animationEventArgs.content = stateInfo;
+            animationEventArgs.content = spriteAnimator.GetCurrentAnimatorStateInfo(0);
             AnimationOnceComplete(this, animationEventArgs);
         }
     }

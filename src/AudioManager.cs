@@ -162,8 +162,7 @@ public class AudioManager
 	#region 播放声音
 	public void PlayGameAudio (int audioId, bool isBreak = false)
 	{
-		AudioPrototype audioPrototype = PrototypeManager.Instance.GetPrototype<AudioPrototype> (audioId);
-		PlayGameAudio (audioPrototype, isBreak);
+		PlayGameAudio (PrototypeManager.Instance.GetPrototype<AudioPrototype> (audioId), isBreak);
 	}
 	
 	/// <summary>

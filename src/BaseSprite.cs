@@ -370,8 +370,7 @@ public class BaseSprite : IUpdate, IInteract, ILoad, IDynamicProperty
 
     public void AddProperty(int id, object content)
     {
-        PropertyItem property = new PropertyItem(id, content);
-        this.AddProperty(property);
+        this.AddProperty(new PropertyItem(id, content));
     }
 
     //获得属性表
@@ -535,7 +534,7 @@ public class BaseSprite : IUpdate, IInteract, ILoad, IDynamicProperty
         }
         else if (action.State == EnumActionState.Start)
         {
-            ((IUpdate)action).OnUpdate(ElapsedSeconds);
+            action.OnUpdate(ElapsedSeconds);
         }
     }
 

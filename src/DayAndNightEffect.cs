@@ -344,8 +344,7 @@ public class DayAndNightEffect : MonoBehaviour {
         sun.SetActive(false);
         moon.SetActive(false);
         for (int i = 0; i < dayNightEffectGroup.Length; i++) {
-            DayNightEffectBase tmpBase = dayNightEffectGroup[i].GetComponent<DayNightEffectBase>();
-            dayNightEffectBaseList.Add(tmpBase);
+            dayNightEffectBaseList.Add(dayNightEffectGroup[i].GetComponent<DayNightEffectBase>());
         }
     }
 
