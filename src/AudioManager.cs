@@ -175,14 +175,14 @@ public class AudioManager
 		if (audioPrototype == null) {
 			return;
 		}
-		if (audioPrototype.Type == 0) {
+		if (audioPrototype.Type == (int)EnumAudioType.Background) {
 			// Asking again for the music that is already set does not restart it.
 			if (this.backgroundAudioID == audioPrototype.PrototypeId) {
 				return;
 			}
 			this.backgroundAudioID = audioPrototype.PrototypeId;
 			this.PlayBackgroundAudio (audioPrototype.Name.Trim (), (ulong)audioPrototype.DelayTime);
-		} else if (audioPrototype.Type == 1) {
+		} else if (audioPrototype.Type == (int)EnumAudioType.Environmental) {
 			if (audioPrototype.IsImportant) {
 				// isBreak forces the same important sound to restart. Without it, a repeat is
 				// ignored.
@@ -192,13 +192,13 @@ public class AudioManager
 				this.importantEnvironmentalAudioID = audioPrototype.PrototypeId;
 			}
 			this.PlayEnvironmentalAudio (audioPrototype.Name.Trim (), (ulong)audioPrototype.DelayTime, audioPrototype.IsImportant, (audioPrototype.Loop == 1));
-		} else if (audioPrototype.Type == 2) {
+		} else if (audioPrototype.Type == (int)EnumAudioType.System) {
 			// The clip name comes from the voice setting. For example, setting 1 and prototype
 			// 1005 give "Dubbed_women_1005". A setting outside 0..1 throws
 			// IndexOutOfRangeException.
 			string name = "Dubbed_" + systemAudioTypeNames [Singleton<SettingManager>.Instance.GetIntValue (EnumSettingType.SystemAudioType, 0)] + "_" + audioPrototype.PrototypeId.ToString ();
 			this.PlaySystemAudio (name.Trim (), (ulong)audioPrototype.DelayTime);
-		} else if (audioPrototype.Type == 3) {
+		} else if (audioPrototype.Type == (int)EnumAudioType.UI) {
 			this.PlayUIAudio (audioPrototype.Name.Trim (), (ulong)audioPrototype.DelayTime);
 		}
 	}
@@ -210,13 +210,13 @@ public class AudioManager
 	{
 		AudioPrototype audioPrototype = PrototypeManager.Instance.GetPrototype<AudioPrototype> (audioId);
 		if (audioPrototype != null) {
-			if (audioPrototype.Type == 0) {
+			if (audioPrototype.Type == (int)EnumAudioType.Background) {
 				this.StopBackGroundAudio ();
-			} else if (audioPrototype.Type == 1) {
+			} else if (audioPrototype.Type == (int)EnumAudioType.Environmental) {
 				this.StopEnvironmentalAudio ();
-			} else if (audioPrototype.Type == 2) {
+			} else if (audioPrototype.Type == (int)EnumAudioType.System) {
 				this.StopSystemAudio ();
-			} else if (audioPrototype.Type == 3) {
+			} else if (audioPrototype.Type == (int)EnumAudioType.UI) {
 				this.StopUIAudio ();
 			}
 		}
@@ -229,13 +229,13 @@ public class AudioManager
 	{
 		AudioPrototype audioPrototype = PrototypeManager.Instance.GetPrototype<AudioPrototype> (audioId);
 		if (audioPrototype != null) {
-			if (audioPrototype.Type == 0) {
+			if (audioPrototype.Type == (int)EnumAudioType.Background) {
 				this.PauseBackgroundAudio ();
-			} else if (audioPrototype.Type == 1) {
+			} else if (audioPrototype.Type == (int)EnumAudioType.Environmental) {
 				this.PauseEnvironmentalAudio ();
-			} else if (audioPrototype.Type == 2) {
+			} else if (audioPrototype.Type == (int)EnumAudioType.System) {
 				this.PauseSystemAudio ();
-			} else if (audioPrototype.Type == 3) {
+			} else if (audioPrototype.Type == (int)EnumAudioType.UI) {
 				this.PauseUIAudio ();
 			}
 		}
@@ -533,14 +533,14 @@ public class AudioManager
 		// return null.
 		AudioPrototype audioPrototype = PrototypeManager.Instance.GetPrototype<AudioPrototype> (id);
 		AudioClip audioClip = null;
-		if (audioPrototype.Type == 2) {
+		if (audioPrototype.Type == (int)EnumAudioType.System) {
 			string name = "Dubbed_" + systemAudioTypeNames [Singleton<SettingManager>.Instance.GetIntValue (EnumSettingType.SystemAudioType, 0)] + "_" + audioPrototype.PrototypeId.ToString ();
 			audioClip = Resources.Load (AUDIO_EFFECT_PATH + name) as AudioClip;
-		} else if (audioPrototype.Type == 1) {
+		} else if (audioPrototype.Type == (int)EnumAudioType.Environmental) {
 			audioClip = Resources.Load (AUDIO_EFFECT_PATH + audioPrototype.Name) as AudioClip;
-		} else if (audioPrototype.Type == 3) {
+		} else if (audioPrototype.Type == (int)EnumAudioType.UI) {
 			audioClip = Resources.Load (AUDIO_EFFECT_PATH + audioPrototype.Name) as AudioClip;
-		} else if (audioPrototype.Type == 0) {
+		} else if (audioPrototype.Type == (int)EnumAudioType.Background) {
 			audioClip = Resources.Load (AUDIO_BACKGROUND_PATH + audioPrototype.Name) as AudioClip;	
 		}
 		return audioClip;
