@@ -78,7 +78,7 @@ public class AccountTests : IDisposable
 		return Opened<FightPanelUI>();
 	}
 
-	/// <summary>Register (J3): the account box under BtnRegister sends Register 1000, whose reply opens Panel_login.</summary>
+	/// <summary>Register: the account box under BtnRegister sends Register 1000, whose reply opens Panel_login.</summary>
 	[Fact]
 	public void RegisterSendsTheAccountAndOpensTheLoginScreen()
 	{
@@ -91,7 +91,7 @@ public class AccountTests : IDisposable
 		}
 	}
 
-	/// <summary>Force login (J4): error 4044 asks to force it; OK sends ForceLogin 1003 and enters the lobby. A pushed
+	/// <summary>Force login: error 4044 asks to force it; OK sends ForceLogin 1003 and enters the lobby. A pushed
 	/// ForceLogin without isUp logs out, and its OK goes back to Panel_account.</summary>
 	[Fact]
 	public void ErrorCode4044OffersAForceLoginAndTheLogoutPushGoesBack()
@@ -115,7 +115,7 @@ public class AccountTests : IDisposable
 		}
 	}
 
-	/// <summary>QQ login (J5): BtnLoginQQ signs in through ShareSDK and sends LoginPlatform 1006 {pf,uid}; the
+	/// <summary>QQ login: BtnLoginQQ signs in through ShareSDK and sends LoginPlatform 1006 {pf,uid}; the
 	/// returned account logs in with Login 1001 and opens Panel_login.</summary>
 	[Fact]
 	public void QQLoginSendsThePlatformUserThenLogsInWithTheReturnedAccount()
@@ -130,7 +130,7 @@ public class AccountTests : IDisposable
 		}
 	}
 
-	/// <summary>Create the character (J7): a new account's Play opens Panel_createRole, which asks RandomName 1010 and
+	/// <summary>Create the character: a new account's Play opens Panel_createRole, which asks RandomName 1010 and
 	/// shows "小正太N"; an empty name is refused, and BtnCreate sends CreateRole 1002 {sex,nickname,figure}.</summary>
 	[Fact]
 	public void CreateRoleTakesTheRandomNameAndRefusesAnEmptyOne()
@@ -151,7 +151,7 @@ public class AccountTests : IDisposable
 		}
 	}
 
-	/// <summary>Profile (J35): the header icon asks RoleInfo 1005 and shows the mood; OK with the mood unchanged sends
+	/// <summary>Profile: the header icon asks RoleInfo 1005 and shows the mood; OK with the mood unchanged sends
 	/// nothing, a new mood sends SocialInfo 1004 {action:1,mood}, and the reply shows.</summary>
 	[Fact]
 	public void ProfileShowsTheMoodAndSendsOnlyAChangedOne()
@@ -175,7 +175,7 @@ public class AccountTests : IDisposable
 		}
 	}
 
-	/// <summary>Profile (J35): the game page shows the games played, wins plus losses.</summary>
+	/// <summary>Profile: the game page shows the games played, wins plus losses.</summary>
 	[Fact]
 	public void ProfileGamePageCountsTheGamesPlayed()
 	{
@@ -190,7 +190,7 @@ public class AccountTests : IDisposable
 		Assert.Equal(new[] { "5", "3", "2" }, new[] { page.LabPlayNumber.text, page.LabWin.text, page.LabLose.text });
 	}
 
-	/// <summary>Settings (J36): the sliders and popups go to PlayerPrefs, and a match then asks for 12 players; Apply
+	/// <summary>Settings: the sliders and popups go to PlayerPrefs, and a match then asks for 12 players; Apply
 	/// sends AutoRefuseFriend 8002 only when the toggle changed, and the reply's onf shows it checked next time.</summary>
 	[Fact]
 	public void SettingsAreKeptAndAutoRefuseIsSentOnlyWhenChanged()
@@ -221,7 +221,7 @@ public class AccountTests : IDisposable
 		}
 	}
 
-	/// <summary>Switch account (J37): Panel_login's BtnSwitch sends QuitLogin 1007, whose reply goes back to Panel_account.</summary>
+	/// <summary>Switch account: Panel_login's BtnSwitch sends QuitLogin 1007, whose reply goes back to Panel_account.</summary>
 	[Fact]
 	public void SwitchAccountSendsQuitLoginAndReturnsToTheAccountScreen()
 	{
@@ -233,7 +233,7 @@ public class AccountTests : IDisposable
 		}
 	}
 
-	/// <summary>Notices (J38): the two notices the start fetched show on Panel_Notice, newest nid first; after
+	/// <summary>Notices: the two notices the start fetched show on Panel_Notice, newest nid first; after
 	/// NoticeManager.Release a new fetch fills the list again.</summary>
 	[Fact]
 	public void NoticesShowNewestFirst()
@@ -251,7 +251,7 @@ public class AccountTests : IDisposable
 		}
 	}
 
-	/// <summary>Share and quit (J39, J40): sharing keeps the saved account; a phone's share before any QQ/WeChat
+	/// <summary>Share and quit: sharing keeps the saved account; a phone's share before any QQ/WeChat
 	/// login reaches ShareSDK; in the start, Escape asks "是否退出游戏" and its OK ends the game, which kills its process.</summary>
 	[Fact]
 	public void SharingKeepsTheSavedAccountAndEscapeQuits()

@@ -25,7 +25,7 @@ public class LobbyTests
 	}
 
 	/// <summary>
-	/// Lobby navigation (J6): the room toggle centres the room list, which asks for the rooms; an unread
+	/// Lobby navigation: the room toggle centres the room list, which asks for the rooms; an unread
 	/// friend message and an unclaimed ranked reward show their red dots (a timed reward only once due, in any time
 	/// zone); GameResultRoleInfo shows "+500"
 	/// on the header and then the new coin.
@@ -82,7 +82,7 @@ public class LobbyTests
 	}
 
 	/// <summary>
-	/// Ranked (J34): below contest_exp the compete panel is locked with its open level and asks nothing;
+	/// Ranked: below contest_exp the compete panel is locked with its open level and asks nothing;
 	/// once a game's exp reaches it, centring sends CompeteInfo and shows the level; the level reward sends
 	/// CompeteReward {type:1}; the timed reward is refused while its timer runs, which a second info does not speed up.
 	/// </summary>
@@ -135,7 +135,7 @@ public class LobbyTests
 	}
 
 	/// <summary>
-	/// Game records and review (J33): the profile's record button sends GameHistory and lists the games
+	/// Game records and review: the profile's record button sends GameHistory and lists the games
 	/// newest first; a row's detail opens the result screen, whose review shows that game's days: the sheriff
 	/// elected, then the badge passed on the same day.
 	/// </summary>
@@ -182,7 +182,7 @@ public class LobbyTests
 		}
 	}
 
-	/// <summary>Game record detail (J33): a villager's lost game shows the villagers lost and the werewolves won.</summary>
+	/// <summary>Game record detail: a villager's lost game shows the villagers lost and the werewolves won.</summary>
 	[Fact]
 	public void RecordDetailShowsTheWinningAndTheLosingCamp()
 	{

@@ -4,7 +4,7 @@ using Xunit;
 public class MatchTests
 {
 	/// <summary>
-	/// Quick match (J8): the wait screen opens on the match reply and its cancel asks the server to
+	/// Quick match: the wait screen opens on the match reply and its cancel asks the server to
 	/// cancel, whose qt -1 answer closes it; a match found opens the ready screen, whose button
 	/// sends GameReady with the match's rd.
 	/// </summary>
@@ -39,7 +39,7 @@ public class MatchTests
 	}
 
 	/// <summary>
-	/// Game over (J23): the result screen shows the winning camp, time, coins, experience and the
+	/// Game over: the result screen shows the winning camp, time, coins, experience and the
 	/// players with their revealed identities.
 	/// </summary>
 	[Fact]
@@ -64,7 +64,7 @@ public class MatchTests
 	}
 
 	/// <summary>
-	/// Staying connected (J24): entering the game starts the heartbeat, which sends the role id
+	/// Staying connected: entering the game starts the heartbeat, which sends the role id
 	/// at once and every heart_beat seconds.
 	/// </summary>
 	[Fact]

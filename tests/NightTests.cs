@@ -5,7 +5,7 @@ using Xunit;
 public class NightTests
 {
 	/// <summary>
-	/// Night abilities (J16): a wolf's confirm with no pick is refused and a pick sends {action:2};
+	/// Night abilities: a wolf's confirm with no pick is refused and a pick sends {action:2};
 	/// the seer's pick {action:1} is answered "2号玩家是好人"; the witch saves the victim
 	/// {action:3}, poisons {action:4} the next night and then gets no panel; the guard's pick
 	/// {action:7} is confirmed "你守护了2号玩家".
@@ -59,7 +59,7 @@ public class NightTests
 	}
 
 	/// <summary>
-	/// Night ability panel (J16): a wolf's panel is the only action panel shown.
+	/// Night ability panel: a wolf's panel is the only action panel shown.
 	/// </summary>
 	[Fact]
 	public void OnlyTheActionsPanelIsShown()
@@ -73,7 +73,7 @@ public class NightTests
 	}
 
 	/// <summary>
-	/// Sheriff election (J17): Panel_InCop's confirm runs {action:1}; a voter picks a candidate
+	/// Sheriff election: Panel_InCop's confirm runs {action:1}; a voter picks a candidate
 	/// {action:3,target}; the result screen and the chat name the elected sheriff.
 	/// </summary>
 	[Fact]
@@ -99,7 +99,7 @@ public class NightTests
 	}
 
 	/// <summary>
-	/// Speaking in turn (J18): outside the turn the speak buttons are hidden; on the player's turn
+	/// Speaking in turn: outside the turn the speak buttons are hidden; on the player's turn
 	/// button_Speak sends {action:10}; while speaking a deduction tagging seat 2 good is posted
 	/// {action:11}; ending the turn through the box sends {action:12}, and its reply hides them again.
 	/// </summary>
@@ -132,7 +132,7 @@ public class NightTests
 	}
 
 	/// <summary>
-	/// Deductions (J18): a player tagged good and then bad gives the good tag its count back.
+	/// Deductions: a player tagged good and then bad gives the good tag its count back.
 	/// </summary>
 	[Fact]
 	public void RetaggingAPlayerGivesTheOldTagBack()
@@ -153,7 +153,7 @@ public class NightTests
 	}
 
 	/// <summary>
-	/// Deaths and exile vote (J19): the death list and a peaceful night are announced; the vote's
+	/// Deaths and exile vote: the death list and a peaceful night are announced; the vote's
 	/// start shuts the last words' mic; the vote sends {action:22,target}; the result screen and chat
 	/// tell "3号被放逐".
 	/// </summary>
@@ -186,7 +186,7 @@ public class NightTests
 	}
 
 	/// <summary>
-	/// Speaking in turn (J18): leaving the game or releasing the voice module during a turn stops its
+	/// Speaking in turn: leaving the game or releasing the voice module during a turn stops its
 	/// countdown; after leaving nobody is the speaker.
 	/// </summary>
 	[Fact]
@@ -211,7 +211,7 @@ public class NightTests
 	}
 
 	/// <summary>
-	/// Hunter (J20): the hunter's pick sends {action:21,target}; the 4200 push tips the shot.
+	/// Hunter: the hunter's pick sends {action:21,target}; the 4200 push tips the shot.
 	/// </summary>
 	[Fact]
 	public void HunterShootsAndTheShotIsTipped()
@@ -229,7 +229,7 @@ public class NightTests
 	}
 
 	/// <summary>
-	/// Sheriff badge (J21): the sheriff hands the badge over {action:23,target}, or cancels and
+	/// Sheriff badge: the sheriff hands the badge over {action:23,target}, or cancels and
 	/// destroys it {action:24}; the 4201 push posts the handover to the chat.
 	/// </summary>
 	[Fact]
@@ -251,7 +251,7 @@ public class NightTests
 	}
 
 	/// <summary>
-	/// Werewolf self-destruct (J22): at day a living wolf's button_Burst asks "是否要自爆？" and sends
+	/// Werewolf self-destruct: at day a living wolf's button_Burst asks "是否要自爆？" and sends
 	/// {action:20}; the reply hides the button and the 4200 push tips the self-destruct.
 	/// </summary>
 	[Fact]
@@ -275,7 +275,7 @@ public class NightTests
 	}
 
 	/// <summary>
-	/// Interaction emotes (J25): the panel lists the table's emotes; a targeted one with no target
+	/// Interaction emotes: the panel lists the table's emotes; a targeted one with no target
 	/// is refused; after a click on seat 2's role model it sends InteractAction {action,target}.
 	/// </summary>
 	[Fact]

@@ -26,7 +26,7 @@ public class RoomTests
 	}
 
 	/// <summary>
-	/// Seats (J12): the owner kicks seat 2 from the seat list ({action:5,index:2}) and the reply
+	/// Seats: the owner kicks seat 2 from the seat list ({action:5,index:2}) and the reply
 	/// empties it; an empty seat's 交换位置 sends {action:8,index}; an observer is refused with a tip.
 	/// </summary>
 	[Fact]
@@ -66,7 +66,7 @@ public class RoomTests
 	}
 
 	/// <summary>
-	/// Leave the room (J13): 退出 and its box send GameRoleStatus {roomID}, whose isUp reply brings
+	/// Leave the room: 退出 and its box send GameRoleStatus {roomID}, whose isUp reply brings
 	/// back the lobby; a pushed kick (RoomRefresh {action:5}) does the same with its tip.
 	/// </summary>
 	[Fact]
@@ -103,7 +103,7 @@ public class RoomTests
 	}
 
 	/// <summary>
-	/// Create or edit a room (J10): the lobby room panel's BtnCreate opens the create screen, which
+	/// Create or edit a room: the lobby room panel's BtnCreate opens the create screen, which
 	/// refuses a too-short name and sends CreateRoom 3010; the owner's BtnSetting edits it ({action:7}).
 	/// </summary>
 	[Fact]
@@ -147,7 +147,7 @@ public class RoomTests
 	}
 
 	/// <summary>
-	/// Ready and countdown (J11): BtnReady sends {action:2}; RoomReady 3015 opens the countdown and
+	/// Ready and countdown: BtnReady sends {action:2}; RoomReady 3015 opens the countdown and
 	/// RoomOverReady 3016 closes it and brings BtnReady back; a countdown run to its end closes and
 	/// shows the identity card.
 	/// </summary>
@@ -184,7 +184,7 @@ public class RoomTests
 	}
 
 	/// <summary>
-	/// The room's speaking turn (J18): RoomTalk with the player's seat opens the mic; the countdown
+	/// The room's speaking turn: RoomTalk with the player's seat opens the mic; the countdown
 	/// to a game closes it; back in the ready room the player's next turn opens it again.
 	/// </summary>
 	[Fact]
@@ -214,7 +214,7 @@ public class RoomTests
 	}
 
 	/// <summary>
-	/// Reconnect and rebuild (J24): RoleCurrentScene 1009 {scene:2} asks GetRoomInfo 1008, whose
+	/// Reconnect and rebuild: RoleCurrentScene 1009 {scene:2} asks GetRoomInfo 1008, whose
 	/// ReBuildRoomInfo 3500 opens the running room with the wolf's controls; the heartbeat runs
 	/// afterwards; the first speaking turn is capped to its time; Error 1008 goes back to login.
 	/// </summary>

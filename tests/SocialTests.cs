@@ -13,7 +13,7 @@ public class SocialTests
 	}
 
 	/// <summary>
-	/// Friends (J27): an empty search is refused; an id searches {action:3}, a name {action:8};
+	/// Friends: an empty search is refused; an id searches {action:3}, a name {action:8};
 	/// a result's add sends {action:1}, answered by a tip. A pushed request's box accepts it ({action:6,target,id})
 	/// and the reply lists the new friend in the lobby's friend panel.
 	/// </summary>
@@ -59,7 +59,7 @@ public class SocialTests
 	}
 
 	/// <summary>
-	/// Friends list and chat (J26, J28): an unread chat message adds no row to the lobby's friend
+	/// Friends list and chat: an unread chat message adds no row to the lobby's friend
 	/// panel; a friend's chat window closes by its close button; the disabled panel stops listening.
 	/// </summary>
 	[Fact]
@@ -93,7 +93,7 @@ public class SocialTests
 	}
 
 	/// <summary>
-	/// Invite a friend (J29): the room's invite button lists the friends after the status reply;
+	/// Invite a friend: the room's invite button lists the friends after the status reply;
 	/// an online friend gets the chat message naming the room, an offline one is refused.
 	/// </summary>
 	[Fact]
@@ -129,7 +129,7 @@ public class SocialTests
 	}
 
 	/// <summary>
-	/// Shop (J31): buying 改名卡 asks first, sends ShopBuy {id} and the reply shows 购买成功; the
+	/// Shop: buying 改名卡 asks first, sends ShopBuy {id} and the reply shows 购买成功; the
 	/// diamond-priced 钻石 is refused with a tip and not sent.
 	/// </summary>
 	[Fact]
