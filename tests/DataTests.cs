@@ -56,7 +56,7 @@ public class DataTests
 	}
 
 	[Fact]
-	public void LookupsOfTheJobsReturnTheRecordValues()
+	public void LookupsReturnTheRecordValues()
 	{
 		UnityEngine.PlayerLoop.Reset();
 		LoadTables();
@@ -66,7 +66,7 @@ public class DataTests
 		Assert.Equal("白羊座", GameLanguageHelp.GetLangConstellation(1));
 	}
 
-	/// <summary>The sub-tables the jobs list by table id (the first 4 digits of a pid).</summary>
+	/// <summary>The sub-tables listed by table id (the first 4 digits of a pid).</summary>
 	[Theory]
 	[InlineData(TableIdDefine.Tab_AREA)]
 	[InlineData(TableIdDefine.Tab_CONSTELLATION)]
@@ -74,7 +74,7 @@ public class DataTests
 	[InlineData(TableIdDefine.TAB_INTERACT)]
 	[InlineData(TableIdDefine.TAB_BARRAGE)]
 	[InlineData(TableIdDefine.TAB_SHOP)]
-	public void SubTablesThatTheJobsListAreFilled(int tableId)
+	public void SubTablesListedByTableIdAreFilled(int tableId)
 	{
 		UnityEngine.PlayerLoop.Reset();
 		LoadTables();

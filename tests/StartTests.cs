@@ -5,7 +5,7 @@ using Xunit;
 public class StartTests
 {
 	/// <summary>
-	/// The start-up job: Game as the start builds it loads, fetches the config from the stand-in
+	/// Start-up: Game as the start builds it loads, fetches the config from the stand-in
 	/// server through the proxy setting, checks its version against the server's (1.0.1, at least
 	/// 1.0.0) and opens the register screen, or refuses with a box that quits on OK.
 	/// </summary>
