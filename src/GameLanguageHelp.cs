@@ -292,8 +292,7 @@ public class GameLanguageHelp
 
 	public static string GetLangBullectScreenType(BulletScreenModule.EnumType type)
 	{
-		string lang = string.Empty;
-		return lang;
+		return string.Empty;
 	}
 
 	public static string GetLangArea(int id)

@@ -72,14 +72,12 @@ public class ObjectPoolManager
 	
 	public SpawnPool CreatePool (string poolName)
 	{
-		SpawnPool pool = PoolManager.Pools.Create (poolName);
-		return pool;
+		return PoolManager.Pools.Create (poolName);
 	}
 	
 	public SpawnPool CreatePool (string poolName, GameObject owner)
 	{
-		SpawnPool pool = PoolManager.Pools.Create (poolName, owner);
-		return pool;
+		return PoolManager.Pools.Create (poolName, owner);
 	}
 
 	public void New (string prefabName, int count)

@@ -168,8 +168,7 @@ public class SceneLogicManager
         if (currentSceneInfo.SceneType != null)
         {
             //用反射实例化新场景脚本
-            BaseScene newScene = System.Activator.CreateInstance(currentSceneInfo.SceneType) as BaseScene;
-            currentScene = newScene;
+            currentScene = System.Activator.CreateInstance(currentSceneInfo.SceneType) as BaseScene;
         }
 
         AsyncOperation async = SceneManager.LoadSceneAsync(currentSceneInfo.FileName);

@@ -40,7 +40,7 @@ public class SceneRender : MonoBehaviour
             // Replaces the serialized reference with a scene copy, so sceneRoot refers to the
             // instance from here on. Static batching then merges its static meshes, which must not
             // be moved afterwards.
-            sceneRoot = GameObject.Instantiate(sceneRoot) as GameObject;
+            sceneRoot = GameObject.Instantiate(sceneRoot);
             StaticBatchingUtility.Combine(sceneRoot.gameObject);
         }
     }
