@@ -111,8 +111,8 @@ public class UIPanelManager
 
         // The tip prefab must carry TweenAlpha and MessageTips, and the fade length follows
         // duration.
-        var anim3 = messageTipsObject.GetComponent<TweenAlpha>();
-        anim3.duration = duration;
+        var tweenAlpha = messageTipsObject.GetComponent<TweenAlpha>();
+        tweenAlpha.duration = duration;
 
         var component = messageTipsObject.GetComponent<MessageTips>();
         component.SetText(str);  
@@ -568,16 +568,16 @@ public class UIPanelManager
                         //调整子节点面板的深度
                         UIManager.Instance.SetPanleDepth(baseUi.gameObject, uiInfoData.panelDepth);
 
-                        UnityEngine.LayerMask notFoundLayer;
+                        UnityEngine.LayerMask uiLayer;
 
                         if(UIManager.Instance.IsInBlurMode){
-                            notFoundLayer = LayerMask.NameToLayer("UIBlur");
+                            uiLayer = LayerMask.NameToLayer("UIBlur");
                         }else{
-                            notFoundLayer = LayerMask.NameToLayer("UI");
+                            uiLayer = LayerMask.NameToLayer("UI");
                         }
                         
 
-                        uiObject.SetLayer(notFoundLayer);
+                        uiObject.SetLayer(uiLayer);
                     }
                 }
             }
