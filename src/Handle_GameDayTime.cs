@@ -120,11 +120,11 @@ public class Handle_GameDayTime : MessageHandleBase
                 UIManager.Instance.OpenMutexUI(false, EnumUIType.theVoteResultUI, new object[] {votes,ds,sheriff});
                 if (sheriff != 0)
                 {
-                    ChatModule.SendMessageToRoom(0, sheriff + "号当选警长");
+                    ChatModule.SendMessageToRoom((int)EnumChatChannel.System, sheriff + "号当选警长");
                 }
                 else
                 {
-                    ChatModule.SendMessageToRoom(0, "本轮没有警长");
+                    ChatModule.SendMessageToRoom((int)EnumChatChannel.System, "本轮没有警长");
                 }
             }
             else if (ds == DayTime_Schedule.DAYTIME_VOTE_4)//流放流程投票结果界面表现
@@ -132,11 +132,11 @@ public class Handle_GameDayTime : MessageHandleBase
                 UIManager.Instance.OpenMutexUI(false, EnumUIType.theVoteResultUI, new object[] {votes,ds,voteTo });
                 if (voteTo != 0)
                 {
-                    ChatModule.SendMessageToRoom(0, voteTo + "号被放逐");
+                    ChatModule.SendMessageToRoom((int)EnumChatChannel.System, voteTo + "号被放逐");
                 }
                 else
                 {
-                    ChatModule.SendMessageToRoom(0, "本轮无人被放逐");
+                    ChatModule.SendMessageToRoom((int)EnumChatChannel.System, "本轮无人被放逐");
                 }
             }
         }
@@ -234,7 +234,7 @@ public class Handle_GameDayTime : MessageHandleBase
                     }
 
                     UIPanelManager.Instance.OpenTopUI(200, -2000, EnumUIType.theSuperTipsUI, new object[] { "上警玩家:" + name, "lrs_ui_jingzhang" });
-                    ChatModule.SendMessageToRoom(0, "上警玩家:" + name);
+                    ChatModule.SendMessageToRoom((int)EnumChatChannel.System, "上警玩家:" + name);
                     //通知上警玩家集合变化
                     Singleton<MessageController>.Instance.SendNotification("PlayerElectorStatusChange",this, elecors);
                 }
@@ -243,7 +243,7 @@ public class Handle_GameDayTime : MessageHandleBase
                 // Voice cue ids are 30004 plus the seat index. For example, seat 3 gives cue
                 // 30007, which is then followed by cue 30003.
                 voiceModule.VoiceOperate(current, time, maxTime);
-                ChatModule.SendMessageToRoom(0, current + "号开始上警发言");
+                ChatModule.SendMessageToRoom((int)EnumChatChannel.System, current + "号开始上警发言");
                 AudioManager.Instance.PlaySystemAudios(new int[] { current + 30004, 30003 });
                 Singleton<MessageController>.Instance.SendNotification("campaignsheriff", this, true);
                 break;
@@ -311,14 +311,14 @@ public class Handle_GameDayTime : MessageHandleBase
                 if (dies.Count <= 0)//平安夜
                 {
                     UIPanelManager.Instance.OpenTopUI(200, -2000, EnumUIType.theSuperTipsUI, new object[] { "昨晚是平安夜", "Siwang" });
-                    ChatModule.SendMessageToRoom(0, "昨晚是平安夜");
+                    ChatModule.SendMessageToRoom((int)EnumChatChannel.System, "昨晚是平安夜");
                     AudioManager.Instance.PlaySystemAudios(new int[] { 30029, 30033 });
                     AudioManager.Instance.PlayGameAudio(32018);
                 }
                 else
                 {
                     UIPanelManager.Instance.OpenTopUI(200, -2000, EnumUIType.theSuperTipsUI, new object[] { "昨晚死亡玩家:" + deadIndex + "号", "Siwang" });
-                    ChatModule.SendMessageToRoom(1, "昨晚死亡玩家:" + deadIndex + "号");
+                    ChatModule.SendMessageToRoom((int)EnumChatChannel.Talk, "昨晚死亡玩家:" + deadIndex + "号");
                     // The two lead cues fill slots 0 and 1, and each dead seat fills a later slot
                     // as 30004 plus its seat. For example, dies {2,5} gives
                     // [30029,30032,30006,30009].
@@ -349,7 +349,7 @@ public class Handle_GameDayTime : MessageHandleBase
                 // to talk.
                 gameModule.SetMicOrder(new List<int> { current });
                 voiceModule.VoiceOperate(current, time, maxTime);
-                ChatModule.SendMessageToRoom(0, current + "号开始死亡遗言");
+                ChatModule.SendMessageToRoom((int)EnumChatChannel.System, current + "号开始死亡遗言");
                 AudioManager.Instance.PlaySystemAudios(new int[] { current + 30004, 30002 });
                 break;
             case DayTime_Schedule.DAYTIME_DIE_4:
@@ -411,7 +411,7 @@ public class Handle_GameDayTime : MessageHandleBase
                 UIManager.Instance.CloseMutexUI(EnumUIType.theVoteResultUI);
                 gameModule.SetMicOrder(new List<int> { current });
                 voiceModule.VoiceOperate(current, time, maxTime);
-                ChatModule.SendMessageToRoom(0, current + "号开始放逐死亡遗言");
+                ChatModule.SendMessageToRoom((int)EnumChatChannel.System, current + "号开始放逐死亡遗言");
                 AudioManager.Instance.PlaySystemAudios(new int[] { current + 30004, 30002 });
                 break;
             case DayTime_Schedule.DAYTIME_VOTE_6:

@@ -42,7 +42,7 @@ public class Handle_GameNightAction : MessageHandleBase
             res.GetField(ref playerindex, "index");
         }
 
-        if (stepID >= 0 && stepID <= 7)
+        if (stepID >= (int)NightAction.NIGHT_TYPE_0 && stepID <= (int)NightAction.NIGHT_TYPE_7)
         {
             GameModule gameModule = ModuleManager.Instance.GetModule<GameModule>();
             ChatModule chatModule = ModuleManager.Instance.GetModule<ChatModule>();
@@ -73,7 +73,7 @@ public class Handle_GameNightAction : MessageHandleBase
                         //设置预言家身份
                         gameModule.SetSeerPlayerIdentity(targetID, identity);
                     }
-                    ChatModule.SendMessageToRoom(0, targetID + "号玩家是" + identifyStr);
+                    ChatModule.SendMessageToRoom((int)EnumChatChannel.System, targetID + "号玩家是" + identifyStr);
                         UIPanelManager.Instance.OpenTopUI(200, -2000, EnumUIType.theSuperTipsUI, new object[] { targetID + "号玩家身份是:" + identifyStr, icon });
                     #endregion
                     break;
@@ -139,7 +139,7 @@ public class Handle_GameNightAction : MessageHandleBase
                     #region
                     if (isup == 1)
                     {
-                        ChatModule.SendMessageToRoom(0, "你守护了" + targetID + "号玩家");
+                        ChatModule.SendMessageToRoom((int)EnumChatChannel.System, "你守护了" + targetID + "号玩家");
                         UIManager.Instance.CloseMutexUI(EnumUIType.theActionUI);
                     }
                     #endregion

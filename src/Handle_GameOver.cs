@@ -20,7 +20,7 @@ public class Handle_GameOver : MessageHandleBase
             res.GetField(ref roleResult, "result");
             // Only result 1 is a village win. Any other value, including 0 when the field is
             // absent, counts as a wolf win.
-            ChatModule.SendMessageToRoom(0,roleResult != 1 ? "狼人阵营胜利" : "好人阵营胜利");
+            ChatModule.SendMessageToRoom((int)EnumChatChannel.System,roleResult != 1 ? "狼人阵营胜利" : "好人阵营胜利");
             if (roleResult == 1)
             {
                 AudioManager.Instance.PlayGameAudio(30020);

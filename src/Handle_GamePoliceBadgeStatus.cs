@@ -28,7 +28,7 @@ public class Handle_GamePoliceBadgeStatus : MessageHandleBase
         // posted. A missing last field reads as 0 and does post one.
         if (last != -1)
         {
-            ChatModule.SendMessageToRoom(0, last + "号把警徽移交给" + now + "号");
+            ChatModule.SendMessageToRoom((int)EnumChatChannel.System, last + "号把警徽移交给" + now + "号");
         }
     }
 }

@@ -17,7 +17,7 @@ public class Handle_RoomOverReady : MessageHandleBase
         RoomModule.Instance.UpdateRoomState(EnumRoomStatus.Waiting, false);
         UIManager.Instance.CloseMutexUI(EnumUIType.theGameStartEffectUI);
 
-        ChatModule.SendMessageToRoom(0, "有人取消准备,请等待");
+        ChatModule.SendMessageToRoom((int)EnumChatChannel.System, "有人取消准备,请等待");
 
     }
 }

@@ -26,6 +26,6 @@ public class Handle_RoomReady : MessageHandleBase
         // The room state and chat notice are set even when no time arrived.
         RoomModule.Instance.UpdateRoomState(EnumRoomStatus.Day, false);
 
-        ChatModule.SendMessageToRoom(0, "所有人准备完成,游戏马上开始");
+        ChatModule.SendMessageToRoom((int)EnumChatChannel.System, "所有人准备完成,游戏马上开始");
     }
 }

@@ -55,23 +55,23 @@ public class Handle_UpdateRoleState : MessageHandleBase
 
         {
             // In a hunter shot, index is the seat that was shot, not the hunter.
-            if (action == 21)//猎人开枪
+            if (action == (int)DayTimeAction.DAYTIME_TYPE_21)//猎人开枪
             {
                 UIPanelManager.Instance.OpenTopUI(200, -2000, EnumUIType.theSuperTipsUI, new object[] { "猎人对"+index+"号玩家开枪", "Siwang" });
                
                 AudioManager.Instance.PlayGameAudio(32008);
             }
-            else if (action == 20)//玩家自爆
+            else if (action == (int)DayTimeAction.DAYTIME_TYPE_20)//玩家自爆
             {
                 UIPanelManager.Instance.OpenTopUI(200, -2000, EnumUIType.theSuperTipsUI, new object[] { index + "号玩家自爆", "Siwang" });
                 // A self-destruct by the current sheriff gets a notice that the badge disappeared.
                 if (gameModule.CopTitleIndex == index)
                 {
-                    ChatModule.SendMessageToRoom(1, index + "号玩家自爆,警徽消失");
+                    ChatModule.SendMessageToRoom((int)EnumChatChannel.Talk, index + "号玩家自爆,警徽消失");
                 }
                 else
                 {
-                    ChatModule.SendMessageToRoom(1, index + "号玩家自爆");
+                    ChatModule.SendMessageToRoom((int)EnumChatChannel.Talk, index + "号玩家自爆");
                 }
             }
         } 

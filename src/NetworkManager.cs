@@ -101,7 +101,7 @@ public sealed class NetworkManager  {
 				JSONObject data = new JSONObject ();
 				data.AddField("t", (int)msgId);
 
-				networkCheckMono.Emit ("msg",data);
+				networkCheckMono.Emit (SocketMessageNames.EVENT,data);
 		}
 		/// <param name="msgId"> 消息 id</param>
 		/// <param name="data"> 发送的数据</param>
@@ -118,6 +118,6 @@ public sealed class NetworkManager  {
 						data.AddField("t", (int)msgId);
 				}
 
-				networkCheckMono.Emit ("msg",data);
+				networkCheckMono.Emit (SocketMessageNames.EVENT,data);
 		}
 }
