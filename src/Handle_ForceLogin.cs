@@ -32,8 +32,8 @@ public class Handle_ForceLogin : MessageHandleBase
 
             ModuleManager.Instance.GetModule<VoiceModule>().Init();
             ModuleManager.Instance.GetModule<VoiceModule>().SetMode(gcloud_voice.GCloudVoiceMode.RealTime);
-            GameModule module1 = ModuleManager.Instance.GetModule<GameModule>();
-            module1.EnterGame();
+            GameModule gameModule = ModuleManager.Instance.GetModule<GameModule>();
+            gameModule.EnterGame();
         }
     }
 

@@ -46,10 +46,10 @@ public class Handle_GameOver : MessageHandleBase
 
             List<int> playerIndex = new List<int>();
             dicPlayerResult.Add(EnumPlayerIdentity.Villager, playerIndex);
-            JSONObject joFail01 = res.GetField("role01");
-            for (int i = 0; i < joFail01.Count; i++)
+            JSONObject joRole01 = res.GetField("role01");
+            for (int i = 0; i < joRole01.Count; i++)
             {
-                playerIndex.Add((int)joFail01[i].n);
+                playerIndex.Add((int)joRole01[i].n);
             }
         }
 
@@ -57,10 +57,10 @@ public class Handle_GameOver : MessageHandleBase
         {
             List<int> playerIndex = new List<int>();
             dicPlayerResult.Add(EnumPlayerIdentity.Werewolf, playerIndex);
-            JSONObject joFail02 = res.GetField("role02");
-            for (int i = 0; i < joFail02.Count; i++)
+            JSONObject joRole02 = res.GetField("role02");
+            for (int i = 0; i < joRole02.Count; i++)
             {
-                playerIndex.Add((int)joFail02[i].n);
+                playerIndex.Add((int)joRole02[i].n);
             }
         }
 
@@ -68,10 +68,10 @@ public class Handle_GameOver : MessageHandleBase
         {
             List<int> playerIndex = new List<int>();
             dicPlayerResult.Add(EnumPlayerIdentity.Prophet, playerIndex);
-            JSONObject joFail03 = res.GetField("role03");
-            for (int i = 0; i < joFail03.Count; i++)
+            JSONObject joRole03 = res.GetField("role03");
+            for (int i = 0; i < joRole03.Count; i++)
             {
-                playerIndex.Add((int)joFail03[i].n);
+                playerIndex.Add((int)joRole03[i].n);
             }
         }
 
@@ -79,10 +79,10 @@ public class Handle_GameOver : MessageHandleBase
         {
             List<int> playerIndex = new List<int>();
             dicPlayerResult.Add(EnumPlayerIdentity.Witch, playerIndex);
-            JSONObject joFail04 = res.GetField("role04");
-            for (int i = 0; i < joFail04.Count; i++)
+            JSONObject joRole04 = res.GetField("role04");
+            for (int i = 0; i < joRole04.Count; i++)
             {
-                playerIndex.Add((int)joFail04[i].n);
+                playerIndex.Add((int)joRole04[i].n);
             }
         }
 
@@ -90,10 +90,10 @@ public class Handle_GameOver : MessageHandleBase
         {
             List<int> playerIndex = new List<int>();
             dicPlayerResult.Add(EnumPlayerIdentity.Hunter, playerIndex);
-            JSONObject joFail05 = res.GetField("role05");
-            for (int i = 0; i < joFail05.Count; i++)
+            JSONObject joRole05 = res.GetField("role05");
+            for (int i = 0; i < joRole05.Count; i++)
             {
-                playerIndex.Add((int)joFail05[i].n);
+                playerIndex.Add((int)joRole05[i].n);
             }
         }
 
@@ -101,10 +101,10 @@ public class Handle_GameOver : MessageHandleBase
         {
             List<int> playerIndex = new List<int>();
             dicPlayerResult.Add(EnumPlayerIdentity.Guard, playerIndex);
-            JSONObject joFail06 = res.GetField("role06");
-            for (int i = 0; i < joFail06.Count; i++)
+            JSONObject joRole06 = res.GetField("role06");
+            for (int i = 0; i < joRole06.Count; i++)
             {
-                playerIndex.Add((int)joFail06[i].n);
+                playerIndex.Add((int)joRole06[i].n);
             }
         }
 

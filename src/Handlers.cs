@@ -2,9 +2,9 @@ public delegate void OnTouchButtonHandler(ButtonScript obj, object args, object 
 public delegate void ProcessCompletedHandler(IProcess sender, bool stoped);
 public delegate void ProcessUpateCompletedHandler(IProcess sender);
 /// <summary>
-/// The first argument is a BaseScene, despite its parameter name.
+/// The first argument is a BaseScene.
 /// </summary>
-public delegate void SceneNotifyHandler(BaseScene sprite, EnumSceneNotifyType type, object content);
+public delegate void SceneNotifyHandler(BaseScene scene, EnumSceneNotifyType type, object content);
 public delegate void SpriteNotifyHandler(BaseSprite sprite, EnumSpriteNotifyType type, object content);
 /// <summary>
 /// Old and new values arrive together so handlers can compare them.

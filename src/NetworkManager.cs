@@ -5,7 +5,7 @@ using SocketIO;
 public sealed class NetworkManager  {
 
 		private GameObject netObj;
-		private WebSocketComponent networkCheckMono;
+		private WebSocketComponent socketComponent;
 
 	public NetworkManager()
 		{
@@ -21,10 +21,10 @@ public sealed class NetworkManager  {
 		{
 				get
 				{
-						if (networkCheckMono == null)
+						if (socketComponent == null)
 								return false;
 
-						return networkCheckMono.IsConnected;
+						return socketComponent.IsConnected;
 				}
 		}
 
@@ -41,7 +41,7 @@ public sealed class NetworkManager  {
 				if (netObj == null) {
 						netObj = new GameObject ("NetObject");
 
-						networkCheckMono = netObj.AddComponent<WebSocketComponent> ();
+						socketComponent = netObj.AddComponent<WebSocketComponent> ();
 				}
 
 				netObj.SetActive (true);
@@ -51,7 +51,7 @@ public sealed class NetworkManager  {
 		public void CreateConnect(string url)
 		{
 				if (IsInitOK) {
-						networkCheckMono.Connect (url);
+						socketComponent.Connect (url);
 				} else {
 						Debug.Log ("连接没有初始化！");
 				}
@@ -59,12 +59,12 @@ public sealed class NetworkManager  {
 		public void Close()
 		{
 				if (IsInitOK) {
-						networkCheckMono.Close ();
+						socketComponent.Close ();
 
 						// Clearing the fields lets a later OnInit build a fresh object.
 						GameObject.Destroy (netObj);
 						netObj = null;
-						networkCheckMono = null;
+						socketComponent = null;
 						IsInitOK = false;
 				} else {
 						Debug.Log ("连接没有初始化！");
@@ -74,15 +74,15 @@ public sealed class NetworkManager  {
 		}
 
 		/// <summary>
-		/// Call only between OnInit and Close; networkCheckMono is null outside that span.
+		/// Call only between OnInit and Close; socketComponent is null outside that span.
 		/// </summary>
 		public void RegisterSocketEvent(string eventName, Action<SocketIOEvent> callback)
 		{
-				networkCheckMono.On(eventName,callback);
+				socketComponent.On(eventName,callback);
 		}
 		public void UnRegiserSocketEvent(string eventName, Action<SocketIOEvent> callback)
 		{
-				networkCheckMono.Off(eventName,callback);
+				socketComponent.Off(eventName,callback);
 		}
 
 		/// <summary>
@@ -101,7 +101,7 @@ public sealed class NetworkManager  {
 				JSONObject data = new JSONObject ();
 				data.AddField("t", (int)msgId);
 
-				networkCheckMono.Emit (SocketMessageNames.EVENT,data);
+				socketComponent.Emit (SocketMessageNames.EVENT,data);
 		}
 		/// <param name="msgId"> 消息 id</param>
 		/// <param name="data"> 发送的数据</param>
@@ -118,6 +118,6 @@ public sealed class NetworkManager  {
 						data.AddField("t", (int)msgId);
 				}
 
-				networkCheckMono.Emit (SocketMessageNames.EVENT,data);
+				socketComponent.Emit (SocketMessageNames.EVENT,data);
 		}
 }
