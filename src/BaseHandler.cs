@@ -23,20 +23,20 @@ public class BaseHandler
         if (data.Attributes["notification_index"] != null)
         {
             int value = 0;
-            int.TryParse(((XmlNode)data.Attributes["notification_index"]).Value.ToString(), out value);
+            int.TryParse(data.Attributes["notification_index"].Value.ToString(), out value);
             this.Index = value;
         }
 
         if (data.Attributes["notification_filter"] != null)
         {
             int value = 0;
-            int.TryParse(((XmlNode)data.Attributes["notification_filter"]).Value.ToString(), out value);
+            int.TryParse(data.Attributes["notification_filter"].Value.ToString(), out value);
             filterType = (EnumFilterType)value;
         }
 
         if (data.Attributes["notification_name"] != null)
         {
-            this.Name = ((XmlNode)data.Attributes["notification_name"]).Value;
+            this.Name = data.Attributes["notification_name"].Value;
         }
         // Runs after the base attributes are read, so subclasses can already see Name, Index and
         // filterType.

@@ -54,8 +54,7 @@ public class Handle_GameBegin : MessageHandleBase
             Dictionary<string, string> diff = data.GetField("diff").ToDictionary();
             foreach (var item in diff)
             {
-                IdentityData data1 = new IdentityData(item.Key, item.Value);
-                identityDatas.Add(data1);
+                identityDatas.Add(new IdentityData(item.Key, item.Value));
             }
             gameModule.SetIndentityList(identityDatas);
         }

@@ -26,8 +26,7 @@ public class Handle_MatchSuccess : MessageHandleBase
             var roleInfoList = data.GetField("roles");
             for (int i = 0; i < roleInfoList.Count; i++)
             {
-                BattlePlayerData battleData = new BattlePlayerData(roleInfoList[i]);
-                playerList.Add(battleData);
+                playerList.Add(new BattlePlayerData(roleInfoList[i]));
             }
         }
         UIManager.Instance.CloseMutexUI(EnumUIType.theMatchWaitUI);

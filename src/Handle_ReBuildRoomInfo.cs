@@ -55,8 +55,7 @@ public class Handle_ReBuildRoomInfo : MessageHandleBase
             Dictionary<string, string> identityDict = jsonData.GetField("diff").ToDictionary();
             foreach (var item in identityDict)
             {
-                IdentityData identity = new IdentityData(item.Key, item.Value);
-                identityList.Add(identity);
+                identityList.Add(new IdentityData(item.Key, item.Value));
             }
 
             gameModule.SetIndentityList(identityList);
