@@ -595,8 +595,7 @@ public class ActionUI : BaseUI
         int dTime = (int)(gameModule.ActionEndTime - System.DateTime.UtcNow).TotalSeconds;
         if (_tempTime != dTime && dTime > -1)
         {
-            string time = dTime + "s";
-            label_ActionTime.text = time;
+            label_ActionTime.text = dTime + "s";
             _tempTime = dTime;
         }
     }

@@ -67,8 +67,7 @@ public class BulletScreenInputItem : MonoBehaviour {
 
 	
 	void SendBulletScreen() {
-		string itemContent = InputContent.value;
-		_module.SendBullectScreen(itemContent);
+		_module.SendBullectScreen(InputContent.value);
 	}
 	
 	void EventSelect(GameObject go, bool state) {

@@ -244,8 +244,7 @@ public class ChatItem : MonoBehaviour
         // = 230.
         int x = totalWidth - surplusWidth + (int)FontUtility.Measure(_labTemplate, temp).x / 2;
         surplusWidth = surplusWidthTemp;
-        ChatContentData data = GenerateContentData(x, dataType, temp);
-        _lineContent.Add(data);
+        _lineContent.Add(GenerateContentData(x, dataType, temp));
         if (ls.Count > 1)
         {
             newLine();

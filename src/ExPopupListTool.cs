@@ -81,9 +81,7 @@ public class ExPopupListTool : MonoBehaviour
     private ListItemBase GetFriendItem(GridView gridView, int idx)
     {
         GameObject agentCell = NGUITools.AddChild(Grid.gameObject, Item.gameObject);
-        var item = agentCell.GetComponent<SocialListItem>();
-
-        return item;
+        return agentCell.GetComponent<SocialListItem>();
     }
 
     private int GetNumOfRows(GridView gridView)

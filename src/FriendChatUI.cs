@@ -207,8 +207,7 @@ public class FriendChatUI : BaseUI
     private FriendChatIconItem EventGetItem()
     {
         GameObject obj = NGUITools.AddChild(GridIcons.gameObject, _prefabIcon);
-        var chatIconItem = obj.GetComponent<FriendChatIconItem>();
-        return chatIconItem;
+        return obj.GetComponent<FriendChatIconItem>();
     }
 
     /// <summary>

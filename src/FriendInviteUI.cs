@@ -47,8 +47,7 @@ public class FriendInviteUI : BaseUI
     /// </summary>
     private int GetNumOfRows(GridView gridView)
     {
-        int data = FriendModule.Instance.GetFriend().Count + FriendModule.Instance.GetUnread().Count;
-        return data;
+        return FriendModule.Instance.GetFriend().Count + FriendModule.Instance.GetUnread().Count;
     }
 
     private void RefreshContent()
@@ -89,8 +88,7 @@ public class FriendInviteUI : BaseUI
     private ListItemBase GetFriendItem(GridView gridView, int idx)
     {
         GameObject clone = NGUITools.AddChild(GridFriends.gameObject, _prefabFriend);
-        ListItemBase item = clone.GetComponent<FriendInviteItem>();
-        return item;
+        return clone.GetComponent<FriendInviteItem>();
     }
 
     private void BtnClose_Click(GameObject obj)

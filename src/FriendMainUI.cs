@@ -99,8 +99,7 @@ public class FriendMainUI : MonoBehaviour
     private ListItemBase GetFriendItem(GridView gridView, int idx)
     {
         GameObject clone = NGUITools.AddChild(GridFriends.gameObject, _prefabSampleItem);
-        FriendSampleItem item = clone.GetComponent<FriendSampleItem>();
-        return item;
+        return clone.GetComponent<FriendSampleItem>();
     }
 
     /// <summary>

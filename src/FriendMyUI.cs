@@ -129,8 +129,7 @@ public class FriendMyUI : MonoBehaviour
     private ListItemBase GetFriendItem(GridView gridView, int idx)
     {
         GameObject item = NGUITools.AddChild(GridFriends.gameObject, _prefabFriend);
-        ListItemBase self = item.GetComponent<FriendMyItem>();
-        return self;
+        return item.GetComponent<FriendMyItem>();
     }
 
 

@@ -59,9 +59,8 @@ public class FriendSearchResultUI : BaseUI
 
     private FriendSearchItem EventGetItem()
     {
-        GameObject item1 = NGUITools.AddChild(GridFriends.gameObject, _objSearchItem);
-        FriendSearchItem ret1 = item1.GetComponent<FriendSearchItem>();
-        return ret1;
+        GameObject item = NGUITools.AddChild(GridFriends.gameObject, _objSearchItem);
+        return item.GetComponent<FriendSearchItem>();
     }
 
     private void EventSetData(FriendSearchItem arg1, FriendData arg2)

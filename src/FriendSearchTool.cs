@@ -16,7 +16,7 @@ public class FriendSearchTool : MonoBehaviour
             EnumButtonEvent.OnClick, BtnSearch_Click);
         UIExtraManager.SetButtonEventHandler(BtnRecommend.gameObject,
           EnumButtonEvent.OnClick, BtnRecommend_Click);
-        _fm = ModuleManager.Instance.GetModule<FriendModule>() as FriendModule;
+        _fm = ModuleManager.Instance.GetModule<FriendModule>();
     }
 
     void BtnSearch_Click(ButtonScript obj, object args, object param1, object param2)

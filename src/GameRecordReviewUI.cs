@@ -497,8 +497,7 @@ private void SetGroupData(GameReviewData data)
     private GRReviewGroupInfoItem CreateReviewGroupInfoItem(GRReviewGroupItem parent)
     {
         GameObject obj = NGUITools.AddChild(parent.ObjInfoNode, _prefabGRGroupInfoItem);
-        GRReviewGroupInfoItem group = obj.GetComponent<GRReviewGroupInfoItem>();
-        return group;
+        return obj.GetComponent<GRReviewGroupInfoItem>();
     }
 
     /// <summary>

@@ -127,11 +127,9 @@ public class GameRecordUI : BaseUI
         }
 
         {
-            int coin = data.AddCoin;
-            int exp = data.AddExp;
             // -1 is passed in a fixed slot of the battle result screen's positional parameters;
             // their order must match what that screen reads.
-            UIManager.Instance.OpenMutexUI(false, true, EnumUIType.theBattleResultUI, (int)camp, -1, coin, exp, listData, data);                
+            UIManager.Instance.OpenMutexUI(false, true, EnumUIType.theBattleResultUI, (int)camp, -1, data.AddCoin, data.AddExp, listData, data);                
         }
         
     }
