@@ -239,7 +239,7 @@ public class ActionUI : BaseUI
 				if (playerInfo != null)
                 {
 					item.SetPlayerItemInfo(playerInfo);
-					UIExtraManager.SetButtonEventHandler(item.toggle_Self.gameObject, EnumButtonEvent.OnClick, BtnAction_WitchAction, 3, playerInfo.Index);
+					UIExtraManager.SetButtonEventHandler(item.toggle_Self.gameObject, EnumButtonEvent.OnClick, BtnAction_WitchAction, (int)NightAction.NIGHT_TYPE_3, playerInfo.Index);
                 }
             }
 
@@ -408,16 +408,16 @@ public class ActionUI : BaseUI
             {
                 case ActionParamEnum.ActionParamEnum_Witch:
                     actionBaseItem.SetEventState(!gameModule.IsYetUsePoison);
-                    UIExtraManager.SetButtonEventHandler(actionBaseItem.toggle_Self.gameObject, EnumButtonEvent.OnClick, BtnAction_WitchAction, 4, playerList[i].Index);
+                    UIExtraManager.SetButtonEventHandler(actionBaseItem.toggle_Self.gameObject, EnumButtonEvent.OnClick, BtnAction_WitchAction, (int)NightAction.NIGHT_TYPE_4, playerList[i].Index);
                     break;
                 case ActionParamEnum.ActionParamEnum_Wolf:
-                    UIExtraManager.SetButtonEventHandler(actionBaseItem.toggle_Self.gameObject, EnumButtonEvent.OnClick, BtnAction_WolfAction, 2, playerList[i].Index);
+                    UIExtraManager.SetButtonEventHandler(actionBaseItem.toggle_Self.gameObject, EnumButtonEvent.OnClick, BtnAction_WolfAction, (int)NightAction.NIGHT_TYPE_2, playerList[i].Index);
                     break;
                 case ActionParamEnum.ActionParamEnum_Volt:
                     UIExtraManager.SetButtonEventHandler(actionBaseItem.toggle_Self.gameObject, EnumButtonEvent.OnClick, BtnAction_Volt, DayTimeAction.DAYTIME_TYPE_22, playerList[i].Index);
                     break;
                 case ActionParamEnum.ActionParamEnum_Seer:
-                    UIExtraManager.SetButtonEventHandler(actionBaseItem.toggle_Self.gameObject, EnumButtonEvent.OnClick, BtnAction_Seer, 1, playerList[i].Index);
+                    UIExtraManager.SetButtonEventHandler(actionBaseItem.toggle_Self.gameObject, EnumButtonEvent.OnClick, BtnAction_Seer, (int)NightAction.NIGHT_TYPE_1, playerList[i].Index);
                     break;
                 case ActionParamEnum.ActionParamEnum_SheriffHandover:
                     UIExtraManager.SetButtonEventHandler(actionBaseItem.toggle_Self.gameObject, EnumButtonEvent.OnClick, BtnAction_SheriffHandover, DayTimeAction.DAYTIME_TYPE_23, playerList[i].Index);
@@ -429,7 +429,7 @@ public class ActionUI : BaseUI
                     UIExtraManager.SetButtonEventHandler(actionBaseItem.toggle_Self.gameObject, EnumButtonEvent.OnClick, BtnAction_Hunter, DayTimeAction.DAYTIME_TYPE_21, playerList[i].Index);
                     break;
                 case ActionParamEnum.ActionParamEnum_Guard:
-				UIExtraManager.SetButtonEventHandler(actionBaseItem.toggle_Self.gameObject, EnumButtonEvent.OnClick, BtnAction_Guard, 7, playerList[i].Index);
+				UIExtraManager.SetButtonEventHandler(actionBaseItem.toggle_Self.gameObject, EnumButtonEvent.OnClick, BtnAction_Guard, (int)NightAction.NIGHT_TYPE_7, playerList[i].Index);
 				break;
                 default: break;
 

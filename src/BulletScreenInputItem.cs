@@ -44,7 +44,7 @@ public class BulletScreenInputItem : MonoBehaviour {
 		}
 		// Both currencies must pass. Because && stops early, the coin prompt only runs once the
 		// gold check has passed.
-		bool isBuy = Utilities.MoneyBuyTips(2,_module.NeedGold) && Utilities.MoneyBuyTips(1,_module.NeedCoin);
+		bool isBuy = Utilities.MoneyBuyTips((int)EnumMoneyType.Gold,_module.NeedGold) && Utilities.MoneyBuyTips((int)EnumMoneyType.Money,_module.NeedCoin);
 		if (isBuy) {
 			// The confirm dialog appears only while IsBuyTip is false. The flag is set before the
 			// dialog opens, so the dialog appears only once, even if the player cancels it.

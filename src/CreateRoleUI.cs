@@ -209,9 +209,7 @@ public class CreateRoleUI : BaseUI
         int num = (int)notify.Content;
         currentNum = num;
         string name = string.Empty;
-        // This compares with 0 instead of PlayerSexType, so which base name is used depends on the
-        // enum's numeric values, unlike SelectGender.
-        if (currentSex == 0)
+        if (currentSex == (int)PlayerSexType.Female)
         {
             name = _femaleName + num;
         }

@@ -116,7 +116,7 @@ public class FriendMyUI : MonoBehaviour
     {
         int a = (int)x.Status;
         int b = (int)y.Status;
-        if (a <= 1 || b <= 1)
+        if (a <= (int)EnumFriendStatus.OnLine || b <= (int)EnumFriendStatus.OnLine)
         {
             return b.CompareTo(a);
         }
