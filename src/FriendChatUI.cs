@@ -356,11 +356,11 @@ public class FriendChatUI : BaseUI
         {
             _listIconTempData = FriendModule.Instance.GetRecentContacts();
         }
-        var index = _listIconTempData.Find((item) =>
+        var existing = _listIconTempData.Find((item) =>
         {
             return item.RoleID == _friendData.RoleID;
         });
-        if (index == null)
+        if (existing == null)
         {
             _listIconTempData.Add(_friendData);
         }

@@ -25,7 +25,7 @@ public class FriendInviteItem : FriendGridItemInfo
     public override void SetItemCellData(object data, UnityEngine.Component manager)
     {
         var dataUnread = data as FriendUnreadData;
-        var isChatPending = FriendModule.ActionId.None;
+        var pendingAction = FriendModule.ActionId.None;
 
         if (dataUnread != null)
         {
@@ -37,17 +37,17 @@ public class FriendInviteItem : FriendGridItemInfo
                 LabName.text = dataUnread.Target.Name + "请求添加您为好友";
             }
 
-            isChatPending = dataUnread.ActionId;
+            pendingAction = dataUnread.ActionId;
         }
         else
         {
             base.SetItemCellData(data, manager);
 
-            var demoData = data as FriendData;
-            var contentUnread = FriendModule.Instance.GetUnread(demoData.RoleID, FriendModule.ActionId.SendConent);
+            var friendData = data as FriendData;
+            var contentUnread = FriendModule.Instance.GetUnread(friendData.RoleID, FriendModule.ActionId.SendConent);
             if (contentUnread != null && contentUnread.Count > 0)
             {
-                isChatPending = FriendModule.ActionId.SendConent;
+                pendingAction = FriendModule.ActionId.SendConent;
             }
         }
 

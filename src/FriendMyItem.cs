@@ -40,7 +40,7 @@ public class FriendMyItem : FriendGridItemInfo
         FriendUnreadData dataUnread = data as FriendUnreadData;
         NGUITools.SetActive(BtnChat.gameObject, dataUnread == null);
 
-        FriendModule.ActionId isChatPending = FriendModule.ActionId.None;
+        FriendModule.ActionId pendingAction = FriendModule.ActionId.None;
 
         NGUITools.SetActive(BtnAgree.gameObject, dataUnread != null);
         NGUITools.SetActive(BtnRefuse.gameObject, dataUnread != null);
@@ -54,26 +54,26 @@ public class FriendMyItem : FriendGridItemInfo
             // Kept so the agree and refuse handlers can send the target RoleID and request Id.
             _dataUnread = dataUnread;
 
-            isChatPending = dataUnread.ActionId;
+            pendingAction = dataUnread.ActionId;
         }
         else
         {
             base.SetItemCellData(data, manager);
 
-            var demoData = data as FriendData;
-            var contentUnread = FriendModule.Instance.GetUnread(demoData.RoleID, FriendModule.ActionId.SendConent);
+            var friendData = data as FriendData;
+            var contentUnread = FriendModule.Instance.GetUnread(friendData.RoleID, FriendModule.ActionId.SendConent);
             if (contentUnread != null && contentUnread.Count > 0)
             {
-                isChatPending = FriendModule.ActionId.SendConent;
+                pendingAction = FriendModule.ActionId.SendConent;
             }
         }
 
-        NGUITools.SetActive(SprIsNew.gameObject, isChatPending == FriendModule.ActionId.SendConent);
+        NGUITools.SetActive(SprIsNew.gameObject, pendingAction == FriendModule.ActionId.SendConent);
 
         // Add and delete notices show the system-tip layout with the new-message marker hidden;
         // other cases show the friend layout, marked whenever any action is pending.
-        if (isChatPending == FriendModule.ActionId.Additon
-            || isChatPending == FriendModule.ActionId.Delete)
+        if (pendingAction == FriendModule.ActionId.Additon
+            || pendingAction == FriendModule.ActionId.Delete)
         {
             NGUITools.SetActive(ObjSysTips, true);
             NGUITools.SetActive(ObjFriend, false);
@@ -83,7 +83,7 @@ public class FriendMyItem : FriendGridItemInfo
         {
             NGUITools.SetActive(ObjSysTips, false);
             NGUITools.SetActive(ObjFriend, true);
-            NGUITools.SetActive(SprIsNew.gameObject, isChatPending != FriendModule.ActionId.None);
+            NGUITools.SetActive(SprIsNew.gameObject, pendingAction != FriendModule.ActionId.None);
         }
     }
 

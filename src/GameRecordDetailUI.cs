@@ -80,10 +80,10 @@ public class GameRecordDetailUI : BaseUI
         EnumGameResult winRes = EnumGameResult.Win;
         EnumGameResult loseRes = EnumGameResult.Lose;
         // The indexer throws KeyNotFoundException if the player's RoleID is not in MapIdentities.
-        GameIdentityData line = gd.MapIdentities[ data.RoleID];
+        GameIdentityData selfIdentity = gd.MapIdentities[ data.RoleID];
         // The villagers won when the player is a villager who won or a werewolf who lost. One camp
         // wins and the other loses, so the layout block below runs on the second call.
-        bool villagerWin = (GameRecordHelp.GetIdentityCamp(line.Identity) == EnumCampType.Villager) == (GameRecordHelp.GetGameResult(data, gd) == EnumGameResult.Win);
+        bool villagerWin = (GameRecordHelp.GetIdentityCamp(selfIdentity.Identity) == EnumCampType.Villager) == (GameRecordHelp.GetGameResult(data, gd) == EnumGameResult.Win);
         SetCampData(villagerWin ? winRes : loseRes, EnumCampType.Villager, mapWin);
         SetCampData(villagerWin ? loseRes : winRes, EnumCampType.Werewolf, mapLose);
     }

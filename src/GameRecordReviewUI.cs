@@ -144,21 +144,21 @@ private void SetGroupData(GameReviewData data)
         
         if (CheckIsValid(data.WitchHealingTarget))
         {
-            GRReviewGroupItem item_wolf = cur.AddChild();
+            GRReviewGroupItem item_witch = cur.AddChild();
             GameIdentityData witch = _data.GetIdentityData(EnumPlayerIdentity.Witch);
             GameIdentityData target = _data.GetIdentityDataIdx(data.WitchHealingTarget);
-            item_wolf.SetContent(witch, "用解药救");
-            GRReviewGroupInfoItem item_target = CreateReviewGroupInfoItem(item_wolf);
+            item_witch.SetContent(witch, "用解药救");
+            GRReviewGroupInfoItem item_target = CreateReviewGroupInfoItem(item_witch);
             item_target.SetItemData(target);
         }
         
         if (CheckIsValid(data.WitchPoisonTarget))
         {
-            GRReviewGroupItem item_wolf = cur.AddChild();
+            GRReviewGroupItem item_witch = cur.AddChild();
             GameIdentityData witch = _data.GetIdentityData(EnumPlayerIdentity.Witch);
             GameIdentityData target = _data.GetIdentityDataIdx(data.WitchPoisonTarget);
-            item_wolf.SetContent(witch, "对");
-            GRReviewGroupInfoItem item_target = CreateReviewGroupInfoItem(item_wolf);
+            item_witch.SetContent(witch, "对");
+            GRReviewGroupInfoItem item_target = CreateReviewGroupInfoItem(item_witch);
             item_target.SetItemData(target);
             item_target.LabParam.text = "用毒药";
         }
