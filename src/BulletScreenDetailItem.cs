@@ -15,7 +15,7 @@ public class BulletScreenDetailItem : MonoBehaviour {
 	float _distance;
 	float _speed;
 	float _startTime;
-	float friction;
+	float fraction;
 	Vector3 _form;
 	Vector3 _to;
 	
@@ -73,8 +73,8 @@ public class BulletScreenDetailItem : MonoBehaviour {
 			} else {
 				// Vector3.Lerp clamps the fraction at 1, so x lands exactly on _to.x and the
 				// equality test below can finish the item.
-				friction = (Time.time - _startTime) * _speed / _distance;
-				TwPosition.transform.localPosition = Vector3.Lerp(_form, _to, friction);
+				fraction = (Time.time - _startTime) * _speed / _distance;
+				TwPosition.transform.localPosition = Vector3.Lerp(_form, _to, fraction);
 				if (TwPosition.transform.localPosition.x == _to.x) {
 					OnFinish();
 				}
