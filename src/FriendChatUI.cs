@@ -207,8 +207,7 @@ public class FriendChatUI : BaseUI
     private FriendChatIconItem EventGetItem()
     {
         GameObject obj = NGUITools.AddChild(GridIcons.gameObject, _prefabIcon);
-        var chatIconItem = obj.GetComponent<FriendChatIconItem>();
-        return chatIconItem;
+        return obj.GetComponent<FriendChatIconItem>();
     }
 
     /// <summary>
@@ -357,11 +356,11 @@ public class FriendChatUI : BaseUI
         {
             _listIconTempData = FriendModule.Instance.GetRecentContacts();
         }
-        var index = _listIconTempData.Find((item) =>
+        var existing = _listIconTempData.Find((item) =>
         {
             return item.RoleID == _friendData.RoleID;
         });
-        if (index == null)
+        if (existing == null)
         {
             _listIconTempData.Add(_friendData);
         }

@@ -116,7 +116,7 @@ public class FriendMyUI : MonoBehaviour
     {
         int a = (int)x.Status;
         int b = (int)y.Status;
-        if (a <= 1 || b <= 1)
+        if (a <= (int)EnumFriendStatus.OnLine || b <= (int)EnumFriendStatus.OnLine)
         {
             return b.CompareTo(a);
         }
@@ -129,8 +129,7 @@ public class FriendMyUI : MonoBehaviour
     private ListItemBase GetFriendItem(GridView gridView, int idx)
     {
         GameObject item = NGUITools.AddChild(GridFriends.gameObject, _prefabFriend);
-        ListItemBase self = item.GetComponent<FriendMyItem>();
-        return self;
+        return item.GetComponent<FriendMyItem>();
     }
 
 
