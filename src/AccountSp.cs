@@ -15,7 +15,7 @@ public class AccountSp : IReadJsonData
     {
         if (data.HasField("account"))
         {
-            JSONObject accountData = (JSONObject)data.GetField("account");
+            JSONObject accountData = data.GetField("account");
             UserName= Utilities.TryReadJsonString("username", accountData);
             Password = Utilities.TryReadJsonString("password", accountData);
         }

@@ -566,19 +566,17 @@ public class FriendModule : BaseObject
     }
     public FriendUnreadData GetUnReadData(int id, ActionId act)
     {
-        FriendUnreadData data = _listUnread.Find(delegate(FriendUnreadData item)
+        return _listUnread.Find(delegate(FriendUnreadData item)
         {
             return item.From == id && item.ActionId == act;
         });
-        return data;
     }
     private FriendUnreadData GetUnread(int targetId,int id)
     {
-        FriendUnreadData unreadData = _listUnread.Find(delegate(FriendUnreadData item)
+        return _listUnread.Find(delegate(FriendUnreadData item)
         {
             return item.Id == id && item.Target.RoleID == targetId;
         });
-        return unreadData;
     }
     private void ClearUnread()
     {

@@ -308,9 +308,7 @@ public class GameModule : BaseObject
 
 	public BattlePlayerData GetSelfData()
 	{
-		BattlePlayerData data = BattlePlayers.Find(p => { return p.IsPlayerSelf; });
-
-		return data;
+		return BattlePlayers.Find(p => { return p.IsPlayerSelf; });
 	}
 
 	public int GetMineIndex()
@@ -930,15 +928,13 @@ public class GameIconNameTools
 
     public static void SetContest(UITexture tex, string name)
     {
-        string str = "contest/" + name;
-        tex.mainTexture = UIManager.Instance.GetIcon(str);
+        tex.mainTexture = UIManager.Instance.GetIcon("contest/" + name);
         tex.MakePixelPerfect();
     }
 
     public static void SetShopIcon(UITexture tex, string name)
 	{
-		string str = "Item/" + name;
-		tex.mainTexture = UIManager.Instance.GetIcon(str);
+		tex.mainTexture = UIManager.Instance.GetIcon("Item/" + name);
 		tex.MakePixelPerfect();
 	}
     /// <summary>

@@ -97,7 +97,7 @@ public class LoginInfo
         {
             Dictionary<string, object> dictDataTemp = dictData["server"] as Dictionary<string, object>;
             ServerInfo serverInfo = new ServerInfo();
-            serverInfo.Parse(dictDataTemp as Dictionary<string, object>);
+            serverInfo.Parse(dictDataTemp);
             serverInfoList.Add(serverInfo);
         }
 

@@ -93,8 +93,7 @@ public class PrototypeManager : ILoad
             // tempData is null and the catch logs the file.
             string strTableType = rootElement.Attributes["type"].Value;
             
-            Assembly ExecutingAssembly = Assembly.GetExecutingAssembly();
-            tableType = ExecutingAssembly.GetType(strTableType);
+            tableType = Assembly.GetExecutingAssembly().GetType(strTableType);
 
             if (tableType == null)
             {

@@ -80,8 +80,7 @@ using System.Linq;
             }
             if (data.HasField("roomNum"))
             {
-                int iroomnum = Utilities.TryReadJsonInt("roomNum", data);
-                roomNum = (MatchGameType)iroomnum;
+                roomNum = (MatchGameType)Utilities.TryReadJsonInt("roomNum", data);
             }
             if (data.HasField("roomPass"))
             {
