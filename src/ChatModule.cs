@@ -179,7 +179,7 @@ public class ChatModule : BaseObject {
         JSONObject json = new JSONObject();
         // Free daytime speech is sent as action 11 on GameDayTimeAction, while night speech uses
         // action 6 on GameNightAction; the server tells them apart by this pair.
-        json.AddField("action", 11);
+        json.AddField("action", (int)DayTimeAction.DAYTIME_TYPE_11);
         json.AddField("msg", msg);
         Singleton<GameNet>.Instance.Send(MessageID.GameDayTimeAction, json, true);
     }
@@ -191,7 +191,7 @@ public class ChatModule : BaseObject {
     public void SendNightChatMessage(string msg) {
         GameModule module = ModuleManager.Instance.GetModule<GameModule>();
         JSONObject json = new JSONObject();
-        json.AddField("action", 6);
+        json.AddField("action", (int)NightAction.NIGHT_TYPE_6);
         json.AddField("msg", msg);
         Singleton<GameNet>.Instance.Send(MessageID.GameNightAction, json, true);
     }

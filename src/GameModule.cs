@@ -791,7 +791,7 @@ public class GameTest : MonoBehaviour
 		{
 			if (GUI.Button(new Rect(50, 100, 200, 200), "验人") && int.TryParse(strTarget, out target))
 			{
-				gmModule.SendNightAction(1,target);
+				gmModule.SendNightAction((int)NightAction.NIGHT_TYPE_1,target);
 			}
 			strTarget = GUI.TextField(new Rect(370, 100, 200, 200), strTarget, 2);
 		}
@@ -799,7 +799,7 @@ public class GameTest : MonoBehaviour
 		{
             if (GUI.Button(new Rect(50, 300, 200, 200), "杀人") && int.TryParse(strContent, out target))
             {
-                gmModule.SendNightAction(2,target);
+                gmModule.SendNightAction((int)NightAction.NIGHT_TYPE_2,target);
             }
             strContent = GUI.TextField(new Rect(370, 300, 200, 200), strContent, 2);
         }

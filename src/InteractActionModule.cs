@@ -20,7 +20,7 @@ public class InteractActionModule : BaseObject
 
     public List<InteractPrototype> GetAllInteractAction()
     {
-        Dictionary<int, InteractPrototype> mapCard = PrototypeManager.Instance.GetPrototypeTable<InteractPrototype>(7000);
+        Dictionary<int, InteractPrototype> mapCard = PrototypeManager.Instance.GetPrototypeTable<InteractPrototype>(TableIdDefine.TAB_INTERACT);
         List<InteractPrototype> listCard = new List<InteractPrototype>();
 
         foreach (KeyValuePair<int, InteractPrototype> t in mapCard)

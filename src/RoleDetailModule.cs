@@ -41,7 +41,7 @@ using System.Collections.Generic;
         public void SendMsgChangeSocialInfo(int age = 0,int area = 0,int constellation = 0,string mood = "")
         {
             var jd = new JSONObject();
-            jd.AddField("action",1);
+            jd.AddField("action",(int)EnumAction.SocialInfo);
             if(age>0)
             jd.AddField("age", age);
             if (area > 0)
@@ -115,7 +115,7 @@ using System.Collections.Generic;
                 _listArea = new List<object>();
                 // The area list is cached after the first call, so later changes to the prototype
                 // table are not reflected.
-                var _dicAreas = PrototypeManager.Instance.GetPrototypeTable<AreaPrototype>(2000);
+                var _dicAreas = PrototypeManager.Instance.GetPrototypeTable<AreaPrototype>(TableIdDefine.Tab_AREA);
                 foreach (var item in _dicAreas)
                 {
                     var _data = new ExpopuListData();
@@ -133,7 +133,7 @@ using System.Collections.Generic;
             if (_listConstellation == null)
             {
                 _listConstellation = new List<object>();
-                var _dicArea = PrototypeManager.Instance.GetPrototypeTable<ConstellationPrototype>(2100);
+                var _dicArea = PrototypeManager.Instance.GetPrototypeTable<ConstellationPrototype>(TableIdDefine.Tab_CONSTELLATION);
                 foreach (var item in _dicArea)
                 {
                     var _data = new ExpopuListData();

@@ -338,7 +338,7 @@ public class RoomModule : BaseObject
 
         JSONObject json = new JSONObject();
         //action 1 加入房间 2 准备 3抢麦 4 下麦 5 踢人 6 换房主  7更改房间信息
-        json.AddField("action", 1); //加入房间
+        json.AddField("action", (int)EnumRoomActionType.AddRoom); //加入房间
         json.AddField("roomID", roomID);
         if (!string.IsNullOrEmpty(password))
         {
@@ -353,7 +353,7 @@ public class RoomModule : BaseObject
     public void SendPrepareMessage()
     {
         JSONObject json = new JSONObject();
-        json.AddField("action", 2); //准备
+        json.AddField("action", (int)EnumRoomActionType.Prepare); //准备
 
         Singleton<GameNet>.Instance.Send(MessageID.RoomAction, json);
     }
@@ -366,7 +366,7 @@ public class RoomModule : BaseObject
         GameDebug.Log("发送RankMic");
 
         JSONObject json = new JSONObject();
-        json.AddField("action", 3); //抢麦
+        json.AddField("action", (int)EnumRoomActionType.RankMic); //抢麦
 
         Singleton<GameNet>.Instance.Send(MessageID.RoomAction, json);
     }
@@ -379,7 +379,7 @@ public class RoomModule : BaseObject
         GameDebug.Log("发送DownMic");
 
         JSONObject json = new JSONObject();
-        json.AddField("action", 4); //下麦
+        json.AddField("action", (int)EnumRoomActionType.DownMic); //下麦
 
         Singleton<GameNet>.Instance.Send(MessageID.RoomAction, json);
     }
@@ -393,7 +393,7 @@ public class RoomModule : BaseObject
         GameDebug.Log("发送KickPlayer");
 
         JSONObject json = new JSONObject();
-        json.AddField("action", 5); //踢人
+        json.AddField("action", (int)EnumRoomActionType.KickPlayer); //踢人
         json.AddField("index", index);
 
         Singleton<GameNet>.Instance.Send(MessageID.RoomAction, json);
@@ -408,7 +408,7 @@ public class RoomModule : BaseObject
         GameDebug.Log("发送ChangeOwner");
 
         JSONObject json = new JSONObject();
-        json.AddField("action", 6); //更换房主
+        json.AddField("action", (int)EnumRoomActionType.ChangeOwner); //更换房主
         json.AddField("index", index);
 
         Singleton<GameNet>.Instance.Send(MessageID.RoomAction, json);
@@ -423,7 +423,7 @@ public class RoomModule : BaseObject
         GameDebug.Log("发送ChangeIndex");
 
         JSONObject json = new JSONObject();
-        json.AddField("action", 8); //更换座号
+        json.AddField("action", (int)EnumRoomActionType.ChangeIndex); //更换座号
         json.AddField("index", index);
 
         Singleton<GameNet>.Instance.Send(MessageID.RoomAction, json);
@@ -441,7 +441,7 @@ public class RoomModule : BaseObject
 
         JSONObject json = new JSONObject();
         // Unlike creation, roomPass is always sent, even when empty.
-        json.AddField("action", 7); //更改房间信息
+        json.AddField("action", (int)EnumRoomActionType.ChangeRoomInfo); //更改房间信息
         json.AddField("roomName", roomName);
         json.AddField("roomPass", roomPass);
         json.AddField("roomNum", roomNum);
@@ -455,7 +455,7 @@ public class RoomModule : BaseObject
     public void SendSwitchObserver()
     {
         JSONObject json = new JSONObject();
-        json.AddField("action", 9);
+        json.AddField("action", (int)EnumRoomActionType.SwitchObservers);
         Singleton<GameNet>.Instance.Send(MessageID.RoomAction, json);
     }
 
@@ -465,7 +465,7 @@ public class RoomModule : BaseObject
     public void SendSwitchGame()
     {
         JSONObject json = new JSONObject();
-        json.AddField("action", 10);
+        json.AddField("action", (int)EnumRoomActionType.SwitchEnterGame);
         Singleton<GameNet>.Instance.Send(MessageID.RoomAction, json);
     }
 
