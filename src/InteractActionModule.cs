@@ -45,7 +45,7 @@ public class InteractActionModule : BaseObject
 
     public void CheckSendInteractAction(InteractPrototype data)
     {
-        BattlePlayerData selfBD = null;
+        BattlePlayerData targetBD = null;
         if (data.type == 1)
         {
             if (!RoomModule.Instance.CanUseRoom())
@@ -87,13 +87,13 @@ public class InteractActionModule : BaseObject
                 return;
             }
 
-            selfBD = roleSprite.BattlePlayerData;
+            targetBD = roleSprite.BattlePlayerData;
         }
 
         int index = -1;
-        if (selfBD != null)
+        if (targetBD != null)
         {
-            index = selfBD.Index;
+            index = targetBD.Index;
         }
 
         if (Utilities.MoneyBuyTips(data.priceType, data.priceValue))

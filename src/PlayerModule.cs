@@ -50,11 +50,11 @@ public class PlayerModule : BaseObject
             // ShowPendingCompete is raised only when this update moves Exp from below
             // loginInfo.contestExp to at or above it, e.g. 90 to 110 with a threshold of 100; it
             // is never cleared here.
-            var old = Role.Exp >= loginInfo.contestExp;
+            var reachedBefore = Role.Exp >= loginInfo.contestExp;
             Role.Update(data);
-            var old1 = Role.Exp >= loginInfo.contestExp;
-            if (!old)
-                if (old1)
+            var reachedNow = Role.Exp >= loginInfo.contestExp;
+            if (!reachedBefore)
+                if (reachedNow)
                     ShowPendingCompete = true;
         }
     }

@@ -96,9 +96,9 @@ using System.Linq;
             }
             if (data.HasField("custom"))
             {
-               int bus = 0;
-                data.GetField(ref bus,"custom");
-                isCustom = bus == 1;
+               int custom = 0;
+                data.GetField(ref custom,"custom");
+                isCustom = custom == 1;
             }
             if (data.HasField("day"))
             {

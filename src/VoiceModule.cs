@@ -373,10 +373,10 @@ public class VoiceModule : BaseObject, IUpdate
         {
             return false;
         }
-        var roomModule = ModuleManager.Instance.GetModule<GameModule>();
+        var gameModule = ModuleManager.Instance.GetModule<GameModule>();
 
-        var myPlayer = roomModule.GetMineIndex();
-        if (CurrentIndex != myPlayer)
+        var myIndex = gameModule.GetMineIndex();
+        if (CurrentIndex != myIndex)
         {
             return false;
         }
