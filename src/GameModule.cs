@@ -308,9 +308,7 @@ public class GameModule : BaseObject
 
 	public BattlePlayerData GetSelfData()
 	{
-		BattlePlayerData data = BattlePlayers.Find(p => { return p.IsPlayerSelf; });
-
-		return data;
+		return BattlePlayers.Find(p => { return p.IsPlayerSelf; });
 	}
 
 	public int GetMineIndex()
@@ -793,7 +791,7 @@ public class GameTest : MonoBehaviour
 		{
 			if (GUI.Button(new Rect(50, 100, 200, 200), "验人") && int.TryParse(strTarget, out target))
 			{
-				gmModule.SendNightAction(1,target);
+				gmModule.SendNightAction((int)NightAction.NIGHT_TYPE_1,target);
 			}
 			strTarget = GUI.TextField(new Rect(370, 100, 200, 200), strTarget, 2);
 		}
@@ -801,7 +799,7 @@ public class GameTest : MonoBehaviour
 		{
             if (GUI.Button(new Rect(50, 300, 200, 200), "杀人") && int.TryParse(strContent, out target))
             {
-                gmModule.SendNightAction(2,target);
+                gmModule.SendNightAction((int)NightAction.NIGHT_TYPE_2,target);
             }
             strContent = GUI.TextField(new Rect(370, 300, 200, 200), strContent, 2);
         }
@@ -930,15 +928,13 @@ public class GameIconNameTools
 
     public static void SetContest(UITexture tex, string name)
     {
-        string str = "contest/" + name;
-        tex.mainTexture = UIManager.Instance.GetIcon(str);
+        tex.mainTexture = UIManager.Instance.GetIcon("contest/" + name);
         tex.MakePixelPerfect();
     }
 
     public static void SetShopIcon(UITexture tex, string name)
 	{
-		string str = "Item/" + name;
-		tex.mainTexture = UIManager.Instance.GetIcon(str);
+		tex.mainTexture = UIManager.Instance.GetIcon("Item/" + name);
 		tex.MakePixelPerfect();
 	}
     /// <summary>
