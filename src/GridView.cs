@@ -170,7 +170,7 @@ public class GridView : UIGrid
 	/// <param name="itemTemplate">Item template.</param>
 	public ListItemBase CreateNewItem(GameObject itemTemplate)
 	{
-		GameObject go = UnityEngine.Object.Instantiate(itemTemplate) as GameObject;
+		GameObject go = UnityEngine.Object.Instantiate(itemTemplate);
 		//记住源Prefab的坐标和比例，由于UIGird的缘故，如果使用Transform
 		//在View上显示Item时，会出现 Item对象的坐标变大，而且比例也会发生变化
 		Vector3 pos = go.transform.localPosition;
@@ -587,8 +587,7 @@ public class GridView : UIGrid
 			
 			// The scroll view is snapped back exactly to its saved start position, which removes
 			// any leftover rounding from the step-by-step moves.
-			Vector3 tempPos = scrollSrcPos - mScroll.transform.localPosition;
-            mScroll.MoveRelative(tempPos);
+            mScroll.MoveRelative(scrollSrcPos - mScroll.transform.localPosition);
             UpdateListData();
 			return;
 		}

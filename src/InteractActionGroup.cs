@@ -23,8 +23,7 @@ public class InteractActionGroup : MonoBehaviour
     private InteractActionItem EventGetItem()
     {
         GameObject obj = NGUITools.AddChild(Grid.gameObject, _prefabItem);
-        InteractActionItem items = obj.GetComponent<InteractActionItem>();
-        return items;
+        return obj.GetComponent<InteractActionItem>();
     }
 
     private void EventSetData(InteractActionItem arg1, InteractPrototype arg2)

@@ -64,8 +64,7 @@ public class LoginUI : BaseUI
     private bool isStart;
     IEnumerator AsyncLoadedNextScene()
     {
-        string fileName = SceneLogicManager.Instance.GetSceneFileName(changeSceneId);
-        oper = SceneManager.LoadSceneAsync(fileName);
+        oper = SceneManager.LoadSceneAsync(SceneLogicManager.Instance.GetSceneFileName(changeSceneId));
         yield return oper;
 
         if (oper.isDone && this.m_LoadCompleted != null)

@@ -37,8 +37,7 @@ public class NewLoginUI : BaseUI
 
     void BtnSwitch_Click(ButtonScript obj, object args, object param1, object param2)
     {
-        JSONObject json = new JSONObject();
-        Singleton<GameNet>.Instance.Send(MessageID.QuitLogin, json);
+        Singleton<GameNet>.Instance.Send(MessageID.QuitLogin, new JSONObject());
     }
 
     void BtnPlay_Click(ButtonScript obj, object args, object param1, object param2)

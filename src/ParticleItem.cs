@@ -40,8 +40,7 @@ public class ParticleItem : MonoBehaviour
         effect.transform.position = _position;
         // Uses the longest main.duration among child systems; particle lifetime after that and
         // looping are not counted.
-        float playTime = ParticleSystemLegth(effect.transform);
-        StartCoroutine(PlayFinishEffect(playTime));
+        StartCoroutine(PlayFinishEffect(ParticleSystemLegth(effect.transform)));
     }
 
     private float ParticleSystemLegth(Transform trans)

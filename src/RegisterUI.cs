@@ -48,8 +48,7 @@ public class RegisterUI : BaseUI
     {
         base.OnLoadData();
 
-        GameObject AccountPlatform = ResourcesManager.Instance.ResourcesLoad("Prefabs/UI/Control/AccountPlatform")  as GameObject;
-        NGUITools.AddChild(this.gameObject, AccountPlatform);
+        NGUITools.AddChild(this.gameObject, ResourcesManager.Instance.ResourcesLoad("Prefabs/UI/Control/AccountPlatform")  as GameObject);
 
         if (_account == null)
         {
@@ -77,8 +76,7 @@ public class RegisterUI : BaseUI
 
     void EventLoginAccount(Notification notify)
     {
-        AccountSp account = (notify.Content as AccountSp);
-        SetAccountLogin(account);
+        SetAccountLogin(notify.Content as AccountSp);
     }
 
     void SetAccountLogin(AccountSp act)

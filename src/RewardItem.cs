@@ -11,7 +11,7 @@ public class RewardItem : MonoBehaviour
 
     public void SetItemData(GameReward reward)
     {
-        SetItemData((int)reward.Type, reward.Count);
+        SetItemData(reward.Type, reward.Count);
     }
 
     public void SetItemData(string str)

@@ -170,8 +170,7 @@ public class RoomCreateUI : BaseUI
     private RoomCIdentityItem EventGetItem()
     {
         GameObject obj = NGUITools.AddChild(Grid.gameObject, _prefab);
-        RoomCIdentityItem item = obj.GetComponent<RoomCIdentityItem>();
-        return item;
+        return obj.GetComponent<RoomCIdentityItem>();
     }
 
 

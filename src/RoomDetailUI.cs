@@ -96,8 +96,7 @@ public class RoomDetailUI : BaseUI
     private RoomDetailItem EventGetItem()
     {
         GameObject obj = NGUITools.AddChild(Grid.gameObject, _prefabItem);
-        RoomDetailItem item = obj.GetComponent<RoomDetailItem>();
-        return item;
+        return obj.GetComponent<RoomDetailItem>();
     }
 
 

@@ -164,10 +164,9 @@ public class RoomUI : BaseUI
 
         objMicCell = ResourcesManager.Instance.ResourcesLoad("Prefabs/UI/Control/speakOrder_cellItem") as GameObject;
         _prefabIdentity = ResourcesManager.Instance.ResourcesLoad("Prefabs/UI/Control/RoomListSmallItem") as GameObject;
-        GameObject go = ResourcesManager.Instance.ResourcesLoad("Prefabs/UI/Control/RoomTalkList") as GameObject;
         // The talk list is created under the waiting panel, so it shows and hides with
         // ObjStatusWait.
-        _roomTalkList = NGUITools.AddChild(ObjStatusWait, go).GetComponent<RoomTalkList>();
+        _roomTalkList = NGUITools.AddChild(ObjStatusWait, ResourcesManager.Instance.ResourcesLoad("Prefabs/UI/Control/RoomTalkList") as GameObject).GetComponent<RoomTalkList>();
         NGUITools.SetActive(toggle_Identity.gameObject, false);
         // Starts with the speak area hidden and the unread dot off, until the first notifications
         // arrive.
@@ -283,8 +282,7 @@ public class RoomUI : BaseUI
                 // On a relogin during the day, the burst button is rebuilt as if the server had
                 // sent a wolf-action update with true. responseWolfAction still shows it only to a
                 // living werewolf.
-                Notification notify = new Notification(string.Empty, this, true);
-                responseWolfAction(notify);
+                responseWolfAction(new Notification(string.Empty, this, true));
             }
             // Called with null. GameBegin does not read its argument.
             GameBegin(null);       // 刷新角色状态。
@@ -293,8 +291,7 @@ public class RoomUI : BaseUI
             {
                 toggle_Identity.gameObject.SetActive(true);
             }
-            List<IdentityData> identityList = gameModule.IdentityList;
-            Utilities.SetListData(_listIdentities, identityList, EventGetItem, EventSetData);
+            Utilities.SetListData(_listIdentities, gameModule.IdentityList, EventGetItem, EventSetData);
             GridIdentites.Reposition();
         }
         // 显示身份卡，
@@ -511,9 +508,8 @@ public class RoomUI : BaseUI
     /// </summary>
     private void LoadMicOrderList()
     {
-        List<int> arrays = gameModule.MicOrderList;
         ///给格子赋值
-        Utilities.SetListData(_listSpeakList, arrays, EventGetMicItem, EventSetMicData);
+        Utilities.SetListData(_listSpeakList, gameModule.MicOrderList, EventGetMicItem, EventSetMicData);
 
         GdMicOrder.Reposition();
         SvMicOrder.ResetPosition();
@@ -521,8 +517,7 @@ public class RoomUI : BaseUI
     private List<MicOrderItem> _listSpeakList = new List<MicOrderItem>();
     private void EventSetMicData(MicOrderItem arg1, int arg2)
     {
-        BattlePlayerData data = gameModule.GetPlayerDataByIndex(arg2);
-        arg1.InitData(data);
+        arg1.InitData(gameModule.GetPlayerDataByIndex(arg2));
     }
 
     private MicOrderItem EventGetMicItem()
@@ -1379,9 +1374,8 @@ public class RoomUI : BaseUI
     /// <param name="type"></param>
     private void RefreshIdentities(MatchGameType type)
     {
-        List<IdentityData> identityList = RoomHelp.GetShowIdentites(type);
         // 设置数据
-        Utilities.SetListData(_listIdentities, identityList, EventGetItem, EventSetData);
+        Utilities.SetListData(_listIdentities, RoomHelp.GetShowIdentites(type), EventGetItem, EventSetData);
         GridIdentites.Reposition();
     }
 
@@ -1576,8 +1570,7 @@ public class RoomUI : BaseUI
         // The interaction panel is created once on first use and kept until OnRelease releases it.
         if (_interactUI == null)
         {
-            GameObject go = ResourcesManager.Instance.ResourcesLoad("Prefabs/UI/Control/Panel_InteractActionUI") as GameObject;
-            _interactUI = NGUITools.AddChild(gameObject, go).GetComponent<InteractActionUI>();
+            _interactUI = NGUITools.AddChild(gameObject, ResourcesManager.Instance.ResourcesLoad("Prefabs/UI/Control/Panel_InteractActionUI") as GameObject).GetComponent<InteractActionUI>();
             _interactUI.Initial(this);
         }
         // SwitchStatus flips the panel's visibility, so IsShow below reflects the new state.

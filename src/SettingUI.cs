@@ -238,8 +238,7 @@ public class SettingUI : BaseUI
     {
         // Switching account only sends a quit-login request with an empty body; whatever happens
         // next comes from the server's reply.
-        var json = new JSONObject();
-        Singleton<GameNet>.Instance.Send(MessageID.QuitLogin, json);
+        Singleton<GameNet>.Instance.Send(MessageID.QuitLogin, new JSONObject());
     }
 
     /// <summary>
