@@ -830,11 +830,11 @@ public class RoomUI : BaseUI
                 label_ActionName.text = "天亮了";
                 // Some phase names are also sent as messages to the room. Only the cases that call
                 // SendMessageToRoom do this.
-                ChatModule.SendMessageToRoom(0, label_ActionName.text);
+                ChatModule.SendMessageToRoom((int)EnumChatChannel.System, label_ActionName.text);
                 break;
             case DayTime_Schedule.DAYTIME_COP_1:
                 label_ActionName.text = "警长竞选开始";
-                ChatModule.SendMessageToRoom(0, label_ActionName.text);
+                ChatModule.SendMessageToRoom((int)EnumChatChannel.System, label_ActionName.text);
                 AudioManager.Instance.PlaySystemAudios(new int[] { 30029, 30022 });
                 break;
             case DayTime_Schedule.DAYTIME_COP_2:
@@ -857,7 +857,7 @@ public class RoomUI : BaseUI
                 {
                     label_ActionName.text = "竞选投票";
                 }
-                ChatModule.SendMessageToRoom(0, label_ActionName.text);
+                ChatModule.SendMessageToRoom((int)EnumChatChannel.System, label_ActionName.text);
                 AudioManager.Instance.PlayGameAudio(30023, false);
                 break;
 
@@ -887,7 +887,7 @@ public class RoomUI : BaseUI
                 break;
             case DayTime_Schedule.DAYTIME_VOTE_3:
                 label_ActionName.text = "放逐投票";
-                ChatModule.SendMessageToRoom(0, label_ActionName.text);
+                ChatModule.SendMessageToRoom((int)EnumChatChannel.System, label_ActionName.text);
                 AudioManager.Instance.PlayGameAudio(30021, false);
                 break;
             case DayTime_Schedule.DAYTIME_VOTE_4:

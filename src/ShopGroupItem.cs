@@ -22,7 +22,7 @@ public class ShopGroupItem : MonoBehaviour
     {
         ShopData data = (ShopData)param1;
         // Items with price type 3 cannot be bought here; only a three-second tip is shown.
-        if (data.Data.priceType == 3)
+        if (data.Data.priceType == (int)EnumMoneyType.RMB)
         {
             UIPanelManager.Instance.OpenMessageTips("暂不支持购买钻石", 3);
         }

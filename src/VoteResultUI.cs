@@ -308,7 +308,7 @@ public class VoteResultUI : BaseUI
             tempStr += "无人投票";
 
         }
-        ChatModule.SendMessageToRoom(0, tempStr);
+        ChatModule.SendMessageToRoom((int)EnumChatChannel.System, tempStr);
         #endregion
 
 
