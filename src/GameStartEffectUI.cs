@@ -29,11 +29,11 @@ public class GameStartEffectUI : BaseUI
     {
         UIManager.Instance.Set2Top(gameObject);
 
-        TweenPosition[] tadd = bg.GetComponents<TweenPosition>();
+        TweenPosition[] tweens = bg.GetComponents<TweenPosition>();
         // Depends on the order of components on bg: the first TweenPosition is the entry tween and
         // the second the exit tween.
-        TP_leave = tadd[1];
-        TP_begin = tadd[0];
+        TP_leave = tweens[1];
+        TP_begin = tweens[0];
         TP_begin.ResetToBeginning();
         TP_begin.PlayForward();
         Singleton<MessageController>.Instance.AddNotification("gametimecount_onesecond",TimeCountDown);

@@ -9,7 +9,7 @@ public class NoticeUI : BaseUI
 {
     public UIButton BtnOK;
     public UIGrid grid;
-    GameObject obj;
+    GameObject _prefabItem;
 
     public override EnumUIType GetUIType()
     {
@@ -28,7 +28,7 @@ public class NoticeUI : BaseUI
 
 		UIExtraManager.SetButtonEventHandler(BtnOK.gameObject, EnumButtonEvent.OnClick, BtnOK_Click, null, null);
         // The item prefab is loaded once here and reused for every notice row.
-        obj = ResourcesManager.Instance.ResourcesLoad("Prefabs/UI/Control/Notice_Item") as GameObject;
+        _prefabItem = ResourcesManager.Instance.ResourcesLoad("Prefabs/UI/Control/Notice_Item") as GameObject;
     }
 
     protected override void OnLoadData()
@@ -59,9 +59,9 @@ public class NoticeUI : BaseUI
         }
         for (int i = 0; i < NoticeManager.Instance.noticeDataList.Count; i++)
         {
-            GameObject go = NGUITools.AddChild(grid.gameObject, obj);
-			NoticeItem gamerule = go.GetComponent<NoticeItem> ();
-			gamerule.SetData (NoticeManager.Instance.noticeDataList[i]);
+            GameObject go = NGUITools.AddChild(grid.gameObject, _prefabItem);
+			NoticeItem noticeItem = go.GetComponent<NoticeItem> ();
+			noticeItem.SetData (NoticeManager.Instance.noticeDataList[i]);
         }
 
         // Waits one fixed update before repositioning, so the grid lays out the rows added just

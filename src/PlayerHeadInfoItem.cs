@@ -61,12 +61,12 @@ public class PlayerHeadInfoItem : MonoBehaviour
     /// <summary>
     /// 互动图标预设
     /// </summary>
-    private GameObject obj;
+    private GameObject interactiveIconPrefab;
 
     public void Init(RoleSprite roleSprite)
     {
         // The interactive icon prefab is loaded once per head and instantiated for each icon.
-        obj = ResourcesManager.Instance.ResourcesLoad("Prefabs/UI/Control/HeadInteractiveIcon") as GameObject;
+        interactiveIconPrefab = ResourcesManager.Instance.ResourcesLoad("Prefabs/UI/Control/HeadInteractiveIcon") as GameObject;
         owner = roleSprite;
         label_Name.text = roleSprite.BattlePlayerData.Name;
         if (roleSprite.BattlePlayerData.IsPlayerSelf)
@@ -399,7 +399,7 @@ public class PlayerHeadInfoItem : MonoBehaviour
         if (interactPrototype.Name == "")
             return;
 
-        GameObject go = NGUITools.AddChild(this.gameObject, obj);
+        GameObject go = NGUITools.AddChild(this.gameObject, interactiveIconPrefab);
         UISprite sprite_Icon = go.GetComponent<UISprite>();
         sprite_Icon.spriteName = interactPrototype.headIcon;
         sprite_Icon.MakePixelPerfect();

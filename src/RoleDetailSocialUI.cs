@@ -56,21 +56,21 @@ public class RoleDetailSocialUI : MonoBehaviour,IRoleDetailSub
         GameIconNameTools.SetPlayerFrame(SprFrame, info);
 
         RefreshData(info);
-        // flag is true when this profile belongs to the local player.
-        bool flag = info.RoleID == PlayerModule.Instance.Role.RoleID;
-        LabAge.GetComponent<BoxCollider>().enabled = flag;
-        LabArea.GetComponent<BoxCollider>().enabled = flag;
-        LabConstellation.GetComponent<BoxCollider>().enabled = flag;
+        // isSelf is true when this profile belongs to the local player.
+        bool isSelf = info.RoleID == PlayerModule.Instance.Role.RoleID;
+        LabAge.GetComponent<BoxCollider>().enabled = isSelf;
+        LabArea.GetComponent<BoxCollider>().enabled = isSelf;
+        LabConstellation.GetComponent<BoxCollider>().enabled = isSelf;
         // The mood input stays locked until the mood button unlocks it.
         InputMood.GetComponent<BoxCollider>().enabled = false;
-        NGUITools.SetActive(ObjSetAge.gameObject, flag);
-        NGUITools.SetActive(ObjSetArea.gameObject, flag);
-        NGUITools.SetActive(ObjSetCon.gameObject, flag);
+        NGUITools.SetActive(ObjSetAge.gameObject, isSelf);
+        NGUITools.SetActive(ObjSetArea.gameObject, isSelf);
+        NGUITools.SetActive(ObjSetCon.gameObject, isSelf);
 
-        NGUITools.SetActive(LabAgeOther.gameObject, !flag);
-        NGUITools.SetActive(LabAreaOther.gameObject, !flag);
-        NGUITools.SetActive(LabConstellationOther.gameObject, !flag);
-        if (flag)
+        NGUITools.SetActive(LabAgeOther.gameObject, !isSelf);
+        NGUITools.SetActive(LabAreaOther.gameObject, !isSelf);
+        NGUITools.SetActive(LabConstellationOther.gameObject, !isSelf);
+        if (isSelf)
         {
             NGUITools.SetActive(BtnDelete.gameObject, false);
             NGUITools.SetActive(BtnAddition.gameObject, false);
@@ -98,10 +98,10 @@ public class RoleDetailSocialUI : MonoBehaviour,IRoleDetailSub
             NGUITools.SetActive(BtnMoodOk.gameObject, false);
             // Shows Delete when the role is already a friend and Addition otherwise; the RoleInfo
             // is passed as param1 to the handler.
-            var rl = FriendModule.Instance.GetFriend(info.RoleID) != null;
-            NGUITools.SetActive(BtnAddition.gameObject, !rl);
-            NGUITools.SetActive(BtnDelete.gameObject, rl);
-            if (rl)
+            var isFriend = FriendModule.Instance.GetFriend(info.RoleID) != null;
+            NGUITools.SetActive(BtnAddition.gameObject, !isFriend);
+            NGUITools.SetActive(BtnDelete.gameObject, isFriend);
+            if (isFriend)
             {
                 UIExtraManager.SetButtonEventHandler(BtnDelete.gameObject, EnumButtonEvent.OnClick, BtnDelete_Click, info, null);
             }
@@ -230,8 +230,8 @@ public class RoleDetailSocialUI : MonoBehaviour,IRoleDetailSub
                 module.SendMsgChangeSocialInfo(0, area.serverId, 0, string.Empty);
                 break;
             case EnumPopupType.Constellation:
-                var minfo = info as ConstellationPrototype;
-                module.SendMsgChangeSocialInfo(0, 0, minfo.serverId, string.Empty);
+                var constellation = info as ConstellationPrototype;
+                module.SendMsgChangeSocialInfo(0, 0, constellation.serverId, string.Empty);
                 break;
             case EnumPopupType.Mood:
                 module.SendMsgChangeSocialInfo(0, 0, 0, info.ToString());

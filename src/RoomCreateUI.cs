@@ -132,7 +132,7 @@ public class RoomCreateUI : BaseUI
         }
         RoomIdentityData data = PopPlayerNum.data as RoomIdentityData;
         // The player count is sent as the numeric value of the match type, as a string.
-        string ststus = ((int)data.Type).ToString();
+        string roomNum = ((int)data.Type).ToString();
         // Only creating a room costs coins; editing an existing room skips the balance check.
         if (_isCreate)
         {
@@ -142,11 +142,11 @@ public class RoomCreateUI : BaseUI
                 UIPanelManager.Instance.OpenMessageTips("至少需要[ff0000]" + player.loginInfo.createRoomCoin + "[-]金币才能创建房间", 3);
                 return;
             }
-            module.SendCreateRoomMessage(roomName, pass, ststus);
+            module.SendCreateRoomMessage(roomName, pass, roomNum);
         }
         else
         {
-            module.SendChangeRoomInfoMessage(roomName, pass, ststus);
+            module.SendChangeRoomInfoMessage(roomName, pass, roomNum);
         }
 
     }
