@@ -17,27 +17,11 @@ public class LoginUI : BaseUI
     {
         add
         {
-            EventHandler<EventArgs> handler2;
-            EventHandler<EventArgs> m_LoadCompleted = this.m_LoadCompleted;
-            do
-            {
-                handler2 = m_LoadCompleted;
-                EventHandler<EventArgs> handler3 = (EventHandler<EventArgs>)Delegate.Combine(handler2, value);
-                m_LoadCompleted = System.Threading.Interlocked.CompareExchange<EventHandler<EventArgs>>(ref this.m_LoadCompleted, handler3, handler2);
-            }
-            while (m_LoadCompleted != handler2);
+            m_LoadCompleted += value;
         }
         remove
         {
-            EventHandler<EventArgs> handler2;
-            EventHandler<EventArgs> m_LoadCompleted = this.m_LoadCompleted;
-            do
-            {
-                handler2 = m_LoadCompleted;
-                EventHandler<EventArgs> handler3 = (EventHandler<EventArgs>)Delegate.Remove(handler2, value);
-                m_LoadCompleted = System.Threading.Interlocked.CompareExchange<EventHandler<EventArgs>>(ref this.m_LoadCompleted, handler3, handler2);
-            }
-            while (m_LoadCompleted != handler2);
+            m_LoadCompleted -= value;
         }
     }
 
