@@ -11,7 +11,7 @@ public static class NGUITools
 	/// <summary>Instantiates prefab under parent (local position 0, scale 1, parent's layer); a new empty child when prefab is null.</summary>
 	public static GameObject AddChild(GameObject parent, GameObject prefab)
 	{
-		GameObject go = prefab != null ? Object.Instantiate(prefab) as GameObject : new GameObject();
+		GameObject go = prefab != null ? Object.Instantiate(prefab) : new GameObject();
 		if (go != null && parent != null)
 		{
 			Transform t = go.transform;
